@@ -1,0 +1,7 @@
+namespace GameEvents
+{
+    /// <summary>
+    /// Signal with no payload.
+    /// </summary>
+    public class ProgressEvent : ZGameEventBase<ProgressEvent> { }
+}

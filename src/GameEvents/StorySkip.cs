@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace GameEvents
+{
+	/// <summary>
+	/// Signal with no data that skips the story.
+	/// </summary>
+	public class StorySkip : ZGameEventBase<StorySkip>
+	{
+	}
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace GameEvents
+{
+	/// <summary>
+	/// Signal with no data that sends the beginner report.
+	/// </summary>
+	public class ZGB_SendBeginnerBi : ZGameEventBase<ZGB_SendBeginnerBi>
+	{
+	}
+}

@@ -1,0 +1,7 @@
+namespace Newtonsoft.JsonNew.Utilities
+{
+    /// <summary>
+    /// Parameterless factory delegate; each call returns a T.
+    /// </summary>
+    internal delegate T Creator<T>();
+}

@@ -1,0 +1,6 @@
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
+
+namespace SuperScrollView
+{
+}

@@ -1,0 +1,7 @@
+using System;
+
+/// <summary>
+/// 标记存档需要存储的数据
+/// </summary>
+public class ZUserDataField : Attribute {
+}
