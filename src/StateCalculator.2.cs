@@ -3,7 +3,7 @@
 /// ran before it. Several public properties share a field with a private one: FlagB is flagB, TextC
 /// is textC, FloatC is floatC, FloatE is floatE and LinkedCount is CountC.
 /// </summary>
-class StateCalculator
+partial class StateCalculator
 {
 	float floatA;
 	

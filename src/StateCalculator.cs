@@ -1,4 +1,4 @@
-internal class StateCalculator {
+internal partial class StateCalculator {
 	public float baseScale;
 
 	public float offsetX;

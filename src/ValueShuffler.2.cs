@@ -4,7 +4,7 @@
 /// Tally uses counter and Limit uses limitCount. A write through one name is therefore seen through
 /// the other.
 /// </summary>
-public class ValueShuffler : UnityEngine.MonoBehaviour
+public partial class ValueShuffler : UnityEngine.MonoBehaviour
 {
     private bool primaryFlag;
     public double sharedValue;

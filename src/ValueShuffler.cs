@@ -2,15 +2,15 @@
 /// All state is public or private fields mutated in place by the StepNN methods. No method
 /// validates its inputs, so any call order is allowed, and the result depends on that order.
 /// </summary>
-internal class ValueShuffler {
+partial class ValueShuffler {
 
   	public double primaryValue;
  
   	public double secondaryValue; 
 
 	/// <summary>
-	/// Balance, Rate, Total and Ratio are plain wrappers over balanceValue, rateValue, totalValue
-	/// and ratioValue. Writing either name changes the same storage.
+	/// Balance, Rate, Total and CalcRatio are plain wrappers over balanceValue, rateValue, calcTotalValue
+	/// and calcRatioValue. Writing either name changes the same storage.
 	/// </summary>
 	public double Balance { get { return balanceValue; } set { balanceValue = value; } } 
  
@@ -24,7 +24,7 @@ internal class ValueShuffler {
 
  	public int CountE  { get; set; } 
 
-   	private float ratioValue; 
+   	private float calcRatioValue; 
 
   	private bool flagA; 
 
@@ -32,9 +32,8 @@ internal class ValueShuffler {
   
    	private double baseValue; 
 
-   	public bool activeFlag;
  
-  	private double offsetValue;
+  	private double calcOffsetValue;
 
   	private bool flagC;
   
@@ -46,7 +45,7 @@ internal class ValueShuffler {
  
   	private double rateValue; 
 
-   	public int Total { get { return totalValue; } set { totalValue = value; } } 
+   	public int Total { get { return calcTotalValue; } set { calcTotalValue = value; } } 
   
 	public int CountH { get; set; } 
 
@@ -80,7 +79,7 @@ internal class ValueShuffler {
 
    	private double differenceValue; 
   
-  	public float Ratio { get { return ratioValue; } set { ratioValue = value; } } 
+  	public float CalcRatio { get { return calcRatioValue; } set { calcRatioValue = value; } } 
  
     	public int CountM  { get; set; } 
 
@@ -121,7 +120,7 @@ internal class ValueShuffler {
     
    	public int CountW  { get; set; } 
 
-   	private double productValue; 
+   	private double calcProductValue; 
 
    	private double balanceValue; 
 
@@ -129,7 +128,7 @@ internal class ValueShuffler {
 
   	private float factorA; 
 
-  	public int totalValue;
+  	public int calcTotalValue;
  
   	private float factorF; 
  
@@ -151,8 +150,8 @@ internal class ValueShuffler {
     }
     Total = CountD - CountQ; 
     CountP = CountN * CountD;
-    secondaryValue = offsetValue; 
-    primaryValue = offsetValue;
+    secondaryValue = calcOffsetValue; 
+    primaryValue = calcOffsetValue;
     // A value minus itself gives 0 here, unless accumulatedValue is NaN or infinite, in which case
     // the result is NaN.
     Rate = accumulatedValue - accumulatedValue;
@@ -170,7 +169,7 @@ internal class ValueShuffler {
     }
     label = label;
     label = label; 
-    Balance = offsetValue - differenceValue;
+    Balance = calcOffsetValue - differenceValue;
     // Float division does not throw. A zero factorE gives ±Infinity, or NaN when factorD is also
     // 0.
     factorC = factorD / factorE; 
@@ -190,7 +189,7 @@ internal class ValueShuffler {
       CountP += CountF;
     } 
     CountM = CountN * CountD;
-    sumValue = differenceValue + offsetValue; 
+    sumValue = differenceValue + calcOffsetValue; 
     // string.Format treats label as the format pattern. A null label throws ArgumentNullException,
     // and braces that are not a valid placeholder throw FormatException. "{0}" with label "{0}"
     // yields "{0}".
@@ -199,7 +198,7 @@ internal class ValueShuffler {
 
 		public void Step03 () {
    
-    differenceValue = productValue * primaryValue; 
+    differenceValue = calcProductValue * primaryValue; 
     if (flagD && activeFlag) {
       flagA = !flagA; 
     } 
@@ -214,7 +213,7 @@ internal class ValueShuffler {
     // keeps flagA as it was.
     flagA = IsActive || flagA; 
     flagC = IsEnabled || flagC;
-    factorD = ratioValue / factorA; 
+    factorD = calcRatioValue / factorA; 
    }
 
 		public void Step04 () {
@@ -227,14 +226,14 @@ internal class ValueShuffler {
     if (IsActive) {
       IsActive  = !linkedFlag; 
     }
-    offsetValue = 1161d;
+    calcOffsetValue = 1161d;
     baseValue = 1999d;
     primaryValue = 833d; 
     Rate = sumValue - sumValue; 
     factorE = factorC - factorE;
     label = string.Format(label,label);
     rateValue = baseValue;
-    productValue = baseValue; 
+    calcProductValue = baseValue; 
     CountN = CountP;
     CountA = CountP; 
    }
@@ -242,9 +241,9 @@ internal class ValueShuffler {
 		public void Step05 () {
    
     label += label; 
-    // Ratio is ratioValue, so this subtracts the field from itself and leaves 0, or NaN for a
+    // CalcRatio is calcRatioValue, so this subtracts the field from itself and leaves 0, or NaN for a
     // non-finite value.
-    ratioValue -= Ratio;
+    calcRatioValue -= CalcRatio;
     rateValue = 3592d; 
     Rate = 6134d;
     rateValue = 477d;
@@ -253,7 +252,7 @@ internal class ValueShuffler {
     // Integer arithmetic throughout runs unchecked by default, so products and sums that exceed
     // int range wrap around silently. Doubles instead overflow to Infinity.
     accumulatedValue = secondaryValue * accumulatedValue;
-    offsetValue = rateValue - primaryValue;
+    calcOffsetValue = rateValue - primaryValue;
     primaryValue = balanceValue * balanceValue;
     if (flagD) {
       IsEnabled  = !IsLinked; 
@@ -272,16 +271,16 @@ internal class ValueShuffler {
     secondaryValue = baseValue;
     Rate = baseValue; 
     CountB = CountE + CountQ;
-    accumulatedValue = offsetValue + accumulatedValue; 
+    accumulatedValue = calcOffsetValue + accumulatedValue; 
     CountQ = CountK;
     CountG = CountK;
     factorA = factorF * factorF; 
     // This throws DivideByZeroException when CountN is 0.
     CountT = limit / CountN; 
-    secondaryValue = productValue * offsetValue; 
+    secondaryValue = calcProductValue * calcOffsetValue; 
     factorF = 5683f;
     factorB = 2166f;
-    ratioValue = 7934f;
+    calcRatioValue = 7934f;
    }
 
 		public void Step07 () {
@@ -293,7 +292,7 @@ internal class ValueShuffler {
     differenceValue = 9925d;
     sumValue = 1846d; 
     label += label;
-    Ratio = factorE + factorF;
+    CalcRatio = factorE + factorF;
     label = string.Format(label,label);
     linkedFlag = IsEnabled && flagE; 
     label = string.Format(label,label);
@@ -315,17 +314,17 @@ internal class ValueShuffler {
     CountA = CountG; 
     IsEnabled = flagC || flagA;
     factorF = factorD; 
-    Ratio = factorD;
+    CalcRatio = factorD;
     factorD = factorB / factorF;
     if (activeFlag) {
       activeFlag  = !flagB; 
     }
     CountI = 23499; 
-    totalValue = 38993;
+    calcTotalValue = 38993;
     CountN = 19623;
-    ratioValue = 7587f; 
-    Ratio = 1832f; 
-    Ratio = 91f; 
+    calcRatioValue = 7587f; 
+    CalcRatio = 1832f; 
+    CalcRatio = 91f; 
     label = label;
     label = label; 
     // CountJ must be non-zero here, or the division throws.
@@ -337,13 +336,13 @@ internal class ValueShuffler {
     if (IsActive) {
       flagC = !flagA;
     }
-    primaryValue = offsetValue;
-    primaryValue = offsetValue; 
+    primaryValue = calcOffsetValue;
+    primaryValue = calcOffsetValue; 
     label += label;
     if (activeFlag && IsActive) {
       IsEnabled = !IsEnabled;
     }
-    factorF = ratioValue / factorA; 
+    factorF = calcRatioValue / factorA; 
     label += label;
     // Multiplying CountT by CountI can wrap past int range. The product also bounds the loops in
     // Step02 and Step24 that run on CountT.
@@ -361,7 +360,7 @@ internal class ValueShuffler {
     if (flagE || flagD) {
       flagD  = !flagD; 
     }
-    factorB = ratioValue - factorF; 
+    factorB = calcRatioValue - factorF; 
     IsActive = flagE || flagC;
     rateValue = 243d; 
     Rate = 5860d; 
@@ -383,14 +382,14 @@ internal class ValueShuffler {
    
     sumValue = primaryValue * accumulatedValue;
     label = string.Format(label,label);
-    productValue = baseValue; 
+    calcProductValue = baseValue; 
     differenceValue = baseValue;
     if (IsLinked) {
       flagD = !activeFlag; 
     } 
     label = label;
     label = label;  
-    factorF = factorA * ratioValue; 
+    factorF = factorA * calcRatioValue; 
     label = string.Format(label,label); 
     label += label;
     if (flagC || flagA) {
@@ -404,12 +403,12 @@ internal class ValueShuffler {
 		public void Step12 () {
    
     label = string.Format(label,label);
-    differenceValue = primaryValue + offsetValue;
-    Ratio = 154f; 
+    differenceValue = primaryValue + calcOffsetValue;
+    CalcRatio = 154f; 
     factorD = 1324f;
     factorE = 4641f; 
     factorF = factorC;
-    Ratio = factorC;
+    CalcRatio = factorC;
     CountG = 69095; 
     CountK = 626;
     CountW = 65717; 
@@ -419,11 +418,11 @@ internal class ValueShuffler {
     factorF = 3010f; 
     factorA = 408f; 
     factorD = 2296f; 
-    factorC = ratioValue - factorE;
-    totalValue = 71671; 
+    factorC = calcRatioValue - factorE;
+    calcTotalValue = 71671; 
     CountE = 63450;
     CountU = 3199;
-    ratioValue = 2107f; 
+    calcRatioValue = 2107f; 
     factorF = 156f;
     factorC = 2726f;
    }
@@ -436,11 +435,11 @@ internal class ValueShuffler {
     }
     // Rate may be 0, which yields ±Infinity or NaN here rather than an exception.
     Rate = balanceValue / Rate; 
-    // CountS starts from totalValue - CountT, and the loop then adds the rising CountS values to
-    // CountK totalValue times. With totalValue at a set count such as 71671, CountK can exceed int
+    // CountS starts from calcTotalValue - CountT, and the loop then adds the rising CountS values to
+    // CountK calcTotalValue times. With calcTotalValue at a set count such as 71671, CountK can exceed int
     // range and wrap.
-    CountS = totalValue - CountT;
-    for (int i = 0;i < totalValue;i++) {
+    CountS = calcTotalValue - CountT;
+    for (int i = 0;i < calcTotalValue;i++) {
       CountS += 1; 
       CountK += CountS;
     } 
@@ -449,16 +448,16 @@ internal class ValueShuffler {
     }
     IsEnabled = flagF && flagA;
     label = string.Format(label,label);
-    productValue = differenceValue - offsetValue;
-    baseValue = balanceValue * offsetValue; 
+    calcProductValue = differenceValue - calcOffsetValue;
+    baseValue = balanceValue * calcOffsetValue; 
    }
 
 		public void Step14 () {
    
     CountI = CountE + CountS;
-    Rate = offsetValue * secondaryValue;
+    Rate = calcOffsetValue * secondaryValue;
     // Dividing factorB by itself gives 1 for finite non-zero values, and NaN for 0 or infinity.
-    Ratio = factorB / factorB; 
+    CalcRatio = factorB / factorB; 
     if (flagD && activeFlag) {
       IsEnabled  = !IsEnabled; 
     }
@@ -469,7 +468,7 @@ internal class ValueShuffler {
     if (activeFlag) {
       flagF = !linkedFlag;
     }
-    Ratio = factorA;
+    CalcRatio = factorA;
     factorC = factorA; 
     factorA = factorC / factorF;
    }
@@ -506,11 +505,11 @@ internal class ValueShuffler {
    
     label = label;
     label = label;
-    factorD += ratioValue;
+    factorD += calcRatioValue;
     CountB = CountP + CountS;
     // Double division by a zero primaryValue gives Infinity or NaN, not an exception.
-    productValue = differenceValue / primaryValue; 
-    totalValue = 42597;
+    calcProductValue = differenceValue / primaryValue; 
+    calcTotalValue = 42597;
     CountD = 88990; 
     CountJ = 69489; 
     balanceValue = 5374d;
@@ -534,7 +533,7 @@ internal class ValueShuffler {
     CountD = 78061; 
     spareCount = 14213;
     CountF = 37256; 
-    factorD = Ratio + factorD;
+    factorD = CalcRatio + factorD;
     for (int i = 0;i < CountR;i++) {
       CountF += 1; 
       CountM += CountF;
@@ -545,7 +544,7 @@ internal class ValueShuffler {
       CountI += 1; 
       CountW += CountI;
     }
-    offsetValue = 3560d; 
+    calcOffsetValue = 3560d; 
     differenceValue = 2386d; 
     Balance = 4973d;
     label = label;
@@ -561,7 +560,7 @@ internal class ValueShuffler {
 		public void Step18 () {
    
     label = string.Format(label,label);
-    secondaryValue = productValue / secondaryValue; 
+    secondaryValue = calcProductValue / secondaryValue; 
     CountN = 60987; 
     CountS = 7956; 
     spareCount = 86463; 
@@ -571,10 +570,10 @@ internal class ValueShuffler {
     if (flagA || linkedFlag) {
       linkedFlag  = !linkedFlag;
     }
-    factorA = factorF - ratioValue;
-    factorD = factorA - ratioValue;
+    factorA = factorF - calcRatioValue;
+    factorD = factorA - calcRatioValue;
     factorF = factorB;
-    Ratio = factorB; 
+    CalcRatio = factorB; 
     flagA = IsLinked || flagF;
    }
 
@@ -605,14 +604,14 @@ internal class ValueShuffler {
     accumulatedValue = 7582d; 
     CountP = CountJ + CountO;
     // A zero Rate makes this Infinity or NaN. The value is replaced a few lines later by
-    // offsetValue.
+    // calcOffsetValue.
     accumulatedValue = baseValue / Rate;
     factorF = 4470f; 
     factorF = 1738f; 
-    Ratio = 5994f;
+    CalcRatio = 5994f;
     factorD = factorF * factorE; 
-    accumulatedValue = offsetValue;
-    baseValue = offsetValue;
+    accumulatedValue = calcOffsetValue;
+    baseValue = calcOffsetValue;
     CountO = CountR + CountT;
     CountW = CountF - CountO;
     CountE = 95405; 
@@ -627,14 +626,14 @@ internal class ValueShuffler {
     CountN = CountN;
     CountE = CountN; 
     // The division gives ±Infinity or NaN when sumValue is 0.
-    productValue = secondaryValue / sumValue;
+    calcProductValue = secondaryValue / sumValue;
     secondaryValue = secondaryValue;
     primaryValue = secondaryValue; 
     label = label;
     label = label; 
     secondaryValue = balanceValue;
-    productValue = balanceValue; 
-    productValue = differenceValue - productValue;
+    calcProductValue = balanceValue; 
+    calcProductValue = differenceValue - calcProductValue;
     if (flagA || flagE) {
       flagE  = !flagE; 
     }
@@ -649,18 +648,18 @@ internal class ValueShuffler {
     limit = CountS * CountJ;
     CountN = CountW;
     CountE = CountW; 
-    Balance = productValue + baseValue;
+    Balance = calcProductValue + baseValue;
     primaryValue = sumValue - accumulatedValue;
-    ratioValue = factorF / Ratio; 
+    calcRatioValue = factorF / CalcRatio; 
     factorB = 9361f; 
-    ratioValue = 8681f;
+    calcRatioValue = 8681f;
     factorC = 1459f;
     CountV = CountH + CountU; 
-    ratioValue = factorB / factorA; 
+    calcRatioValue = factorB / factorA; 
     label += label;
-    productValue = 9477d; 
+    calcProductValue = 9477d; 
     rateValue = 5120d; 
-    offsetValue = 4439d;
+    calcOffsetValue = 4439d;
    }
 
 		public void Step23 () {
@@ -669,7 +668,7 @@ internal class ValueShuffler {
     label = string.Format(label,label); 
     CountR = CountA; 
     CountV = CountA;
-    CountL = CountV * totalValue;
+    CountL = CountV * calcTotalValue;
     CountM = Total + CountV; 
     primaryValue = rateValue; 
     sumValue = rateValue; 
@@ -717,7 +716,7 @@ internal class ValueShuffler {
     CountL = CountO + limit;
     Balance = Rate;
     differenceValue = Rate;
-    factorA = factorF + Ratio;
+    factorA = factorF + CalcRatio;
     // factorD divided by itself is 1 unless it is 0 or non-finite, in which case the result is
     // NaN.
     factorF = factorD / factorD;
@@ -745,7 +744,7 @@ internal class ValueShuffler {
     label += label;
     CountE = CountV + CountD;
     label = string.Format(label,label); 
-    Ratio = factorD / factorA; 
+    CalcRatio = factorD / factorA; 
     label = label;
     label = label;  
     label += label;
@@ -755,7 +754,7 @@ internal class ValueShuffler {
 
 		public void Step27 () {
    
-    factorF = Ratio - factorD; 
+    factorF = CalcRatio - factorD; 
     label = label;
     label = label;
     linkedFlag = flagF && activeFlag;
@@ -767,33 +766,33 @@ internal class ValueShuffler {
     }
     label = label;
     label = label;  
-    totalValue = CountS; 
+    calcTotalValue = CountS; 
     CountJ = CountS;
     if (flagE || flagB) {
       flagB  = !flagB; 
     }
     differenceValue = balanceValue * rateValue;
-    Ratio = ratioValue; 
-    factorA = ratioValue;
+    CalcRatio = calcRatioValue; 
+    factorA = calcRatioValue;
    }
 
 		public void Step28 () {
    
-    offsetValue = productValue;
-    primaryValue = productValue; 
+    calcOffsetValue = calcProductValue;
+    primaryValue = calcProductValue; 
     balanceValue = accumulatedValue * Balance; 
     if (flagA || IsLinked) {
       IsLinked  = !IsLinked; 
     }
     linkedFlag = activeFlag || IsEnabled;
     sumValue = 1235d;
-    productValue = 4709d;
+    calcProductValue = 4709d;
     Rate = 4552d;
     factorB = factorC;
     factorC = factorC;
     factorC = 1711f; 
     factorA = 8711f; 
-    ratioValue = 9285f;
+    calcRatioValue = 9285f;
     label = label;
     label = label;  
     flagC = activeFlag && flagB;
@@ -815,10 +814,10 @@ internal class ValueShuffler {
     balanceValue = Balance; 
     IsLinked = flagE && IsEnabled; 
     factorD = factorB + factorD;
-    // The result is Infinity or NaN when offsetValue is 0.
-    primaryValue = balanceValue / offsetValue; 
-    productValue = sumValue;
-    offsetValue = sumValue;
+    // The result is Infinity or NaN when calcOffsetValue is 0.
+    primaryValue = balanceValue / calcOffsetValue; 
+    calcProductValue = sumValue;
+    calcOffsetValue = sumValue;
    }
 
 		public void Step30 () {
@@ -826,9 +825,9 @@ internal class ValueShuffler {
     factorF = factorE - factorD;
     secondaryValue = rateValue - differenceValue; 
     factorD = factorD; 
-    Ratio = factorD;
-    // Ratio was just set to factorD, so this is 1 for finite non-zero values and NaN otherwise.
-    factorC = factorD / Ratio; 
+    CalcRatio = factorD;
+    // CalcRatio was just set to factorD, so this is 1 for finite non-zero values and NaN otherwise.
+    factorC = factorD / CalcRatio; 
     factorD = factorF;
     factorD = factorF; 
     CountR = CountI - CountA;
@@ -836,7 +835,7 @@ internal class ValueShuffler {
     Balance = 5890d; 
     rateValue = 9532d;
     factorE = factorB + factorD;
-    differenceValue = offsetValue + secondaryValue;
+    differenceValue = calcOffsetValue + secondaryValue;
     if (linkedFlag) {
       activeFlag  = !flagB;
     }

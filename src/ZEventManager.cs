@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using ZUnityFramework.Runtime.Core.Event;
 
 public class ZEventManager : Singleton<ZEventManager>
 {

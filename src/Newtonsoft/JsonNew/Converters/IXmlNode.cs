@@ -1,0 +1,6 @@
+namespace Newtonsoft.JsonNew.Converters
+{
+    internal interface IXmlNode
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using System;
+
+namespace Newtonsoft.JsonNew.Schema
+{
+    public class ValidationEventArgs : EventArgs
+    {
+    }
+}

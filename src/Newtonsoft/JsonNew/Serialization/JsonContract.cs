@@ -1,0 +1,6 @@
+namespace Newtonsoft.JsonNew.Serialization
+{
+    public abstract class JsonContract
+    {
+    }
+}

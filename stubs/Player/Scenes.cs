@@ -1,0 +1,54 @@
+// The host's part of Unity: builds each scene's root objects as the scene files would, wired
+// as the inspector would have wired them.
+using System;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+namespace Player
+{
+    public static class Scenes
+    {
+        /// <summary>Starts the player afresh: forgets every object and builds the splash scene.</summary>
+        public static void Boot()
+        {
+            PlayerLoop.Reset();
+            PlayerPrefs.Reload();
+            SceneManager.sceneBuilder = Build;
+            Build("Splash");
+        }
+
+        public static void Build(string scene)
+        {
+            switch (scene)
+            {
+                case "Splash":
+                    Root<ZMainSplashDialog>("SplashCanvas", splash => splash.rootObj = splash.gameObject);
+                    Root<GameController>("GameController");
+                    break;
+                case "Main":
+                    Root<ZGameRuntime>("ZGameRuntime");
+                    break;
+                default:
+                    Debug.LogError("No scene named " + scene);
+                    break;
+            }
+        }
+
+        /// <summary>A scene root carrying T: wired before it wakes, as a loaded scene object is.</summary>
+        public static T Root<T>(string name, Action<T> setup = null) where T : Component
+        {
+            var go = new GameObject(name);
+            go.SetActive(false);
+            var c = go.AddComponent<T>();
+            setup?.Invoke(c);
+            Wiring.Wire(go);
+            go.SetActive(true);
+            return c;
+        }
+
+        public static void Frames(int n)
+        {
+            for (int i = 0; i < n && !Application.quitRequested; i++) PlayerLoop.Frame();
+        }
+    }
+}

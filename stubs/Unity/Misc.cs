@@ -1,0 +1,261 @@
+// Stand-in for Unity's inspector attributes, Input, RectTransform, assets and small engine types.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
+    [AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
+    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)] public class PropertyAttribute : Attribute { }
+    public sealed class HeaderAttribute : PropertyAttribute { public HeaderAttribute(string header) { } }
+    public sealed class SpaceAttribute : PropertyAttribute { public SpaceAttribute() { } public SpaceAttribute(float height) { } }
+    public sealed class TooltipAttribute : PropertyAttribute { public TooltipAttribute(string tooltip) { } }
+    public sealed class RangeAttribute : PropertyAttribute { public RangeAttribute(float min, float max) { } }
+    public sealed class MultilineAttribute : PropertyAttribute { public MultilineAttribute() { } public MultilineAttribute(int lines) { } }
+    public sealed class TextAreaAttribute : PropertyAttribute { public TextAreaAttribute() { } public TextAreaAttribute(int min, int max) { } }
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
+    public sealed class RequireComponent : Attribute
+    {
+        public Type m_Type0, m_Type1, m_Type2;
+        public RequireComponent(Type t) { m_Type0 = t; }
+        public RequireComponent(Type t, Type t1) { m_Type0 = t; m_Type1 = t1; }
+        public RequireComponent(Type t, Type t1, Type t2) { m_Type0 = t; m_Type1 = t1; m_Type2 = t2; }
+    }
+    [AttributeUsage(AttributeTargets.Class)] public sealed class DisallowMultipleComponent : Attribute { }
+    [AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
+    [AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteAlways : Attribute { }
+    [AttributeUsage(AttributeTargets.Class)] public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menu) { } }
+    [AttributeUsage(AttributeTargets.Class)] public sealed class CreateAssetMenuAttribute : Attribute { public string fileName, menuName; public int order; }
+    [AttributeUsage(AttributeTargets.Method)] public sealed class ContextMenu : Attribute { public ContextMenu(string name) { } }
+    [AttributeUsage(AttributeTargets.Method)] public sealed class RuntimeInitializeOnLoadMethodAttribute : Attribute { }
+
+    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+
+    public struct Touch
+    {
+        public int fingerId { get; set; }
+        public Vector2 position { get; set; }
+        public Vector2 deltaPosition { get; set; }
+        public TouchPhase phase { get; set; }
+        public int tapCount { get; set; }
+    }
+
+    public enum KeyCode { None = 0, Backspace = 8, Return = 13, Escape = 27, Space = 32, A = 97, D = 100, S = 115, W = 119, Mouse0 = 323 }
+
+    /// <summary>Input as the host feeds it: touches, the mouse and keys held for the current frame.</summary>
+    public static class Input
+    {
+        static readonly List<Touch> touches = new List<Touch>();
+        static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
+        static bool mouseDown, mouseHeld, mouseUp;
+
+        public static Vector3 mousePosition { get; set; }
+        public static Vector3 acceleration { get; set; }
+        public static bool multiTouchEnabled { get; set; }
+        public static int touchCount { get { return touches.Count; } }
+        public static Touch GetTouch(int index) { return touches[index]; }
+        public static Touch[] touchesArray { get { return touches.ToArray(); } }
+        public static bool GetMouseButtonDown(int b) { return b == 0 && mouseDown; }
+        public static bool GetMouseButton(int b) { return b == 0 && (mouseHeld || mouseDown); }
+        public static bool GetMouseButtonUp(int b) { return b == 0 && mouseUp; }
+        public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
+        public static bool GetKey(KeyCode key) { return keysDown.Contains(key); }
+        public static bool GetKeyUp(KeyCode key) { return false; }
+
+        public static void AddTouch(Touch t) { touches.Add(t); }
+        public static void PressKey(KeyCode key) { keysDown.Add(key); }
+        public static void SetMouse(Vector3 position, bool down, bool held, bool up)
+        {
+            mousePosition = position; mouseDown = down; mouseHeld = held; mouseUp = up;
+        }
+        internal static void EndFrame()
+        {
+            touches.Clear(); keysDown.Clear();
+            mouseDown = false; mouseUp = false;
+        }
+        internal static void Reset() { EndFrame(); mouseHeld = false; }
+    }
+
+    public class RectTransform : Transform
+    {
+        public Vector2 anchoredPosition
+        {
+            get { return localPosition; }
+            set { localPosition = new Vector3(value.x, value.y, localPosition.z); }
+        }
+        public Vector2 sizeDelta { get; set; } = new Vector2(100, 100);
+        public Vector2 anchorMin { get; set; } = new Vector2(0.5f, 0.5f);
+        public Vector2 anchorMax { get; set; } = new Vector2(0.5f, 0.5f);
+        public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
+        public Vector2 offsetMin { get; set; }
+        public Vector2 offsetMax { get; set; }
+        public Vector3 anchoredPosition3D { get { return localPosition; } set { localPosition = value; } }
+        public Rect rect { get { return new Rect(-pivot.x * sizeDelta.x, -pivot.y * sizeDelta.y, sizeDelta.x, sizeDelta.y); } }
+
+        public enum Axis { Horizontal, Vertical }
+        public enum Edge { Left, Right, Top, Bottom }
+        public void SetSizeWithCurrentAnchors(Axis axis, float size)
+        {
+            sizeDelta = axis == Axis.Horizontal ? new Vector2(size, sizeDelta.y) : new Vector2(sizeDelta.x, size);
+        }
+        public void GetWorldCorners(Vector3[] corners)
+        {
+            var r = rect;
+            corners[0] = TransformPoint(new Vector3(r.xMin, r.yMin));
+            corners[1] = TransformPoint(new Vector3(r.xMin, r.yMax));
+            corners[2] = TransformPoint(new Vector3(r.xMax, r.yMax));
+            corners[3] = TransformPoint(new Vector3(r.xMax, r.yMin));
+        }
+        public void GetLocalCorners(Vector3[] corners)
+        {
+            var r = rect;
+            corners[0] = new Vector3(r.xMin, r.yMin); corners[1] = new Vector3(r.xMin, r.yMax);
+            corners[2] = new Vector3(r.xMax, r.yMax); corners[3] = new Vector3(r.xMax, r.yMin);
+        }
+        internal void CopyRect(RectTransform o)
+        {
+            sizeDelta = o.sizeDelta; anchorMin = o.anchorMin; anchorMax = o.anchorMax; pivot = o.pivot;
+            offsetMin = o.offsetMin; offsetMax = o.offsetMax;
+        }
+        internal override void CopyFrom(Transform o)
+        {
+            base.CopyFrom(o);
+            if (o is RectTransform r) CopyRect(r);
+        }
+    }
+
+    public class Sprite : Object
+    {
+        public Rect rect { get; set; } = new Rect(0, 0, 100, 100);
+        public Texture2D texture { get; set; }
+        public Bounds bounds { get { return new Bounds(Vector3.zero, new Vector3(rect.width / 100f, rect.height / 100f, 0)); } }
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return new Sprite { texture = texture, rect = rect }; }
+    }
+
+    public class Texture : Object
+    {
+        public virtual int width { get; set; } = 2;
+        public virtual int height { get; set; } = 2;
+    }
+
+    public class Texture2D : Texture
+    {
+        public Texture2D() { }
+        public Texture2D(int width, int height) { this.width = width; this.height = height; }
+        public Texture2D(int width, int height, TextureFormat format, bool mipChain) : this(width, height) { }
+        public byte[] EncodeToPNG() { return new byte[0]; }
+        public byte[] EncodeToJPG() { return new byte[0]; }
+        public bool LoadImage(byte[] data) { return data != null; }
+        public void Apply() { }
+        public void ReadPixels(Rect source, int destX, int destY) { }
+    }
+
+    public enum TextureFormat { RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
+
+    public struct Bounds
+    {
+        public Vector3 center, size;
+        public Bounds(Vector3 center, Vector3 size) { this.center = center; this.size = size; }
+        public Vector3 extents { get { return size * 0.5f; } }
+        public Vector3 min { get { return center - extents; } }
+        public Vector3 max { get { return center + extents; } }
+        public bool Contains(Vector3 p) { return p.x >= min.x && p.x <= max.x && p.y >= min.y && p.y <= max.y && p.z >= min.z && p.z <= max.z; }
+    }
+
+    public class Material : Object
+    {
+        public Color color { get; set; } = Color.white;
+        public Material() { }
+        public Material(Material source) { }
+        public void SetFloat(string name, float value) { }
+        public void SetColor(string name, Color value) { }
+    }
+    public class Shader : Object { public static Shader Find(string name) { return new Shader { name = name }; } }
+    public class Font : Object { }
+}
+
+namespace UnityEngine.Events
+{
+    public delegate void UnityAction();
+    public delegate void UnityAction<T0>(T0 arg0);
+    public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
+
+    public abstract class UnityEventBase
+    {
+        internal abstract UnityEventBase CloneEvent();
+    }
+
+    /// <summary>Listeners run in the order they were added.</summary>
+    public class UnityEvent : UnityEventBase
+    {
+        readonly List<UnityAction> calls = new List<UnityAction>();
+        public void AddListener(UnityAction call) { calls.Add(call); }
+        public void RemoveListener(UnityAction call) { calls.Remove(call); }
+        public void RemoveAllListeners() { calls.Clear(); }
+        public int GetPersistentEventCount() { return 0; }
+        public void Invoke() { foreach (var c in calls.ToArray()) c(); }
+        internal override UnityEventBase CloneEvent() { return (UnityEventBase)Activator.CreateInstance(GetType()); }
+    }
+
+    public class UnityEvent<T0> : UnityEventBase
+    {
+        readonly List<UnityAction<T0>> calls = new List<UnityAction<T0>>();
+        public void AddListener(UnityAction<T0> call) { calls.Add(call); }
+        public void RemoveListener(UnityAction<T0> call) { calls.Remove(call); }
+        public void RemoveAllListeners() { calls.Clear(); }
+        public void Invoke(T0 arg) { foreach (var c in calls.ToArray()) c(arg); }
+        internal override UnityEventBase CloneEvent() { return (UnityEventBase)Activator.CreateInstance(GetType()); }
+    }
+}
+
+namespace UnityEngine
+{
+    public class AnimationClip : Object
+    {
+        public float length { get; set; }
+        public bool legacy { get; set; } = true;
+    }
+
+    public class AnimationState
+    {
+        public AnimationClip clip;
+        public string name { get { return clip.name; } }
+        public float length { get { return clip.length; } }
+        public float speed { get; set; } = 1f;
+        public float time { get; set; }
+        public float normalizedTime { get; set; }
+    }
+
+    /// <summary>Holds named clips; Play records the clip as playing until its length has passed.</summary>
+    public class Animation : Behaviour, System.Collections.IEnumerable
+    {
+        readonly System.Collections.Generic.List<AnimationState> states = new System.Collections.Generic.List<AnimationState>();
+        public AnimationClip clip { get; set; }
+        public bool playAutomatically { get; set; } = true;
+        string playing;
+        float endsAt;
+
+        public void AddClip(AnimationClip c, string newName)
+        {
+            var copy = new AnimationClip { name = newName, length = c.length };
+            states.RemoveAll(s => s.name == newName);
+            states.Add(new AnimationState { clip = copy });
+        }
+        public AnimationClip GetClip(string n) { return states.Find(s => s.name == n)?.clip; }
+        public int GetClipCount() { return states.Count; }
+        public AnimationState this[string n] { get { return states.Find(s => s.name == n); } }
+        public bool Play() { return clip != null ? Play(clip.name) : states.Count > 0 && Play(states[0].name); }
+        public bool Play(string n)
+        {
+            var c = GetClip(n) ?? (clip != null && clip.name == n ? clip : null);
+            if (c == null) return false;
+            playing = n; endsAt = Time.time + c.length;
+            return true;
+        }
+        public bool IsPlaying(string n) { return playing == n && Time.time < endsAt; }
+        public bool isPlaying { get { return playing != null && Time.time < endsAt; } }
+        public void Stop() { playing = null; }
+        public void Sample() { }
+        public System.Collections.IEnumerator GetEnumerator() { return states.GetEnumerator(); }
+    }
+}

@@ -1,0 +1,380 @@
+// Stand-in for Unity's player loop: calls MonoBehaviour messages in Unity's order, runs
+// coroutines and Invoke, and advances Time by a fixed step a frame. The host (stubs/Player) drives it.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+
+namespace UnityEngine
+{
+    public static class PlayerLoop
+    {
+        static readonly List<GameObject> objects = new List<GameObject>();
+        static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
+        static readonly List<TimedCall> timed = new List<TimedCall>();
+        static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
+
+        public static int frameCount { get; private set; }
+
+        class TimedCall
+        {
+            public MonoBehaviour owner; public string name; public float at, repeat; public Action action;
+        }
+
+        internal static void Register(GameObject go) { objects.Add(go); }
+        internal static IEnumerable<GameObject> AllObjects() { return objects.Where(o => !o.destroyed).ToList(); }
+        public static IEnumerable<GameObject> Roots() { return AllObjects().Where(o => o.transform.parent == null); }
+
+        /// <summary>Forgets every object, as a fresh start of the player does.</summary>
+        public static void Reset()
+        {
+            foreach (var go in Roots().ToList()) DestroyNow(go);
+            toDestroy.Clear();
+            objects.Clear(); behaviours.Clear(); timed.Clear();
+            frameCount = 0; Time.Reset(); Input.Reset();
+            Application.Reset();
+        }
+
+        static MethodInfo Message(Type t, string name)
+        {
+            if (!methods.TryGetValue((t, name), out var m))
+            {
+                for (var bt = t; bt != null && bt != typeof(MonoBehaviour) && m == null; bt = bt.BaseType)
+                    m = bt.GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
+                methods[(t, name)] = m;
+            }
+            return m;
+        }
+
+        internal static object Call(MonoBehaviour b, string name)
+        {
+            var m = Message(b.GetType(), name);
+            if (m == null) return null;
+            try { return m.Invoke(b, null); }
+            catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
+            return null;
+        }
+
+        static void CallStartable(MonoBehaviour b, string name)
+        {
+            var r = Call(b, name);
+            if (r is IEnumerator e) b.StartCoroutine(e);
+        }
+
+        internal static void ComponentAdded(Component c)
+        {
+            if (c is MonoBehaviour b)
+            {
+                behaviours.Add(b);
+                if (b.gameObject.activeInHierarchy) Wake(b);
+            }
+        }
+
+        static void Wake(MonoBehaviour b)
+        {
+            if (!b.awoken)
+            {
+                b.awoken = true;
+                Call(b, "Awake");
+            }
+            if (b.enabled && !b.destroyed && b.gameObject.activeInHierarchy) Call(b, "OnEnable");
+        }
+
+        internal static void ActiveChanged(GameObject go, bool active)
+        {
+            foreach (var c in go.components.ToArray())
+            {
+                if (c is MonoBehaviour b && !b.destroyed)
+                {
+                    if (active) Wake(b);
+                    else if (b.enabled && b.awoken) { b.StopAllCoroutines(); Call(b, "OnDisable"); }
+                }
+            }
+            foreach (var child in go.transform.children.ToArray())
+                if (child.gameObject.activeSelf) ActiveChanged(child.gameObject, active);
+        }
+
+        internal static void EnabledChanged(Behaviour b, bool enabled)
+        {
+            if (b is MonoBehaviour m)
+            {
+                if (enabled) Wake(m);
+                else Call(m, "OnDisable");
+            }
+        }
+
+        static readonly List<Object> toDestroy = new List<Object>();
+
+        /// <summary>Destroy takes effect at the end of the frame, as in Unity.</summary>
+        internal static void DestroyLater(Object obj) { if (!toDestroy.Contains(obj)) toDestroy.Add(obj); }
+
+        public static void FlushDestroys()
+        {
+            while (toDestroy.Count > 0)
+            {
+                var list = toDestroy.ToList();
+                toDestroy.Clear();
+                foreach (var o in list) DestroyNow(o);
+            }
+        }
+
+        internal static void DestroyNow(Object obj)
+        {
+            if (obj.destroyed) return;
+            if (obj is GameObject go)
+            {
+                foreach (var child in go.transform.children.ToArray()) DestroyNow(child.gameObject);
+                foreach (var c in go.components.ToArray().Reverse()) DestroyComponent(c);
+                go.destroyed = true;
+                go.transform.SetParentSilently(null);
+                objects.Remove(go);
+            }
+            else if (obj is Component c)
+            {
+                if (c is Transform) { DestroyNow(c.gameObject); return; }
+                DestroyComponent(c);
+                c.gameObject.components.Remove(c);
+            }
+            else obj.destroyed = true;
+        }
+
+        static void DestroyComponent(Component c)
+        {
+            if (c is MonoBehaviour b)
+            {
+                if (b.awoken && b.enabled && b.gameObject.activeInHierarchy) Call(b, "OnDisable");
+                b.StopAllCoroutines();
+                CancelInvoke(b, null);
+                if (b.awoken) Call(b, "OnDestroy");
+                behaviours.Remove(b);
+            }
+            c.destroyed = true;
+        }
+
+        internal static void After(float t, Action a) { timed.Add(new TimedCall { at = Time.time + t, repeat = -1, action = a }); }
+        internal static void AddInvoke(MonoBehaviour owner, string name, float t, float repeat, Action a)
+        {
+            timed.Add(new TimedCall { owner = owner, name = name, at = Time.time + t, repeat = repeat, action = a });
+        }
+        internal static void CancelInvoke(MonoBehaviour owner, string name)
+        {
+            timed.RemoveAll(c => c.owner == (object)owner && (name == null || c.name == name));
+        }
+        internal static bool IsInvoking(MonoBehaviour owner, string name)
+        {
+            return timed.Any(c => c.owner == (object)owner && c.name == name);
+        }
+
+        /// <summary>Runs one frame: Start, FixedUpdate, Update, Invoke, coroutines, LateUpdate, OnGUI.</summary>
+        public static void Frame()
+        {
+            frameCount++;
+            Time.Advance();
+            SceneManagement.SceneManager.RunPending();
+            foreach (var b in Live()) if (!b.started) { b.started = true; CallStartable(b, "Start"); }
+            foreach (var b in Live()) Call(b, "FixedUpdate");
+            foreach (var b in Live()) Call(b, "Update");
+            foreach (var call in timed.Where(c => c.at <= Time.time).ToList())
+            {
+                if (call.owner != null && (call.owner.destroyed || !call.owner.isActiveAndEnabled)) { if (call.owner.destroyed) timed.Remove(call); continue; }
+                if (call.repeat > 0) call.at += call.repeat; else timed.Remove(call);
+                try { call.action(); }
+                catch (Exception e) { Debug.LogException(e is TargetInvocationException t ? t.InnerException : e); }
+            }
+            foreach (var b in behaviours.ToList())
+                foreach (var co in b.coroutines.ToList())
+                    if (!b.destroyed && b.isActiveAndEnabled) co.Step();
+            foreach (var b in Live()) Call(b, "LateUpdate");
+            foreach (var b in Live()) Call(b, "OnGUI");
+            FlushDestroys();
+            Input.EndFrame();
+        }
+
+        static List<MonoBehaviour> Live()
+        {
+            return behaviours.Where(b => !b.destroyed && b.awoken && b.isActiveAndEnabled).ToList();
+        }
+
+        /// <summary>Destroys the loaded scene's roots but those kept with DontDestroyOnLoad.</summary>
+        internal static void UnloadScene()
+        {
+            foreach (var go in Roots().Where(r => !r.dontDestroyOnLoad).ToList()) DestroyNow(go);
+        }
+    }
+
+    public class YieldInstruction { }
+    public class CustomYieldInstruction : IEnumerator
+    {
+        public virtual bool keepWaiting { get { return false; } }
+        public object Current { get { return null; } }
+        public bool MoveNext() { return keepWaiting; }
+        public void Reset() { }
+    }
+    public sealed class WaitForSeconds : YieldInstruction
+    {
+        internal float seconds;
+        public WaitForSeconds(float seconds) { this.seconds = seconds; }
+    }
+    public sealed class WaitForSecondsRealtime : CustomYieldInstruction
+    {
+        float until;
+        public WaitForSecondsRealtime(float time) { until = Time.realtimeSinceStartup + time; }
+        public override bool keepWaiting { get { return Time.realtimeSinceStartup < until; } }
+    }
+    public sealed class WaitForEndOfFrame : YieldInstruction { }
+    public sealed class WaitForFixedUpdate : YieldInstruction { }
+    public sealed class WaitUntil : CustomYieldInstruction
+    {
+        Func<bool> predicate;
+        public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
+        public override bool keepWaiting { get { return !predicate(); } }
+    }
+    public sealed class WaitWhile : CustomYieldInstruction
+    {
+        Func<bool> predicate;
+        public WaitWhile(Func<bool> predicate) { this.predicate = predicate; }
+        public override bool keepWaiting { get { return predicate(); } }
+    }
+
+    public class AsyncOperation : YieldInstruction
+    {
+        public bool isDone { get; internal set; }
+        public float progress { get { return isDone ? 1f : 0f; } }
+        public bool allowSceneActivation { get; set; } = true;
+        public int priority { get; set; }
+        public event Action<AsyncOperation> completed;
+        internal void Finish() { isDone = true; completed?.Invoke(this); }
+    }
+
+    /// <summary>A running coroutine: a stack of nested enumerators.</summary>
+    public sealed class Coroutine : YieldInstruction
+    {
+        readonly MonoBehaviour owner;
+        internal readonly IEnumerator root;
+        readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
+        object waiting;
+        float waitUntil;
+        internal bool done;
+
+        internal Coroutine(MonoBehaviour owner, IEnumerator routine) { this.owner = owner; root = routine; stack.Push(routine); }
+
+        bool Blocked()
+        {
+            switch (waiting)
+            {
+                case null: return false;
+                case WaitForSeconds _: return Time.time < waitUntil;
+                case AsyncOperation op: return !op.isDone;
+                case Coroutine co: return !co.done;
+                default: return false;
+            }
+        }
+
+        internal void Step()
+        {
+            if (done || Blocked()) return;
+            waiting = null;
+            while (stack.Count > 0)
+            {
+                var top = stack.Peek();
+                bool more;
+                try { more = top.MoveNext(); }
+                catch (Exception e) { Debug.LogException(e); Finish(); return; }
+                if (done) return;
+                if (!more) { stack.Pop(); continue; }
+                var cur = top.Current;
+                if (cur is IEnumerator nested && !(cur is CustomYieldInstruction)) { stack.Push(nested); continue; }
+                if (cur is CustomYieldInstruction cy) { if (cy.keepWaiting) { stack.Push(new WaitLoop(cy)); } return; }
+                if (cur is WaitForSeconds ws) waitUntil = Time.time + ws.seconds;
+                waiting = cur;
+                return;
+            }
+            Finish();
+        }
+
+        void Finish() { done = true; owner.coroutines.Remove(this); }
+
+        class WaitLoop : IEnumerator
+        {
+            readonly CustomYieldInstruction y;
+            public WaitLoop(CustomYieldInstruction y) { this.y = y; }
+            public object Current { get { return null; } }
+            public bool MoveNext() { return y.keepWaiting; }
+            public void Reset() { }
+        }
+    }
+
+    /// <summary>Copies an object tree as Instantiate does; references inside the tree point to the copies.</summary>
+    static class Cloner
+    {
+        public static GameObject Clone(GameObject original, Transform parent)
+        {
+            var map = new Dictionary<Object, Object>();
+            var copy = CopyTree(original, map, true);
+            foreach (var pair in map)
+                if (pair.Value is Component c && !(c is Transform)) Remap(c, map);
+            copy.transform.localPosition = original.transform.localPosition;
+            bool activeWanted = original.activeSelf;
+            copy.transform.SetParentSilently(parent);
+            copy.name = original.name + "(Clone)";
+            Wiring.Wire(copy);
+            copy.SetActive(activeWanted);
+            return copy;
+        }
+
+        static GameObject CopyTree(GameObject o, Dictionary<Object, Object> map, bool root)
+        {
+            var go = new GameObject(o.name);
+            go.SetActiveSilently(!root && o.activeSelf);
+            go.layer = o.layer; go.tag = o.tag;
+            map[o] = go;
+            if (o.transform is RectTransform) go.AddComponent(typeof(RectTransform));
+            var t = go.transform;
+            t.localPosition = o.transform.localPosition; t.localRotation = o.transform.localRotation; t.localScale = o.transform.localScale;
+            if (t is RectTransform rt && o.transform is RectTransform ort) rt.CopyRect(ort);
+            map[o.transform] = t;
+            foreach (var c in o.components)
+            {
+                if (c is Transform || c.destroyed) continue;
+                var cc = (Component)c.CloneShallow();
+                cc.gameObject = go;
+                go.components.Add(cc);
+                map[c] = cc;
+                PlayerLoop.ComponentAdded(cc);
+            }
+            foreach (var child in o.transform.children)
+            {
+                var cg = CopyTree(child.gameObject, map, false);
+                cg.transform.SetParentSilently(t);
+            }
+            return go;
+        }
+
+        static void Remap(Component c, Dictionary<Object, Object> map)
+        {
+            for (var type = c.GetType(); type != null && type != typeof(Component); type = type.BaseType)
+            {
+                foreach (var f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    var v = f.GetValue(c);
+                    if (v == null) continue;
+                    if (v is Object o) { if (map.TryGetValue(o, out var n)) f.SetValue(c, n); }
+                    else if (v is Events.UnityEventBase ev) f.SetValue(c, ev.CloneEvent());
+                    else if (v is Array arr && typeof(Object).IsAssignableFrom(arr.GetType().GetElementType()))
+                    {
+                        var na = (Array)arr.Clone();
+                        for (int i = 0; i < na.Length; i++) if (na.GetValue(i) is Object e && map.TryGetValue(e, out var n)) na.SetValue(n, i);
+                        f.SetValue(c, na);
+                    }
+                    else if (v is IList list && v.GetType().IsGenericType && typeof(Object).IsAssignableFrom(v.GetType().GetGenericArguments()[0]))
+                    {
+                        var nl = (IList)Activator.CreateInstance(v.GetType());
+                        foreach (var e in list) nl.Add(e is Object eo && map.TryGetValue(eo, out var n) ? n : e);
+                        f.SetValue(c, nl);
+                    }
+                }
+            }
+        }
+    }
+}
