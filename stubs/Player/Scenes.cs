@@ -24,6 +24,7 @@ namespace Player
                 case "Splash":
                     Root<ZMainSplashDialog>("SplashCanvas", splash => splash.rootObj = splash.gameObject);
                     Root<GameController>("GameController");
+                    Root<ProtocolController>("ProtocolController");
                     break;
                 case "Main":
                     Root<ZGameRuntime>("ZGameRuntime");

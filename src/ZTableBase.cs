@@ -1,0 +1,88 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+/// <summary>
+/// One row of a table, keyed by its id column.
+/// </summary>
+public abstract class ZTableRow<TKey>
+{
+	public abstract TKey Key { get; }
+
+	public abstract void Load(JSONObject obj);
+}
+
+/// <summary>
+/// Holds a table's rows in file order and in a map keyed by their id, as the generated tables do.
+/// </summary>
+[System.Serializable]
+public abstract class ZTableBase<TEntry, TKey> : ZTableInterface where TEntry : ZTableRow<TKey>, new()
+{
+	List<TEntry> _entries = new List<TEntry>();
+	Dictionary<TKey, TEntry> _entryByID = new Dictionary<TKey, TEntry>();
+
+	protected abstract string TableFile { get; }
+
+	public string GetInstanceFile()
+	{
+		return TableFile;
+	}
+
+	public List<TEntry> entries
+	{
+		get
+		{
+			return _entries;
+		}
+	}
+
+	/// <summary>
+	/// Returns null when no row has this id.
+	/// </summary>
+	public TEntry GetEntryByID(TKey id)
+	{
+		TEntry entry = null;
+		if (id != null && _entryByID.TryGetValue(id, out entry))
+		{
+			return entry;
+		}
+		return null;
+	}
+
+	/// <summary>
+	/// Clears the rows first; text that is not a JSON array throws, and a repeated id throws
+	/// after the rows before it are loaded.
+	/// </summary>
+	public void LoadTable(string content)
+	{
+		_entries.Clear();
+		_entryByID.Clear();
+		JSONObject json = LoadFromStr(content);
+		if (json != null)
+		{
+			if (json.type != JSONObject.Type.ARRAY)
+			{
+				throw ZTableException.ErrorReader("Invalid Input data error, not valid json array! type is {0}", json.type);
+			}
+			for (int i = 0; i < json.Count; ++i)
+			{
+				TEntry entry = new TEntry();
+				entry.Load(json[i]);
+				_entryByID.Add(entry.Key, entry);
+				_entries.Add(entry);
+			}
+		}
+	}
+
+	public JSONObject LoadFromStr(string jsonStr)
+	{
+		try
+		{
+			return JSONObject.Create(jsonStr, -2, false, false);
+		}
+		catch (System.Exception ex)
+		{
+			Debug.LogError(ex.Message);
+			return null;
+		}
+	}
+}
