@@ -271,6 +271,38 @@ public class ZTableIapStore : ZTableInterface
         {
             get { return _ProductIdentifierFacebook; }
         }
+
+        /// <summary>
+        /// The product id of the store this build sells through: the iOS id on an iPhone, the
+        /// Android id everywhere else.
+        /// </summary>
+        public string GetPlatformIdentifier()
+        {
+            if (UnityEngine.Application.platform == UnityEngine.RuntimePlatform.IPhonePlayer)
+            {
+                return ProductIdentifierIos;
+            }
+            return ProductIdentifierAndroid;
+        }
+
+        /// <summary>
+        /// Calls action once per booster column, in column order, with the booster id (the column
+        /// name, e.g. "pre_double_bomb") and the count the product gives, 0 included.
+        /// </summary>
+        public void ForAllBoosters(Action<string, int> action)
+        {
+            if (action == null)
+            {
+                return;
+            }
+            action(ZTableIapStore.KEY_PRE_DOUBLE_BOMB, _PreDoubleBomb);
+            action(ZTableIapStore.KEY_PRE_LINE_ERASE, _PreLineErase);
+            action(ZTableIapStore.KEY_PRE_COLOR_ERASE, _PreColorErase);
+            action(ZTableIapStore.KEY_IN_ONE_ERASE, _InOneErase);
+            action(ZTableIapStore.KEY_IN_LINE_ERASE, _InLineErase);
+            action(ZTableIapStore.KEY_IN_BOMB_SET, _InBombSet);
+            action(ZTableIapStore.KEY_IN_SHUFFLE, _InShuffle);
+        }
         		
         public void Load(JSONObject obj)
         {
@@ -555,6 +587,46 @@ public class ZTableIapStore : ZTableInterface
 			return value;
 		}
 		return null;
+	}
+
+	/// <summary>
+	/// The row whose product id is this store product id: the platform's own id first, then the
+	/// iOS, Android and Facebook ids of every row. Null when none has it.
+	/// </summary>
+	public Entry GetIapEntryByIdentifier(string identifier)
+	{
+		if (string.IsNullOrEmpty(identifier))
+		{
+			return null;
+		}
+		foreach (Entry entry in _entries)
+		{
+			if (entry.GetPlatformIdentifier() == identifier)
+			{
+				return entry;
+			}
+		}
+		foreach (Entry entry in _entries)
+		{
+			if (entry.ProductIdentifierIos == identifier || entry.ProductIdentifierAndroid == identifier || entry.ProductIdentifierFacebook == identifier)
+			{
+				return entry;
+			}
+		}
+		return null;
+	}
+
+	/// <summary>
+	/// The id of the row with this store product id, or 0 when no row has it.
+	/// </summary>
+	public int GetIapIdByIdentifier(string identifier)
+	{
+		Entry entry = GetIapEntryByIdentifier(identifier);
+		if (entry == null)
+		{
+			return 0;
+		}
+		return entry.Id;
 	}
 	
 	/// <summary>

@@ -259,3 +259,15 @@ namespace UnityEngine
         public System.Collections.IEnumerator GetEnumerator() { return states.GetEnumerator(); }
     }
 }
+
+namespace UnityEngine
+{
+    public class WWW
+    {
+        /// <summary>URL-encodes the text as Unity does: spaces become '+'.</summary>
+        public static string EscapeURL(string s)
+        {
+            return System.Net.WebUtility.UrlEncode(s);
+        }
+    }
+}
