@@ -262,12 +262,19 @@ namespace UnityEngine
 
 namespace UnityEngine
 {
-    public class WWW
+    public partial class WWW
     {
         /// <summary>URL-encodes the text as Unity does: spaces become '+'.</summary>
         public static string EscapeURL(string s)
         {
             return System.Net.WebUtility.UrlEncode(s);
         }
+    }
+}
+
+namespace UnityEngine.Video
+{
+    public class VideoClip : Object
+    {
     }
 }
