@@ -1,5 +1,3 @@
-using ZNet;
-using ZNet.CS;
 
 internal class GameHandler : INetworkStateHandler
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using PegasusShared;
 
 public class ZAccountLogic :ZLogicBase
 {

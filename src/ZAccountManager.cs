@@ -1,5 +1,4 @@
 using CoreModule.Frame;
-using MiniJSON;
 using System;
 using UnityEngine;
 using static ZUserVersionMap;

@@ -1,7 +1,7 @@
 using CoreModule.Frame;
 using UnityEngine;
 
-public class ZAniEventTrigger : Test.ZComponentBase
+public class ZAniEventTrigger : ZComponentBase
 {
     /// <summary>
     /// Called from animation events. The int parameter is forwarded as an AniEvent.

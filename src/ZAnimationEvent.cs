@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using CoreModule.Frame;
 using UnityEngine;
 
-public class ZAnimationEvent : Test.ZComponentBase
+public class ZAnimationEvent : ZComponentBase
 {
 	public List<Action> callbackList = new List<Action>();
 	

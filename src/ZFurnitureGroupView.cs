@@ -3,7 +3,6 @@ using UnityEngine;
 using UnityEngine.Video;
 using UnityEngine.UI;
 using LitJson;
-using Logic;
 
 /// <summary>
 /// Shows one furniture group slot in a room: the placed furniture prefab, an icon button when

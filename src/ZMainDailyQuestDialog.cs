@@ -4,7 +4,6 @@ using UnityEngine.UI;
 using System;
 using System.Collections.Generic;
 using SuperScrollView;
-using ZM2.Share;
 
 /// <summary>
 /// Daily quest dialog: sorted task list, daily activity bar with chests placed along it, weekly

@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using System;
 using System.Collections.Generic;
 using SuperScrollView;
-using AppHotUpdate;
 
 /// <summary>
 /// Friends panel: one ranked list of friends plus the player, with heart selection and room visits;

@@ -3,7 +3,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
 using SuperScrollView;
-using AppHotUpdate;
 
 public class ZMainGetCoinDialog : ZGameDialogBase
 {

@@ -5,7 +5,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
 using SuperScrollView;
-using AppHotUpdate;
 
 public class ZMainInboxDialog : ZGameDialogBase
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using ZAudioEnum;
 
 /* 
  * Description:		通用的按钮声音播放组件, 给按钮使用

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using ZTable;
 
 public class ZPopDialogLogic : ZLogicBase
 {

@@ -1,8 +1,6 @@
 using System;
 
-using TinyJson;
 using UnityEngine;
-using ZNet;
 
 using ZRuntime = Singleton<ZGameRuntime>;
 

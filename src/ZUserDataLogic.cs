@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using DG.Tweening;
-using Valsaro.Core;
 
 public class ZUserDataLogic : ZLogicBase
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using System.Runtime.Remoting.Messaging;
 
 namespace GameEvents {
 		/// <summary>

@@ -11,11 +11,11 @@ namespace GameEvents {
         /// <summary>
         /// Builds a new animation of type T on every call, so each event gets its own instance.
         /// </summary>
-        public static UserResSyncAnim Create<T>(ZUserData.ItemType type, bool notify) where T : ILabelUpdateAnim,new()
+        public static UserResSyncAnim Create<T>(ZUserData.ItemType type, bool needPlaySoundWhenUpdate) where T : ILabelUpdateAnim,new()
         {
             var evt             = UserResSyncAnim.Create();
             evt.type            = type;
-            evt.notify          = notify;
+            evt.notify          = needPlaySoundWhenUpdate;
             evt.animInfo        = new T();
             return evt;
         }

@@ -278,3 +278,19 @@ namespace UnityEngine.Video
     {
     }
 }
+
+namespace UnityEngine.Serialization
+{
+    [System.AttributeUsage(System.AttributeTargets.Field, AllowMultiple = true)]
+    public class FormerlySerializedAsAttribute : System.Attribute
+    {
+        public FormerlySerializedAsAttribute(string oldName) { }
+    }
+}
+
+namespace UnityEngine.Scripting
+{
+    public class PreserveAttribute : System.Attribute
+    {
+    }
+}
