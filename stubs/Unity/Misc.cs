@@ -294,3 +294,27 @@ namespace UnityEngine.Scripting
     {
     }
 }
+
+namespace UnityEngine
+{
+    public class AudioClip : Object
+    {
+        public float length { get; set; }
+    }
+
+    /// <summary>Plays nothing aloud: it holds its clip and reports playing until the clip's length has passed.</summary>
+    public class AudioSource : Behaviour
+    {
+        float endsAt;
+        bool paused;
+        public AudioClip clip { get; set; }
+        public float volume { get; set; } = 1f;
+        public bool loop { get; set; }
+        public bool mute { get; set; }
+        public bool isPlaying { get { return clip != null && !paused && (loop || Time.time < endsAt); } }
+        public void Play() { paused = false; endsAt = Time.time + (clip != null ? clip.length : 0f); }
+        public void Stop() { endsAt = Time.time; paused = false; loop = false; }
+        public void Pause() { paused = true; }
+        public void UnPause() { paused = false; }
+    }
+}

@@ -197,7 +197,8 @@ namespace UnityEngine
         {
             var dir = Path.GetDirectoryName(Path.Combine(root, path));
             var name = Path.GetFileName(path);
-            if (!Directory.Exists(dir)) return Placeholder(type, path);
+            var blank = Placeholder(type, path);
+            if (blank != null || !Directory.Exists(dir)) return blank;
             var files = Directory.GetFiles(dir, name + ".*").Where(f => !f.EndsWith(".meta")).ToArray();
             var prefab = files.FirstOrDefault(f => f.EndsWith(".prefab"));
             if ((type == typeof(GameObject) || type == typeof(Object)) && prefab != null && prefabReader != null)
@@ -206,7 +207,7 @@ namespace UnityEngine
                 return prefabReader(prefab).GetComponent(type);
             var text = files.FirstOrDefault(f => f.EndsWith(".json") || f.EndsWith(".txt") || f.EndsWith(".bytes") || f.EndsWith(".xml") || f.EndsWith(".csv"));
             if ((type == typeof(TextAsset) || type == typeof(Object)) && text != null) return TextAsset.FromBytes(File.ReadAllBytes(text));
-            return files.Length > 0 ? Placeholder(type, path) : null;
+            return null;
         }
 
         /// <summary>Art is a blank placeholder object of the asked type.</summary>
