@@ -5,14 +5,8 @@ namespace UnityEngine
     public enum Space { World = 0, Self = 1 }
 
     /// <summary>Holds the group's alpha, which DOFade tweens.</summary>
-    public class CanvasGroup : Behaviour
+    public partial class CanvasGroup : Behaviour
     {
         public float alpha { get; set; } = 1f;
-    }
-
-    /// <summary>Holds the sprite's tint colour, which DOColor tweens.</summary>
-    public class SpriteRenderer : Component
-    {
-        public Color color { get; set; } = Color.white;
     }
 }

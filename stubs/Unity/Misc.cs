@@ -128,8 +128,15 @@ namespace UnityEngine
     {
         public Rect rect { get; set; } = new Rect(0, 0, 100, 100);
         public Texture2D texture { get; set; }
-        public Bounds bounds { get { return new Bounds(Vector3.zero, new Vector3(rect.width / 100f, rect.height / 100f, 0)); } }
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return new Sprite { texture = texture, rect = rect }; }
+        /// <summary>The pivot in pixels from the rect's bottom-left corner.</summary>
+        public Vector2 pivot { get; set; } = new Vector2(50, 50);
+        public float pixelsPerUnit { get; set; } = 100f;
+        public Bounds bounds { get { return new Bounds(Vector3.zero, new Vector3(rect.width / pixelsPerUnit, rect.height / pixelsPerUnit, 0)); } }
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return Create(texture, rect, pivot, 100f); }
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit)
+        {
+            return new Sprite { texture = texture, rect = rect, pivot = new Vector2(pivot.x * rect.width, pivot.y * rect.height), pixelsPerUnit = pixelsPerUnit };
+        }
     }
 
     public class Texture : Object
@@ -148,6 +155,14 @@ namespace UnityEngine
         public bool LoadImage(byte[] data) { return data != null; }
         public void Apply() { }
         public void ReadPixels(Rect source, int destX, int destY) { }
+        Color[] pixels;
+        public void SetPixel(int x, int y, Color color)
+        {
+            if (x < 0 || y < 0 || x >= width || y >= height) return;
+            if (pixels == null) pixels = new Color[width * height];
+            pixels[y * width + x] = color;
+        }
+        public Color GetPixel(int x, int y) { return pixels == null || x < 0 || y < 0 || x >= width || y >= height ? new Color(0, 0, 0, 0) : pixels[y * width + x]; }
     }
 
     public enum TextureFormat { RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
@@ -171,7 +186,11 @@ namespace UnityEngine
         public void SetColor(string name, Color value) { }
     }
     public class Shader : Object { public static Shader Find(string name) { return new Shader { name = name }; } }
-    public class Font : Object { }
+    public class Font : Object
+    {
+        public static Font CreateDynamicFontFromOSFont(string fontname, int size) { return new Font { name = fontname }; }
+        public static Font CreateDynamicFontFromOSFont(string[] fontnames, int size) { return new Font { name = fontnames != null && fontnames.Length > 0 ? fontnames[0] : "Font" }; }
+    }
 }
 
 namespace UnityEngine.Events
