@@ -104,9 +104,11 @@ namespace UnityEngine
         public Transform transform { get { return (Transform)components[0]; } }
         public GameObject gameObject { get { return this; } }
         public bool activeSelf { get { return _activeSelf; } }
+        /// <summary>Part of an asset (a prefab read from a file): in no scene, never active in a hierarchy.</summary>
+        internal bool isAsset;
         public bool activeInHierarchy
         {
-            get { return !destroyed && _activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
+            get { return !destroyed && !isAsset && _activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
         }
         public int layer { get; set; }
         public string tag { get; set; } = "Untagged";

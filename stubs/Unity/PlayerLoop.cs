@@ -23,7 +23,7 @@ namespace UnityEngine
         }
 
         internal static void Register(GameObject go) { objects.Add(go); }
-        internal static IEnumerable<GameObject> AllObjects() { return objects.Where(o => !o.destroyed).ToList(); }
+        internal static IEnumerable<GameObject> AllObjects() { return objects.Where(o => !o.destroyed && !o.isAsset).ToList(); }
         public static IEnumerable<GameObject> Roots() { return AllObjects().Where(o => o.transform.parent == null); }
 
         /// <summary>Forgets every object, as a fresh start of the player does.</summary>
