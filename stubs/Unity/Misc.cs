@@ -298,22 +298,6 @@ namespace UnityEngine.Video
     }
 }
 
-namespace UnityEngine.Serialization
-{
-    [System.AttributeUsage(System.AttributeTargets.Field, AllowMultiple = true)]
-    public class FormerlySerializedAsAttribute : System.Attribute
-    {
-        public FormerlySerializedAsAttribute(string oldName) { }
-    }
-}
-
-namespace UnityEngine.Scripting
-{
-    public class PreserveAttribute : System.Attribute
-    {
-    }
-}
-
 namespace UnityEngine
 {
     public class AudioClip : Object
