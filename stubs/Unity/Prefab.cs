@@ -124,14 +124,44 @@ namespace UnityEngine
         public static Type FindType(string name)
         {
             if (types.TryGetValue(name, out var hit)) return hit;
+            var found = Search(name);
+            if (found == null && LoadReferencedAssemblies()) found = Search(name);
+            if (found != null) types[name] = found;
+            return found;
+        }
+
+        static Type Search(string name)
+        {
             var all = AppDomain.CurrentDomain.GetAssemblies().Where(a => !a.IsDynamic).SelectMany(Types)
                 .Where(t => typeof(Component).IsAssignableFrom(t) && !t.IsAbstract && !t.IsGenericTypeDefinition).ToList();
-            var found = all.FirstOrDefault(t => t.FullName == name)
+            return all.FirstOrDefault(t => t.FullName == name)
                 ?? all.Where(t => t.Name == name)
                       .OrderBy(t => t.Namespace == null ? 0 : t.Namespace.StartsWith("UnityEngine") ? 1 : 2)
                       .FirstOrDefault();
-            if (found != null) types[name] = found;
-            return found;
+        }
+
+        /// <summary>
+        /// Loads what the loaded assemblies built on the engine reference and is not loaded yet (.NET
+        /// loads an assembly, such as a stand-in project's, only once code first uses it); true if any.
+        /// </summary>
+        static bool LoadReferencedAssemblies()
+        {
+            string engine = typeof(Object).Assembly.GetName().Name;
+            var loaded = new HashSet<string>(AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetName().Name));
+            var queue = new Queue<Assembly>(AppDomain.CurrentDomain.GetAssemblies().Where(a => !a.IsDynamic));
+            bool any = false;
+            while (queue.Count > 0)
+            {
+                var refs = queue.Dequeue().GetReferencedAssemblies();
+                if (!refs.Any(r => r.Name == engine)) continue;
+                foreach (var r in refs)
+                {
+                    if (!loaded.Add(r.Name)) continue;
+                    try { queue.Enqueue(Assembly.Load(r)); any = true; }
+                    catch (Exception e) when (e is IOException || e is BadImageFormatException) { }
+                }
+            }
+            return any;
         }
 
         static IEnumerable<Type> Types(Assembly a)
