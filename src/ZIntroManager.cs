@@ -35,10 +35,27 @@ public class ZIntroManager : Singleton<ZIntroManager>
     };
 
     private Group? _runningGroup;
+    private string _runningStep = string.Empty;
+    private bool _maskActive;
 
     public bool IsIntroRunning
     {
         get { return _runningGroup.HasValue; }
+    }
+
+    public bool IsIntroMaskActive
+    {
+        get { return _maskActive; }
+    }
+
+    public string RunningGroupName
+    {
+        get { return _runningGroup.HasValue ? _runningGroup.Value.ToString() : string.Empty; }
+    }
+
+    public string RunningStepName
+    {
+        get { return _runningStep; }
     }
 
     public bool IsGroupNormalGroup(Group group)

@@ -35,6 +35,14 @@ public class ZResourceManager : Singleton<ZResourceManager>
             return _bundles;
         }
     }
+    /// <summary>
+    /// A GameObject is instantiated, since its callers place it in the scene; other assets are not.
+    /// </summary>
+    public T CreateSync<T>(string pathName) where T : Object
+    {
+        return CreateSync<T>(pathName, typeof(T) == typeof(GameObject));
+    }
+
     public T CreateSync<T>(string pathName, bool needInstantiate) where T : Object
     {
         if (string.IsNullOrEmpty(pathName))
