@@ -155,14 +155,7 @@ namespace UnityEngine
         public bool LoadImage(byte[] data) { return data != null; }
         public void Apply() { }
         public void ReadPixels(Rect source, int destX, int destY) { }
-        Color[] pixels;
-        public void SetPixel(int x, int y, Color color)
-        {
-            if (x < 0 || y < 0 || x >= width || y >= height) return;
-            if (pixels == null) pixels = new Color[width * height];
-            pixels[y * width + x] = color;
-        }
-        public Color GetPixel(int x, int y) { return pixels == null || x < 0 || y < 0 || x >= width || y >= height ? new Color(0, 0, 0, 0) : pixels[y * width + x]; }
+        public void SetPixel(int x, int y, Color color) { }
     }
 
     public enum TextureFormat { RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
@@ -189,7 +182,6 @@ namespace UnityEngine
     public class Font : Object
     {
         public static Font CreateDynamicFontFromOSFont(string fontname, int size) { return new Font { name = fontname }; }
-        public static Font CreateDynamicFontFromOSFont(string[] fontnames, int size) { return new Font { name = fontnames != null && fontnames.Length > 0 ? fontnames[0] : "Font" }; }
     }
 }
 

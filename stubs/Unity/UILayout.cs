@@ -1,9 +1,9 @@
-// Stand-in for UnityEngine.UI's auto layout: layout groups, ContentSizeFitter, LayoutElement,
-// LayoutUtility and LayoutRebuilder. A rebuild does the plain arithmetic of Unity's layout: each
-// active child's preferred size (a LayoutElement's, a Text's estimate, a nested group's, or its
-// own size when the group does not control it), stacked with padding and spacing, aligned by
-// childAlignment, and fitted sizes set by ContentSizeFitter. A rebuild runs when asked for
-// (ForceRebuildLayoutImmediate, MarkLayoutForRebuild, SetLayoutHorizontal/Vertical), not by itself.
+// Stand-in for UnityEngine.UI's auto layout: layout groups, ContentSizeFitter, LayoutElement and
+// LayoutRebuilder. A rebuild does the plain arithmetic of Unity's layout: each active child's
+// preferred size (a LayoutElement's, a Text's estimate, a nested group's, or its own size when the
+// group does not control it), stacked with padding and spacing, aligned by childAlignment, spare
+// room shared by the flexible children, and sizes fitted by ContentSizeFitter. A rebuild runs when
+// the game asks for one (ForceRebuildLayoutImmediate, MarkLayoutForRebuild), not by itself.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -11,7 +11,6 @@ using UnityEngine.EventSystems;
 
 namespace UnityEngine
 {
-    [Serializable]
     public class RectOffset
     {
         public RectOffset() { }
@@ -22,33 +21,25 @@ namespace UnityEngine
         public int bottom { get; set; }
         public int horizontal { get { return left + right; } }
         public int vertical { get { return top + bottom; } }
-        public Rect Add(Rect rect) { return new Rect(rect.x - left, rect.y - top, rect.width + horizontal, rect.height + vertical); }
-        public Rect Remove(Rect rect) { return new Rect(rect.x + left, rect.y + top, rect.width - horizontal, rect.height - vertical); }
-        public override string ToString() { return string.Format("RectOffset (l:{0} r:{1} t:{2} b:{3})", left, right, top, bottom); }
     }
 }
 
 namespace UnityEngine.UI
 {
-    public interface ILayoutController { void SetLayoutHorizontal(); void SetLayoutVertical(); }
-    public interface ILayoutGroup : ILayoutController { }
-    public interface ILayoutSelfController : ILayoutController { }
-    public interface ILayoutIgnorer { bool ignoreLayout { get; } }
-
-    public class LayoutElement : UIBehaviour, ILayoutIgnorer
+    /// <summary>Sizes for the layout; -1 leaves one unset.</summary>
+    public class LayoutElement : UIBehaviour
     {
-        public virtual bool ignoreLayout { get; set; }
-        public virtual float minWidth { get; set; } = -1;
-        public virtual float minHeight { get; set; } = -1;
-        public virtual float preferredWidth { get; set; } = -1;
-        public virtual float preferredHeight { get; set; } = -1;
-        public virtual float flexibleWidth { get; set; } = -1;
-        public virtual float flexibleHeight { get; set; } = -1;
-        public virtual int layoutPriority { get; set; } = 1;
+        public bool ignoreLayout { get; set; }
+        public float minWidth { get; set; } = -1;
+        public float minHeight { get; set; } = -1;
+        public float preferredWidth { get; set; } = -1;
+        public float preferredHeight { get; set; } = -1;
+        public float flexibleWidth { get; set; } = -1;
+        public float flexibleHeight { get; set; } = -1;
     }
 
     [RequireComponent(typeof(RectTransform))]
-    public abstract class LayoutGroup : UIBehaviour, ILayoutGroup
+    public abstract class LayoutGroup : UIBehaviour
     {
         RectOffset _padding = new RectOffset();
         public RectOffset padding { get { return _padding; } set { _padding = value ?? new RectOffset(); } }
@@ -63,54 +54,42 @@ namespace UnityEngine.UI
         }
 
         /// <summary>The active children that take part in the layout.</summary>
-        protected List<RectTransform> rectChildren
+        internal List<RectTransform> Children()
         {
-            get
+            var list = new List<RectTransform>();
+            foreach (Transform t in transform)
             {
-                var list = new List<RectTransform>();
-                foreach (Transform t in transform)
-                {
-                    if (!(t is RectTransform rt) || !t.gameObject.activeInHierarchy) continue;
-                    var ig = t.GetComponents<Component>().OfType<ILayoutIgnorer>().FirstOrDefault(i => !(i is Behaviour b) || b.isActiveAndEnabled);
-                    if (ig != null && ig.ignoreLayout) continue;
-                    list.Add(rt);
-                }
-                return list;
+                if (!(t is RectTransform rt) || !t.gameObject.activeInHierarchy) continue;
+                var e = t.GetComponent<LayoutElement>();
+                if (e != null && e.isActiveAndEnabled && e.ignoreLayout) continue;
+                list.Add(rt);
             }
+            return list;
         }
 
+        internal float Pad(int axis) { return axis == 0 ? padding.horizontal : padding.vertical; }
         internal abstract float Preferred(int axis);
         internal virtual float Min(int axis) { return Preferred(axis); }
         internal abstract void Arrange(int axis);
 
-        public virtual float preferredWidth { get { return Preferred(0); } }
-        public virtual float preferredHeight { get { return Preferred(1); } }
-        public virtual float minWidth { get { return Min(0); } }
-        public virtual float minHeight { get { return Min(1); } }
-        public virtual void CalculateLayoutInputHorizontal() { }
-        public virtual void CalculateLayoutInputVertical() { }
-        public virtual void SetLayoutHorizontal() { Arrange(0); }
-        public virtual void SetLayoutVertical() { Arrange(1); }
-
-        // The fraction of spare space that goes before the children on an axis: 0, 0.5 or 1.
-        protected float GetAlignmentOnAxis(int axis)
+        // The share of spare room that goes before the children on an axis: 0, 0.5 or 1.
+        internal float Alignment(int axis)
         {
             int a = (int)childAlignment;
             return axis == 0 ? (a % 3) * 0.5f : (a / 3) * 0.5f;
         }
 
-        /// <summary>Places a child with its top-left corner pos from the parent's top-left, on one axis.</summary>
-        protected void SetChildAlongAxis(RectTransform rect, int axis, float pos, float size)
+        /// <summary>Places a child pos from the parent's top-left corner on one axis, with that size.</summary>
+        internal void Place(RectTransform child, int axis, float pos, float size)
         {
             var parent = rectTransform.rect;
-            var sd = rect.sizeDelta; sd[axis] = size; rect.sizeDelta = sd;
-            var lp = rect.localPosition;
-            float scale = rect.localScale[axis];
-            if (axis == 0) lp.x = parent.xMin + pos + size * rect.pivot.x * scale;
-            else lp.y = parent.yMax - pos - size * (1f - rect.pivot.y) * scale;
-            rect.localPosition = lp;
+            var sd = child.sizeDelta; sd[axis] = size; child.sizeDelta = sd;
+            var lp = child.localPosition;
+            float scale = child.localScale[axis];
+            if (axis == 0) lp.x = parent.xMin + pos + size * child.pivot.x * scale;
+            else lp.y = parent.yMax - pos - size * (1f - child.pivot.y) * scale;
+            child.localPosition = lp;
         }
-        protected void SetChildAlongAxis(RectTransform rect, int axis, float pos) { SetChildAlongAxis(rect, axis, pos, rect.sizeDelta[axis]); }
     }
 
     public abstract class HorizontalOrVerticalLayoutGroup : LayoutGroup
@@ -120,16 +99,11 @@ namespace UnityEngine.UI
         public bool childForceExpandHeight { get; set; } = true;
         public bool childControlWidth { get; set; } = true;
         public bool childControlHeight { get; set; } = true;
-        public bool childScaleWidth { get; set; }
-        public bool childScaleHeight { get; set; }
-        public bool reverseArrangement { get; set; }
-        internal abstract bool IsVertical { get; }
+        internal abstract int MainAxis { get; }
 
         bool Control(int axis) { return axis == 0 ? childControlWidth : childControlHeight; }
-        bool Expand(int axis) { return axis == 0 ? childForceExpandWidth : childForceExpandHeight; }
-        bool UseScale(int axis) { return axis == 0 ? childScaleWidth : childScaleHeight; }
 
-        void ChildSizes(RectTransform child, int axis, out float min, out float preferred, out float flexible)
+        void Sizes(RectTransform child, int axis, out float min, out float preferred, out float flexible)
         {
             if (!Control(axis)) { min = preferred = child.sizeDelta[axis]; flexible = 0; }
             else
@@ -138,80 +112,63 @@ namespace UnityEngine.UI
                 preferred = LayoutUtility.GetPreferredSize(child, axis);
                 flexible = LayoutUtility.GetFlexibleSize(child, axis);
             }
-            if (Expand(axis)) flexible = Math.Max(flexible, 1);
+            if (axis == 0 ? childForceExpandWidth : childForceExpandHeight) flexible = Math.Max(flexible, 1);
         }
-
-        float Scale(RectTransform child, int axis) { return UseScale(axis) ? child.localScale[axis] : 1f; }
-        float Pad(int axis) { return axis == 0 ? padding.horizontal : padding.vertical; }
 
         internal override float Preferred(int axis) { return Total(axis, false); }
         internal override float Min(int axis) { return Total(axis, true); }
 
         float Total(int axis, bool min)
         {
-            var children = rectChildren;
-            bool along = (axis == 1) == IsVertical;
+            var children = Children();
             float total = 0;
             for (int i = 0; i < children.Count; i++)
             {
-                ChildSizes(children[i], axis, out float mn, out float pr, out float _);
-                float s = (min ? mn : Math.Max(mn, pr)) * Scale(children[i], axis);
-                if (along) total += s + (i > 0 ? spacing : 0); else total = Math.Max(total, s);
+                Sizes(children[i], axis, out float mn, out float pr, out float _);
+                float s = (min ? mn : Math.Max(mn, pr)) * children[i].localScale[axis];
+                if (axis == MainAxis) total += s + (i > 0 ? spacing : 0); else total = Math.Max(total, s);
             }
             return total + Pad(axis);
         }
 
         internal override void Arrange(int axis)
         {
-            var children = rectChildren;
-            if (reverseArrangement) children.Reverse();
-            float size = rectTransform.rect.size[axis];
-            bool along = (axis == 1) == IsVertical;
+            var children = Children();
+            float inner = rectTransform.rect.size[axis] - Pad(axis);
             float start = axis == 0 ? padding.left : padding.top;
-            float inner = size - Pad(axis);
-            float align = GetAlignmentOnAxis(axis);
-            if (!along)
+            if (axis != MainAxis)
             {
                 foreach (var child in children)
                 {
-                    ChildSizes(child, axis, out float mn, out float pr, out float fl);
-                    float sc = Scale(child, axis);
-                    float req = Control(axis) ? Mathf.Clamp(inner, mn, fl > 0 ? inner : pr) : child.sizeDelta[axis];
-                    float pos = start + (inner - req * sc) * align;
-                    if (Control(axis)) SetChildAlongAxis(child, axis, pos, req); else SetChildAlongAxis(child, axis, pos);
+                    Sizes(child, axis, out float mn, out float pr, out float fl);
+                    float size = Control(axis) ? Mathf.Clamp(inner, mn, fl > 0 ? inner : pr) : child.sizeDelta[axis];
+                    Place(child, axis, start + (inner - size * child.localScale[axis]) * Alignment(axis), size);
                 }
                 return;
             }
-            float totalMin = Total(axis, true) - Pad(axis), totalPref = Total(axis, false) - Pad(axis);
-            float totalFlex = 0;
-            foreach (var child in children) { ChildSizes(child, axis, out float _, out float _, out float f); totalFlex += f; }
-            float posAlong = start;
-            if (totalFlex == 0 && totalPref < inner) posAlong += (inner - totalPref) * align;
+            float totalMin = Total(axis, true) - Pad(axis), totalPref = Total(axis, false) - Pad(axis), totalFlex = 0;
+            foreach (var child in children) { Sizes(child, axis, out float _, out float _, out float f); totalFlex += f; }
+            float pos = start;
+            if (totalFlex == 0 && totalPref < inner) pos += (inner - totalPref) * Alignment(axis);
             float minToPref = totalPref > totalMin ? Mathf.Clamp01((inner - totalMin) / (totalPref - totalMin)) : 0;
             float extra = inner > totalPref && totalFlex > 0 ? (inner - totalPref) / totalFlex : 0;
             foreach (var child in children)
             {
-                ChildSizes(child, axis, out float mn, out float pr, out float fl);
-                float sc = Scale(child, axis);
-                float s = Mathf.Lerp(mn, pr, minToPref) + fl * extra;
-                if (Control(axis)) SetChildAlongAxis(child, axis, posAlong, s);
-                else { s = child.sizeDelta[axis]; SetChildAlongAxis(child, axis, posAlong); }
-                posAlong += s * sc + spacing;
+                Sizes(child, axis, out float mn, out float pr, out float fl);
+                float size = Control(axis) ? Mathf.Lerp(mn, pr, minToPref) + fl * extra : child.sizeDelta[axis];
+                Place(child, axis, pos, size);
+                pos += size * child.localScale[axis] + spacing;
             }
         }
     }
 
-    public class HorizontalLayoutGroup : HorizontalOrVerticalLayoutGroup { internal override bool IsVertical { get { return false; } } }
-    public class VerticalLayoutGroup : HorizontalOrVerticalLayoutGroup { internal override bool IsVertical { get { return true; } } }
+    public class HorizontalLayoutGroup : HorizontalOrVerticalLayoutGroup { internal override int MainAxis { get { return 0; } } }
+    public class VerticalLayoutGroup : HorizontalOrVerticalLayoutGroup { internal override int MainAxis { get { return 1; } } }
 
+    /// <summary>Cells of cellSize, filled row by row from the upper left.</summary>
     public class GridLayoutGroup : LayoutGroup
     {
-        public enum Corner { UpperLeft = 0, UpperRight = 1, LowerLeft = 2, LowerRight = 3 }
-        public enum Axis { Horizontal = 0, Vertical = 1 }
         public enum Constraint { Flexible = 0, FixedColumnCount = 1, FixedRowCount = 2 }
-
-        public Corner startCorner { get; set; }
-        public Axis startAxis { get; set; }
         public Vector2 cellSize { get; set; } = new Vector2(100, 100);
         public Vector2 spacing { get; set; }
         public Constraint constraint { get; set; }
@@ -222,54 +179,38 @@ namespace UnityEngine.UI
         {
             if (constraint == Constraint.FixedColumnCount) return _count;
             if (constraint == Constraint.FixedRowCount) return Math.Max(1, (n + _count - 1) / _count);
-            float width = rectTransform.rect.width;
-            return Math.Max(1, Mathf.FloorToInt((width - padding.horizontal + spacing.x + 0.001f) / (cellSize.x + spacing.x)));
+            return Math.Max(1, Mathf.FloorToInt((rectTransform.rect.width - padding.horizontal + spacing.x + 0.001f) / (cellSize.x + spacing.x)));
         }
 
         internal override float Preferred(int axis)
         {
-            int n = rectChildren.Count;
-            int cols = axis == 0 && constraint == Constraint.Flexible ? Mathf.CeilToInt((float)Math.Sqrt(n)) : Columns(n);
-            int rows = n == 0 ? 0 : (n + cols - 1) / cols;
-            int count = axis == 0 ? Math.Min(cols, Math.Max(n, 1)) : rows;
-            if (axis == 0 && constraint == Constraint.FixedColumnCount) count = cols;
-            if (axis == 1 && constraint == Constraint.FixedRowCount) count = _count;
-            return (axis == 0 ? padding.horizontal : padding.vertical) + count * (cellSize[axis] + spacing[axis]) - (count > 0 ? spacing[axis] : 0);
+            int n = Children().Count;
+            int cols = Math.Max(1, axis == 0 && constraint == Constraint.Flexible ? Mathf.CeilToInt((float)Math.Sqrt(n)) : Columns(n));
+            int count = axis == 0 ? (constraint == Constraint.FixedColumnCount ? cols : Math.Min(cols, n)) : (n + cols - 1) / cols;
+            return Pad(axis) + count * (cellSize[axis] + spacing[axis]) - (count > 0 ? spacing[axis] : 0);
         }
-        internal override float Min(int axis) { return axis == 0 ? padding.horizontal + cellSize.x : Preferred(1); }
 
         internal override void Arrange(int axis)
         {
-            var children = rectChildren;
+            var children = Children();
             int n = children.Count;
             if (n == 0) return;
-            int cols = Columns(n), rows = (n + cols - 1) / cols;
-            if (constraint == Constraint.FixedRowCount) rows = _count;
-            int along = startAxis == Axis.Horizontal ? cols : rows;
-            int count = axis == 0 ? Math.Min(cols, n) : Math.Min(rows, (n + cols - 1) / cols);
+            int cols = Columns(n);
+            int count = axis == 0 ? Math.Min(cols, n) : (n + cols - 1) / cols;
             float required = count * cellSize[axis] + (count - 1) * spacing[axis];
-            float inner = rectTransform.rect.size[axis] - (axis == 0 ? padding.horizontal : padding.vertical);
-            float start = (axis == 0 ? padding.left : padding.top) + (inner - required) * GetAlignmentOnAxis(axis);
-            bool flip = axis == 0 ? ((int)startCorner % 2 == 1) : ((int)startCorner / 2 == 1);
+            float start = (axis == 0 ? padding.left : padding.top) + (rectTransform.rect.size[axis] - Pad(axis) - required) * Alignment(axis);
             for (int i = 0; i < n; i++)
-            {
-                int a = i % along, b = i / along;
-                int col = startAxis == Axis.Horizontal ? a : b, row = startAxis == Axis.Horizontal ? b : a;
-                int idx = axis == 0 ? col : row;
-                if (flip) idx = count - 1 - idx;
-                SetChildAlongAxis(children[i], axis, start + idx * (cellSize[axis] + spacing[axis]), cellSize[axis]);
-            }
+                Place(children[i], axis, start + (axis == 0 ? i % cols : i / cols) * (cellSize[axis] + spacing[axis]), cellSize[axis]);
         }
     }
 
     [RequireComponent(typeof(RectTransform))]
-    public class ContentSizeFitter : UIBehaviour, ILayoutSelfController
+    public class ContentSizeFitter : UIBehaviour
     {
         public enum FitMode { Unconstrained, MinSize, PreferredSize }
         public FitMode horizontalFit { get; set; }
         public FitMode verticalFit { get; set; }
-        public virtual void SetLayoutHorizontal() { Fit(0); }
-        public virtual void SetLayoutVertical() { Fit(1); }
+
         internal void Fit(int axis)
         {
             var mode = axis == 0 ? horizontalFit : verticalFit;
@@ -282,14 +223,10 @@ namespace UnityEngine.UI
     }
 
     /// <summary>The layout sizes of a rect, as the layout groups read them.</summary>
-    public static class LayoutUtility
+    static class LayoutUtility
     {
-        static LayoutElement Element(RectTransform rect)
-        {
-            return rect.GetComponents<LayoutElement>().Where(e => e.isActiveAndEnabled).OrderByDescending(e => e.layoutPriority).FirstOrDefault();
-        }
+        static LayoutElement Element(RectTransform rect) { return rect.GetComponents<LayoutElement>().FirstOrDefault(e => e.isActiveAndEnabled); }
         static LayoutGroup Group(RectTransform rect) { return rect.GetComponents<LayoutGroup>().FirstOrDefault(g => g.isActiveAndEnabled); }
-        static Text Label(RectTransform rect) { return rect.GetComponents<Text>().FirstOrDefault(g => g.isActiveAndEnabled); }
 
         public static float GetMinSize(RectTransform rect, int axis)
         {
@@ -301,13 +238,13 @@ namespace UnityEngine.UI
         }
         public static float GetPreferredSize(RectTransform rect, int axis)
         {
+            float min = GetMinSize(rect, axis);
             var e = Element(rect);
             float v = e == null ? -1 : (axis == 0 ? e.preferredWidth : e.preferredHeight);
-            float min = GetMinSize(rect, axis);
             if (v >= 0) return Math.Max(v, min);
             var g = Group(rect);
             if (g != null) return Math.Max(g.Preferred(axis), min);
-            var t = Label(rect);
+            var t = rect.GetComponents<Text>().FirstOrDefault(x => x.isActiveAndEnabled);
             if (t != null) return Math.Max(axis == 0 ? t.preferredWidth : t.preferredHeight, min);
             return min;
         }
@@ -317,17 +254,11 @@ namespace UnityEngine.UI
             float v = e == null ? -1 : (axis == 0 ? e.flexibleWidth : e.flexibleHeight);
             return v >= 0 ? v : 0f;
         }
-        public static float GetMinWidth(RectTransform rect) { return GetMinSize(rect, 0); }
-        public static float GetMinHeight(RectTransform rect) { return GetMinSize(rect, 1); }
-        public static float GetPreferredWidth(RectTransform rect) { return GetPreferredSize(rect, 0); }
-        public static float GetPreferredHeight(RectTransform rect) { return GetPreferredSize(rect, 1); }
-        public static float GetFlexibleWidth(RectTransform rect) { return GetFlexibleSize(rect, 0); }
-        public static float GetFlexibleHeight(RectTransform rect) { return GetFlexibleSize(rect, 1); }
     }
 
     public static class LayoutRebuilder
     {
-        /// <summary>Lays out the rect and everything under it now: fitters first, then groups, top down.</summary>
+        /// <summary>Lays out the rect and everything under it now, top down: fitters, then groups; widths, then heights.</summary>
         public static void ForceRebuildLayoutImmediate(RectTransform layoutRoot)
         {
             if (layoutRoot == null) return;
@@ -342,7 +273,7 @@ namespace UnityEngine.UI
             foreach (Transform child in rect) if (child is RectTransform rt) Rebuild(rt, axis);
         }
 
-        /// <summary>Rebuilds the layout that rect belongs to: from the topmost parent in an unbroken chain of layout groups.</summary>
+        /// <summary>Rebuilds, now, the layout rect belongs to: from the topmost parent in an unbroken chain of layout groups.</summary>
         public static void MarkLayoutForRebuild(RectTransform rect)
         {
             if (rect == null) return;
