@@ -65,7 +65,8 @@ namespace UnityEngine
         public static GameObject Read(string path)
         {
             try { return Parse(File.ReadAllText(path), Path.GetFileNameWithoutExtension(path)); }
-            catch (Exception e) when (e is JsonException || e is IOException || e is FormatException || e is InvalidOperationException)
+            catch (Exception e) when (e is JsonException || e is IOException || e is FormatException || e is InvalidOperationException
+                || e is KeyNotFoundException || e is ArgumentException || e is OverflowException)
             {
                 Debug.LogError("Prefab " + path + " can't be read: " + e.Message);
                 return null;
@@ -98,7 +99,9 @@ namespace UnityEngine
             {
                 foreach (var entry in comps.EnumerateArray())
                 {
-                    string typeName = entry.ValueKind == JsonValueKind.String ? entry.GetString() : entry.GetProperty("type").GetString();
+                    string typeName = entry.ValueKind == JsonValueKind.String ? entry.GetString()
+                        : entry.ValueKind == JsonValueKind.Object && entry.TryGetProperty("type", out var tn) ? tn.GetString() : null;
+                    if (typeName == null) throw new FormatException("a component of " + name + " names no type");
                     var type = FindType(typeName);
                     if (type == null) { Debug.LogWarning("Prefab " + file + ": no component type " + typeName + " (on " + name + ")"); continue; }
                     // An engine component already there (one a RequireComponent brought) is not added twice.
