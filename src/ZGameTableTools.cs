@@ -365,7 +365,7 @@ public static class ZGameTableTools
         return (!string.IsNullOrEmpty(story.PreStoryId))
             && !userData.IsStoryPassed(storyId)
             && userData.IsStoryPassed(story.PreStoryId)
-            && (story.Trigger == (int)ZStoryTrigger.FURNITURE_ACTION);
+            && (story.Trigger == (int)ZStoryTriggerType.FirstFurnitureSetInFurnitureGroup);
     }
 
     public static ZTableFurnitureGroup.Entry FindGroupForFurniture(int furnitureId)
