@@ -21,13 +21,13 @@ namespace TaldaVel
                 elementCost[i] = 0;
             }
      
-            elementCost[(int)ZRuleConstDefines.ZElementType.HORIZONTAL_ARROW] = 10;
+            elementCost[(int)ZElementName.LINE_H] = 10;
 
-            elementCost[(int)ZRuleConstDefines.ZElementType.DIAGONAL_ARROW] = 5;
+            elementCost[(int)ZElementName.BOMB] = 5;
 
-            elementCost[(int)ZRuleConstDefines.ZElementType.VERTICAL_ARROW] = 5;
+            elementCost[(int)ZElementName.LINE_V] = 5;
 
-            elementCost[(int)ZRuleConstDefines.ZElementType.MISSILE] = 4;
+            elementCost[(int)ZElementName.SQUARE_ERASE] = 4;
         }
 
         /// <summary>

@@ -16,15 +16,15 @@ namespace TaldaVel
             // Rebuilt by every constructor call because the table is static; all instances share
             // the one copy.
             patternScore = new int[9];
-            patternScore [(int)ZMergePattern.FLY] = 0;
-            patternScore [(int)ZMergePattern.SLINE] = 6;
-            patternScore [(int)ZMergePattern.CROSS] = 4;
-            patternScore [(int)ZMergePattern.BOMB] = 4;
-            patternScore [(int)ZMergePattern.CYLINDER] = 4;
-            patternScore [(int)ZMergePattern.BIRD_S] = 2;
-            patternScore [(int)ZMergePattern.BIRD_B] = 2;
-            patternScore [(int)ZMergePattern.LIGHTNING] = 2;
-            patternScore [(int)ZMergePattern.ROCKET] = 0;
+            patternScore [(int)PatternName.THREE] = 0;
+            patternScore [(int)PatternName.FIVE_ONE_LINE] = 6;
+            patternScore [(int)PatternName.CROSS_STYLE] = 4;
+            patternScore [(int)PatternName.T_STYLE] = 4;
+            patternScore [(int)PatternName.L_STYLE] = 4;
+            patternScore [(int)PatternName.FOUR_ONE_LINE_H] = 2;
+            patternScore [(int)PatternName.FOUR_ONE_LINE_V] = 2;
+            patternScore [(int)PatternName.SQUARE] = 2;
+            patternScore [(int)PatternName.NONE] = 0;
         }
 
         public override bool MakeDecision (ZAiDecisionFlow flow, ZEraseFlow bundle)
@@ -37,7 +37,7 @@ namespace TaldaVel
                 if (move.type != ZBotAI.AIMoveType.TAP) {
                     int moveScore = 0;
                     foreach (var pattern in move.msgRsp.patterns) {
-                        if (pattern.name != ZMergePattern.NONE) {
+                        if (pattern.name != PatternName.NONE) {
                             moveScore += patternScore [(int)pattern.name];
                         }
                     }

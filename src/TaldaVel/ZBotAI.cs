@@ -178,7 +178,7 @@ namespace TaldaVel
 								}
 								// NONE means the swap does nothing, so it is undone and no move is
 								// added.
-								if (msgRspA.swapType == ZEraseMsgResponse.SwapType.NONE)
+								if (msgRspA.swapType == ZEraseMsgResponse.SwapType.INVAILD)
 								{
 									_eraseMap.SwapElement(co, co2);
 								}

@@ -43,7 +43,7 @@ namespace TaldaVel
 		{
 			get
 			{
-				if(_runtimeData.mode == ZLvMode.MOVE)
+				if(_runtimeData.mode == ZMapMode.MOVE)
 				{
 					return _runtimeData.moveLeft;
 				}

@@ -214,7 +214,7 @@ namespace TaldaVel
                     {
                         GameObject targetObj;
                         // Any type other than SELF or SUB_1 is treated as the second sub-booster.
-                        if (introHighlights[j].type == BoosterPositionType.SELF)
+                        if (introHighlights[j].type == BoosterPositionType.MAIN)
                         {
                             targetObj = boosterBtnList[i].gameObject;
                         }

@@ -121,7 +121,7 @@ namespace TaldaVel
                     GetEventComp().Send(GameEvents.UserAddItem.Create(ZUserData.ItemType.COIN, addNum,"m3_win"));
                     
 
-                    ZM3GameLevelCompleteDialog md = ((ZDialogBasePage)Singleton<ZUIManager>.Instance.PushDialog("Game_Level_Complete_Dialog")) as ZM3GameLevelCompleteDialog;
+                    ZM3GameLevelCompleteDialog md = ((ZGameDialogBase)Singleton<ZUIManager>.Instance.PushDialog("Game_Level_Complete_Dialog")) as ZM3GameLevelCompleteDialog;
                     // The delegate runs when the dialog closes; leaving the level, returning home
                     // and queuing the pass popup all wait for that.
                     md.Init(runtime, addNum, failCount, delegate
@@ -138,7 +138,7 @@ namespace TaldaVel
                         true,
                         runtime.endTime - runtime.startTime,
                         addNum,
-                        runtime.mode == ZMapMode.STEP ? runtime.successMoveLeft : runtime.successTimeLeft,
+                        runtime.mode == ZMapMode.MOVE ? runtime.successMoveLeft : runtime.successTimeLeft,
                         bonus,
                         Singleton<ZGameRuntime>.Instance.userData.energyData.curValue,
                         Singleton<ZGameRuntime>.Instance.userData.GetCoins(),
@@ -153,7 +153,7 @@ namespace TaldaVel
                 }
                 else
                 {
-                    ZM3GameContinueDialog dialog = ((ZDialogBasePage)Singleton<ZUIManager>.Instance.PushDialog("Game_Continue_Dialog")) as ZM3GameContinueDialog;
+                    ZM3GameContinueDialog dialog = ((ZGameDialogBase)Singleton<ZUIManager>.Instance.PushDialog("Game_Continue_Dialog")) as ZM3GameContinueDialog;
                     // Only a declined continue counts as a failure; a video continue leaves the
                     // level running, so no fail is recorded.
                     dialog.Init(runtime, delegate(bool watchVideoContinue) {
@@ -167,7 +167,7 @@ namespace TaldaVel
             ec.Listen<GameEvents.ErasePrepare>(evt =>
             {
                 CheckBoosterUnlock();
-                ZM3PregameDialog dialog = ((ZDialogBasePage)Singleton<ZUIManager>.Instance.PushDialog("Game_Start_Dialog")) as ZM3PregameDialog;
+                ZM3PregameDialog dialog = ((ZGameDialogBase)Singleton<ZUIManager>.Instance.PushDialog("Game_Start_Dialog")) as ZM3PregameDialog;
                 dialog.Init(evt.levelId);
             });
 
@@ -225,7 +225,7 @@ namespace TaldaVel
                     }
                 }
                 int numMove = 0;
-                if(e.mode == ZMapMode.STEP){
+                if(e.mode == ZMapMode.MOVE){
                     numMove = Singleton<ZGameRuntime>.Instance.GameConfig.M3BuyStepNum;
                 }
                 else if(e.mode==ZMapMode.TIME){
@@ -263,7 +263,7 @@ namespace TaldaVel
                 // otherwise the game ends and returns home directly.
                 if (e.needRestart)
                 {
-                    ZM3GameRestartDialog dialog = ((ZDialogBasePage)Singleton<ZUIManager>.Instance.PushDialog("Game_Lose_Restart_Dialog")) as ZM3GameRestartDialog;
+                    ZM3GameRestartDialog dialog = ((ZGameDialogBase)Singleton<ZUIManager>.Instance.PushDialog("Game_Lose_Restart_Dialog")) as ZM3GameRestartDialog;
                     dialog.Init(e.levelId);
                     Singleton<ZEventManager>.Instance.Send(GameEvents.PopCondition.Create(ZPopDialogLogic.PopCondition.m3_fail));
                 }

@@ -30,7 +30,7 @@ namespace TaldaVel
             _collider = GetComponent<BoxCollider2D>();
         }
 
-        public void RegisterGesture(ZGestureRecognizer2d.GestureType[] tps)
+        public void RegisterGesture(params ZGestureRecognizer2d.GestureType[] tps)
         {
             // Replaces any earlier set; RegisterGesture must run before the first touch, since the
             // Begin/Move/End loops walk _gestures without a null check.

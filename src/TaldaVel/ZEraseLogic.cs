@@ -142,7 +142,7 @@ namespace TaldaVel
             ec.Listen<GameEvents.EraseIncreaseMove>((evt) =>
             {
                 // The same amount is extra moves in normal mode and extra time in any other mode.
-                if(_runtime.mode == ZEraseGameMode.NORMAL)
+                if(_runtime.mode == ZMapMode.MOVE)
                 {
                     _runtime.AddMove(evt.move);
                 }

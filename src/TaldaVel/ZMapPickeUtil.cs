@@ -944,7 +944,7 @@ namespace TaldaVel
                     ret.Add(co);
                 }
             }
-            var c = co + ZDirection.RESET;
+            var c = co + ZDirection.TOP;
             if (map.IsInside(c, out cell))
             {
                 if (!checkJam || cell.canGenJam)
@@ -953,7 +953,7 @@ namespace TaldaVel
                 }
             }
                 
-            c = co + ZDirection.R_LEFT;
+            c = co + ZDirection.LEFT;
             if (map.IsInside(c,out cell))
             {
                 if (!checkJam || cell.canGenJam)
@@ -973,7 +973,7 @@ namespace TaldaVel
             }
                 
 
-            c = co + ZDirection.L_BOTTOM;
+            c = co + ZDirection.RIGHT;
             if (map.IsInside(c, out cell))
             {
                 if (!checkJam || cell.canGenJam)

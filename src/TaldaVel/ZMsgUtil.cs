@@ -398,7 +398,7 @@ namespace TaldaVel
         {
             // Names above CIRRUS3 step down one enum value per hit. CIRRUS3 and anything below it
             // is erased. The same scheme is used for Jelly, Hanoi, Stone, Ice, Bulb and Wood.
-            if ((uint) e.name > (uint) ZElementName.CIRRUS3)
+            if ((uint) e.name > (uint) ZElementName.CIRRUS_L1)
             {
                 resp.Modify(e, (ZElementName) (uint) e.name - 1, 0, bundle.prefinedAnim.ModifyCirrus);
             }
@@ -411,7 +411,7 @@ namespace TaldaVel
 
         private static void Jelly(ZEraseElement e, ZEraseMsg ptr, ZEraseFlow bundle, ZEraseMsgResponse resp)
         {
-            if ((uint) e.name > (uint) ZElementName.JELLY3)
+            if ((uint) e.name > (uint) ZElementName.JELLY_L1)
             {
                 resp.Modify(e, (ZElementName) (uint) e.name - 1, 0, bundle.prefinedAnim.ModifyJelly);
             }
@@ -430,7 +430,7 @@ namespace TaldaVel
 
         private static void Hanoi(ZEraseElement e, ZEraseMsg ptr, ZEraseFlow bundle, ZEraseMsgResponse resp)
         {
-            if ((uint) e.name > (uint) ZElementName.HANOI3)
+            if ((uint) e.name > (uint) ZElementName.HANOI_L1)
             {
                 resp.Modify(e, (ZElementName) (uint) e.name - 1, 0, bundle.prefinedAnim.ModifyHanoi);
             }
@@ -443,7 +443,7 @@ namespace TaldaVel
 
         private static void Stone(ZEraseElement e, ZEraseMsg ptr, ZEraseFlow bundle, ZEraseMsgResponse resp)
         {
-            if ((uint) e.name > (uint) ZElementName.STONE3)
+            if ((uint) e.name > (uint) ZElementName.STONE_L1)
             {
                 resp.Modify(e, (ZElementName) (uint) e.name - 1, 0, bundle.prefinedAnim.ModifyStone);
             }
@@ -456,7 +456,7 @@ namespace TaldaVel
 
         private static void Ice(ZEraseElement e, ZEraseMsg ptr, ZEraseFlow bundle, ZEraseMsgResponse resp)
         {
-            if ((uint) e.name > (uint) ZElementName.ICE3)
+            if ((uint) e.name > (uint) ZElementName.ICE_1)
             {
                 resp.Modify(e, (ZElementName) (uint) e.name - 1, 0, bundle.prefinedAnim.ModifyIce);
             }
@@ -469,7 +469,7 @@ namespace TaldaVel
 
         private static void Bulb(ZEraseElement e, ZEraseMsg ptr, ZEraseFlow bundle, ZEraseMsgResponse resp)
         {
-            if ((uint) e.name > (uint) ZElementName.BULB3)
+            if ((uint) e.name > (uint) ZElementName.BULB_1)
             {
                 resp.Modify(e, (ZElementName) (uint) e.name - 1, 0, bundle.prefinedAnim.ModifyBulb);
             }
@@ -483,7 +483,7 @@ namespace TaldaVel
         private static void Wood(ZEraseElement e, ZEraseMsg ptr, ZEraseFlow bundle, ZEraseMsgResponse resp)
         {
             // The effect name uses the level before the modify. A level-3 wood plays "fx_wood_3".
-            if ((uint) e.name > (uint) ZElementName.WOOD3)
+            if ((uint) e.name > (uint) ZElementName.WOOD_1)
             {
                 resp.Modify(e, (ZElementName) (uint) e.name - 1, 0)
                     .Animate(bundle.prefinedAnim.EraseWithFx(e, "fx_wood_" + (e.level), 0, "m_wood"));

@@ -1,5 +1,4 @@
 using System;
-using LightJson;
 using UnityEngine;
 
 namespace TaldaVel

@@ -812,7 +812,7 @@ namespace TaldaVel
             for (int j = pts.Count, i = 0; i < j; i++)
             {
                 ZErasePattern pt = pts[i];
-                if (pt.name == PatternName.EGG)
+                if (pt.name == PatternName.NONE)
                     continue;
                 bool match = false;
                 foreach (ZCoordinate co in pt.elements)

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using ZGame.Localize;
 using UnityEngine;
 
 namespace TaldaVel

@@ -51,7 +51,7 @@ namespace TaldaVel
             // the response.
             _rsp = ZSwapOverUtil.DoSwap(_ef, _et, tempMsgs.ToArray(), _eraseFlow, new ZEraseMsgResponse());
 
-            if (_rsp.swapType != ZEraseMsgResponse.SwapType.Back)
+            if (_rsp.swapType != ZEraseMsgResponse.SwapType.INVAILD)
             {
                 var patterns = _rsp.patterns.ToArray();
                 foreach (var match in patterns)
@@ -115,7 +115,7 @@ namespace TaldaVel
             _cellf.BlockCount -= 1;
             _cellt.BlockCount -= 1;
 
-            if (_rsp.swapType == ZEraseMsgResponse.SwapType.Back)//交换回来
+            if (_rsp.swapType == ZEraseMsgResponse.SwapType.INVAILD)//交换回来
             {
                 _eraseFlow.eraseMap.SwapElement(_cf, _ct);
                 _eraseFlow.animPlayer.AddAnim(_eraseFlow.prefinedAnim.Swap(_ef));
