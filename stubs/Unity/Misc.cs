@@ -128,8 +128,15 @@ namespace UnityEngine
     {
         public Rect rect { get; set; } = new Rect(0, 0, 100, 100);
         public Texture2D texture { get; set; }
-        public Bounds bounds { get { return new Bounds(Vector3.zero, new Vector3(rect.width / 100f, rect.height / 100f, 0)); } }
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return new Sprite { texture = texture, rect = rect }; }
+        /// <summary>The pivot in pixels from the rect's bottom-left corner.</summary>
+        public Vector2 pivot { get; set; } = new Vector2(50, 50);
+        public float pixelsPerUnit { get; set; } = 100f;
+        public Bounds bounds { get { return new Bounds(Vector3.zero, new Vector3(rect.width / pixelsPerUnit, rect.height / pixelsPerUnit, 0)); } }
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return Create(texture, rect, pivot, 100f); }
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit)
+        {
+            return new Sprite { texture = texture, rect = rect, pivot = new Vector2(pivot.x * rect.width, pivot.y * rect.height), pixelsPerUnit = pixelsPerUnit };
+        }
     }
 
     public class Texture : Object
@@ -148,6 +155,7 @@ namespace UnityEngine
         public bool LoadImage(byte[] data) { return data != null; }
         public void Apply() { }
         public void ReadPixels(Rect source, int destX, int destY) { }
+        public void SetPixel(int x, int y, Color color) { }
     }
 
     public enum TextureFormat { RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
@@ -171,7 +179,10 @@ namespace UnityEngine
         public void SetColor(string name, Color value) { }
     }
     public class Shader : Object { public static Shader Find(string name) { return new Shader { name = name }; } }
-    public class Font : Object { }
+    public class Font : Object
+    {
+        public static Font CreateDynamicFontFromOSFont(string fontname, int size) { return new Font { name = fontname }; }
+    }
 }
 
 namespace UnityEngine.Events
@@ -276,5 +287,29 @@ namespace UnityEngine.Video
 {
     public class VideoClip : Object
     {
+    }
+}
+
+namespace UnityEngine
+{
+    public class AudioClip : Object
+    {
+        public float length { get; set; }
+    }
+
+    /// <summary>Plays nothing aloud: it holds its clip and reports playing until the clip's length has passed.</summary>
+    public class AudioSource : Behaviour
+    {
+        float endsAt;
+        bool paused;
+        public AudioClip clip { get; set; }
+        public float volume { get; set; } = 1f;
+        public bool loop { get; set; }
+        public bool mute { get; set; }
+        public bool isPlaying { get { return clip != null && !paused && (loop || Time.time < endsAt); } }
+        public void Play() { paused = false; endsAt = Time.time + (clip != null ? clip.length : 0f); }
+        public void Stop() { endsAt = Time.time; paused = false; loop = false; }
+        public void Pause() { paused = true; }
+        public void UnPause() { paused = false; }
     }
 }
