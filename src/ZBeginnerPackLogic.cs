@@ -13,7 +13,7 @@ public class ZBeginnerPackLogic : ZLogicBase
         gameEventComp.Listen<GameEvents.LoginFinished>(evt => { InitIapData(); });
         gameEventComp.Listen<GameEvents.TryPopDialog>(evt =>
         {
-            if (evt.eventType != ZPopDialogLogic.EventType.AppStart)
+            if (evt.eventType != ZPopDialogLogic.PopEvent.beginner_pack)
             {
                 return;
             }

@@ -658,7 +658,7 @@ public class ZBiLogic : ZLogicBase
         int priceType = -1;
         int priceNum = -1;
         // Furniture with no displayable price is not reported at all.
-        if (!ZGameTableTools.GetFurnitureShowPriceInfo(furnitureId, out priceType, out priceNum))
+        if (!ZGameTableTools.GetFurnitureShowPriceInfo(furnitureId, ref priceType, ref priceNum))
         {
             return;
         }

@@ -29,7 +29,7 @@ public class ZCommonMessageDialog : ZGameDialogBase
     public static int CLOSE_INDEX = -1;
     Action<int> _callback;
     
-    public static ZCommonMessageDialog Show(bool isTwoButton, Action<int> callback = null)
+    public static ZCommonMessageDialog Show(bool isTwoButton = false, Action<int> callback = null)
     {
         return Show(isTwoButton, false, callback);
     }

@@ -653,7 +653,7 @@ public class ZUserDataLogic : ZLogicBase
     string ResolveItemInfo(ref ZUserData.ItemType type, ref int itemId)
     {
         String  typeParam = string.Empty;
-        if (type == ZUserData.ItemType.UNKNOWN)
+        if (type == ZUserData.ItemType.INVALID)
         {
             var itemEntry = ZTableManager.Instance.GetItemByID(itemId);
             type = ZUserDataUtils.GetSubType(itemEntry);

@@ -120,7 +120,7 @@ namespace GameEvents {
         /// <summary>
         /// The count is taken as long and stored as int. The curve is always Line.
         /// </summary>
-        public static FlyUserResourceAnim Create(int itemId, Vector3 fromPos, long count, Action onFinish, bool isReverse = false)
+        public static FlyUserResourceAnim Create(int itemId, Vector3 fromPos, long count, Action onFinish = null, bool isReverse = false)
         {
             var ret = ZGameEventBase<FlyUserResourceAnim>.Create();
             ret.fromPos = fromPos;

@@ -8,7 +8,7 @@ namespace GameEvents
 	{
 	    public ZUserVersionMap.RecordMergeResult userChoice;
 	    public bool isConflict;
-	    public static UserLoadRemote Create(ZUserVersionMap.RecordMergeResult userChoice, bool isConflict)
+	    public static UserLoadRemote Create(ZUserVersionMap.RecordMergeResult userChoice, bool isConflict = false)
         {
             var evt             = UserLoadRemote.Create();
             evt.userChoice      = userChoice;

@@ -221,6 +221,8 @@ namespace UnityEngine.Events
 
 namespace UnityEngine
 {
+    public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
+
     public class AnimationClip : Object
     {
         public float length { get; set; }
@@ -263,6 +265,8 @@ namespace UnityEngine
             playing = n; endsAt = Time.time + c.length;
             return true;
         }
+        public bool Play(string n, PlayMode mode) { return Play(n); }
+        public bool Play(PlayMode mode) { return Play(); }
         public bool IsPlaying(string n) { return playing == n && Time.time < endsAt; }
         public bool isPlaying { get { return playing != null && Time.time < endsAt; } }
         public void Stop() { playing = null; }
