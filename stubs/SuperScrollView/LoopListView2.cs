@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 namespace SuperScrollView
@@ -16,7 +17,7 @@ namespace SuperScrollView
     /// new ones. An item is made from the template of its name: a child of the content (hidden
     /// when the list starts), another object under the list, or a prefab from Resources.
     /// </summary>
-    public class LoopListView2 : MonoBehaviour
+    public class LoopListView2 : MonoBehaviour, IBeginDragHandler, IEndDragHandler
     {
         /// <summary>Called when a snap set by SetSnapTargetItemIndex reaches its item.</summary>
         public Action<LoopListView2, LoopListViewItem2> mOnSnapItemFinished;
@@ -26,7 +27,7 @@ namespace SuperScrollView
         const float DefaultItemSize = 100f;
 
         Func<LoopListView2, int, LoopListViewItem2> onGetItemByIndex;
-        bool listInited, updating;
+        bool listInited, updating, dragging;
         int itemTotalCount;
         internal bool isHorizontal;
         ScrollRect scrollRect;
@@ -44,6 +45,7 @@ namespace SuperScrollView
             listInited = false;
             shownItems = null; itemSizes = null; templates = null; pools = null; handedOut = null;
             snapTargetIndex = -1;
+            dragging = false;
         }
 
         /// <summary>
@@ -205,7 +207,7 @@ namespace SuperScrollView
             if (!listInited) return;
             if (snapTargetIndex >= 0)
             {
-                if (scrollRect != null && scrollRect.dragging) snapTargetIndex = -1;
+                if (dragging) snapTargetIndex = -1;
                 else
                 {
                     float cur = ScrollPos(), target = SnapPos(snapTargetIndex), diff = target - cur;
@@ -226,6 +228,15 @@ namespace SuperScrollView
             }
             UpdateShown();
         }
+
+        /// <summary>A drag of the ScrollRect (sent to this object too) stops a snap under way.</summary>
+        public void OnBeginDrag(PointerEventData eventData)
+        {
+            dragging = true;
+            snapTargetIndex = -1;
+        }
+
+        public void OnEndDrag(PointerEventData eventData) { dragging = false; }
 
         void FinishSnap()
         {

@@ -145,7 +145,7 @@ namespace frame8.Logic.Misc.Visual.UI.ScrollRectItemsAdapter
             if (content == null) return;
             if (smoothing)
             {
-                if (scrollRect != null && scrollRect.dragging) smoothing = false;
+                if (updater.dragging) smoothing = false;
                 else
                 {
                     smoothTime += Time.deltaTime;
