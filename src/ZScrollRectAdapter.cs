@@ -3,6 +3,7 @@ using frame8.Logic.Misc.Visual.UI.ScrollRectItemsAdapter;
 using UnityEngine;
 using UnityEngine.UI;
 using frame8.Logic.Misc.Visual.UI.MonoBehaviours;
+using frame8.Logic.Misc.Visual.UI.MyScrollViewAdapter;
 
 /// <summary>
 /// Adapter whose item creation, filling and sizing are supplied as delegates by ZScrollRectLoop;
