@@ -63,9 +63,9 @@ namespace TaldaVel
             // are rebuilt.
             _layerRecord.Set(co.x, co.y, hasElement);
             UpdatePiece(co);
-            UpdatePiece(co + ZD.Right);
-            UpdatePiece(co + ZD.Up);
-            UpdatePiece(co + ZD.UpRight);
+            UpdatePiece(co + ZDirection.RIGHT);
+            UpdatePiece(co + ZDirection.TOP);
+            UpdatePiece(co + ZDirection.RIGHT_TOP);
         }
 
         void UpdatePiece(ZCoordinate co)
