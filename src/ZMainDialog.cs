@@ -387,6 +387,21 @@ public class ZMainDialog : ZGameDialogBase
 
     public void OnOpenableChestClicked()
     {
+        ZChestLogic chestLogic = Singleton<ZGameRuntime>.Instance.GetLogic<ZChestLogic>();
+        int chestId = chestLogic.CurrentLevelChestId;
+        // Only a configured chest whose level is reached opens; LevelToOpenCurrentLevelChest also
+        // answers -1 when there is no chest at all.
+        if (chestLogic.TryToGetLevelChest(chestId) == null || chestLogic.LevelToOpenCurrentLevelChest() != -1)
+        {
+            return;
+        }
+
+        isChestOpen = true;
+        var dialog = Singleton<ZUIManager>.Instance.PushDialog("Main_Level_Chest_Dialog") as ZMainLevelChestDialog;
+        if (dialog != null)
+        {
+            dialog.Init(chestId);
+        }
     }
 
     public void OnNotOpenableChestClicked()

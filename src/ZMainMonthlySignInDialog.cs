@@ -125,10 +125,10 @@ public class ZMainMonthlySignInDialog : ZGameDialogBase
                     // not take a grid slot and does not shift later cells.
                     dayItem2.InitNormal(i + 1, monthlyData.IsDayClaimed(i + 1), monthCfg.GetDayItemIdByIndex(i), monthCfg.GetDayItemNumByIndex(i));
 
-                    int offsetX = (_allDayItems.Count % 7) * itemOffsetX;
-                    int offsetY = -(_allDayItems.Count / 7) * itemOffsetY;
+                    int offsetX2 = (_allDayItems.Count % 7) * itemOffsetX;
+                    int offsetY2 = -(_allDayItems.Count / 7) * itemOffsetY;
                     dayItem2.transform.parent = transRoot;
-                    dayItem2.GetComponent<RectTransform>().anchoredPosition = new Vector2(offsetX, offsetY);
+                    dayItem2.GetComponent<RectTransform>().anchoredPosition = new Vector2(offsetX2, offsetY2);
 
                     dayItem2.transform.localScale = Vector3.one;
 

@@ -10,9 +10,28 @@ public class ZMonthlySignInLogic : ZLogicBase
         evtComp.Listen<GameEvents.ClaimMonthlySignInBonus>(evt => this.ClaimMonthlySignInBonus());
         evtComp.Listen<GameEvents.TryPopDialog>(evt =>
         {
+            if (evt.eventType != ZPopDialogLogic.PopEvent.monthly_signin)
+            {
+                return;
+            }
+            // Pops only where the entrance shows (online, feature unlocked) and while today is
+            // unsigned; otherwise the queue goes on at once.
+            var runtime = Singleton<ZGameRuntime>.Instance;
+            if (runtime.isOffline
+                || !ZNewFeatureUtils.IsFeatureUnlocked(ZNewFeatureUtils.Feature_Monthly_Sign_In)
+                || runtime.userData.monthlySignInData.IsDayClaimed(ZTimeUtils.GetNormalRefreshTime().Day))
+            {
+                evt.trigger(null);
+                return;
+            }
+            evt.trigger(ShowDialog());
         });
         evtComp.Listen<GameEvents.NewFeatureShown>(evt =>
         {
+            if (evt.entry.Id == ZNewFeatureUtils.Feature_Monthly_Sign_In)
+            {
+                ShowDialog();
+            }
         });
     }
 
