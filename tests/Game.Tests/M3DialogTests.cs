@@ -19,5 +19,21 @@ namespace Game.Tests
             }
             Assert.Equal("Levels/level_1", table.GetEntryByID(1).Map);
         }
+
+        [Fact]
+        public void IntroMaskLetsTapsThroughOnlyInsideItsTouchableArea()
+        {
+            var mask = new GameObject("Mask").AddComponent<ZIntroMask>();
+            var area = (RectTransform)new GameObject("Area").AddComponent(typeof(RectTransform));
+            area.position = new Vector3(100, 100, 0);
+            area.sizeDelta = new Vector2(50, 50);
+
+            Assert.True(mask.IsRaycastLocationValid(new Vector2(100, 100), null));
+            mask.TouchableArea = area;
+            Assert.False(mask.IsRaycastLocationValid(new Vector2(110, 90), null));
+            Assert.True(mask.IsRaycastLocationValid(new Vector2(200, 100), null));
+            mask.TouchableArea = null;
+            Assert.True(mask.IsRaycastLocationValid(new Vector2(110, 90), null));
+        }
     }
 }
