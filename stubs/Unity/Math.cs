@@ -158,6 +158,7 @@ namespace UnityEngine
         public static Quaternion Slerp(Quaternion a, Quaternion b, float t) { return Lerp(a, b, t); }
         public Vector3 eulerAngles
         {
+            set { this = Euler(value); }
             get
             {
                 float sinx = 2 * (w * x - y * z);

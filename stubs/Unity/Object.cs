@@ -420,7 +420,11 @@ namespace UnityEngine
         public Vector3 lossyScale { get { return _parent == null ? localScale : Vector3.Scale(_parent.lossyScale, localScale); } }
         public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
         public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
-        public Vector3 right { get { return rotation * Vector3.right; } }
+        public Vector3 right
+        {
+            get { return rotation * Vector3.right; }
+            set { var d = value.normalized; rotation = Quaternion.AngleAxis((float)Math.Atan2(d.y, d.x) * Mathf.Rad2Deg, Vector3.forward); }
+        }
         public Vector3 up { get { return rotation * Vector3.up; } }
         public Vector3 forward { get { return rotation * Vector3.forward; } }
 
