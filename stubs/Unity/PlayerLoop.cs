@@ -326,7 +326,9 @@ namespace UnityEngine
         static GameObject CopyTree(GameObject o, Dictionary<Object, Object> map, bool root)
         {
             var go = new GameObject(o.name);
-            go.SetActiveSilently(!root && o.activeSelf);
+            // Inactive while copying, so no component wakes before the whole tree (and its wiring)
+            // exists; the root's SetActive in Clone wakes them all, parents first.
+            go.SetActiveSilently(false);
             go.layer = o.layer; go.tag = o.tag;
             map[o] = go;
             if (o.transform is RectTransform) go.AddComponent(typeof(RectTransform));
@@ -348,6 +350,7 @@ namespace UnityEngine
                 var cg = CopyTree(child.gameObject, map, false);
                 cg.transform.SetParentSilently(t);
             }
+            if (!root) go.SetActiveSilently(o.activeSelf);
             return go;
         }
 
