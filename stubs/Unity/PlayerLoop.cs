@@ -364,20 +364,50 @@ namespace UnityEngine
                     if (v == null) continue;
                     if (v is Object o) { if (map.TryGetValue(o, out var n)) f.SetValue(c, n); }
                     else if (v is Events.UnityEventBase ev) f.SetValue(c, ev.CloneEvent());
-                    else if (v is Array arr && typeof(Object).IsAssignableFrom(arr.GetType().GetElementType()))
-                    {
-                        var na = (Array)arr.Clone();
-                        for (int i = 0; i < na.Length; i++) if (na.GetValue(i) is Object e && map.TryGetValue(e, out var n)) na.SetValue(n, i);
-                        f.SetValue(c, na);
-                    }
-                    else if (v is IList list && v.GetType().IsGenericType && typeof(Object).IsAssignableFrom(v.GetType().GetGenericArguments()[0]))
-                    {
-                        var nl = (IList)Activator.CreateInstance(v.GetType());
-                        foreach (var e in list) nl.Add(e is Object eo && map.TryGetValue(eo, out var n) ? n : e);
-                        f.SetValue(c, nl);
-                    }
+                    else if (v is Array || v is IList && v.GetType().IsGenericType || Nested(v.GetType())) f.SetValue(c, Copy(v, map, 0));
                 }
             }
+        }
+
+        /// <summary>
+        /// A serialized value as the copy holds it: engine objects inside the tree point to the copies,
+        /// and arrays, lists and the game's [Serializable] classes and structs are copied, as Unity
+        /// copies serialized data rather than sharing it.
+        /// </summary>
+        static object Copy(object v, Dictionary<Object, Object> map, int depth)
+        {
+            if (v == null) return null;
+            if (v is Object o) return map.TryGetValue(o, out var n) ? n : o;
+            if (depth > 10) return v;
+            var type = v.GetType();
+            if (v is Array arr)
+            {
+                var na = (Array)arr.Clone();
+                for (int i = 0; i < na.Length; i++) na.SetValue(Copy(na.GetValue(i), map, depth + 1), i);
+                return na;
+            }
+            if (v is IList list && type.IsGenericType)
+            {
+                var nl = (IList)Activator.CreateInstance(type);
+                foreach (var e in list) nl.Add(Copy(e, map, depth + 1));
+                return nl;
+            }
+            if (!Nested(type)) return v;
+            // A boxed struct read from a field is already a copy; a class is copied member by member.
+            var copy = type.IsValueType ? v : memberwiseClone.Invoke(v, null);
+            for (var t = type; t != null && t != typeof(object) && t != typeof(ValueType); t = t.BaseType)
+                foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    if (!f.IsInitOnly) f.SetValue(copy, Copy(f.GetValue(copy), map, depth + 1));
+            return copy;
+        }
+
+        static readonly MethodInfo memberwiseClone = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
+
+        /// <summary>A [Serializable] class or struct of the game's own (not the engine's or the runtime's).</summary>
+        static bool Nested(Type type)
+        {
+            return type.IsSerializable && !type.IsPrimitive && !type.IsEnum && !typeof(Delegate).IsAssignableFrom(type)
+                && type.Assembly != typeof(Object).Assembly && type.Assembly != typeof(object).Assembly;
         }
     }
 }

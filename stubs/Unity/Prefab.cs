@@ -31,8 +31,10 @@
 // strings, numbers and booleans as they are (an enum by its name), numbers arrays for Vector2/3/4,
 // Color and Rect, and for a reference to an engine object (a GameObject, a Transform, a component)
 // a path from the root, such as "Content/Item (1)" ("" is the root); a list or array takes a JSON
-// array of such values, and "Content/*" stands for every child of Content. A RectTransform or
-// Transform entry in "components" sets the object's own transform (e.g. "sizeDelta": [200, 80]).
+// array of such values, and "Content/*" stands for every child of Content; one of the game's
+// [Serializable] classes or structs takes a JSON object of its fields, set the same way. A
+// RectTransform or Transform entry in "components" sets the object's own transform (e.g.
+// "sizeDelta": [200, 80]).
 // Comments and trailing commas are allowed.
 //
 // The tree read is a template, as a prefab asset is: it belongs to no scene, so it is never active
@@ -232,6 +234,19 @@ namespace UnityEngine
                 var list = (IList)Activator.CreateInstance(type);
                 foreach (var i in items) list.Add(i);
                 return list;
+            }
+            if (v.ValueKind == JsonValueKind.Object && type.IsSerializable && type.Assembly != typeof(Object).Assembly && type.Assembly != typeof(object).Assembly)
+            {
+                // One of the game's [Serializable] classes or structs, as the inspector nests it: its
+                // fields by name, with the same values (references included) as a component's.
+                var nested = Activator.CreateInstance(type);
+                foreach (var p in v.EnumerateObject())
+                {
+                    var (memberType, setter) = Member(type, p.Name);
+                    if (setter == null) { Debug.LogWarning("Prefab " + file + ": " + type.Name + " has no field " + p.Name); continue; }
+                    setter(nested, Convert(p.Value, memberType, root, file));
+                }
+                return nested;
             }
             return JsonSerializer.Deserialize(v.GetRawText(), type);
         }
