@@ -406,7 +406,7 @@ namespace UnityEngine
         /// <summary>A [Serializable] class or struct of the game's own (not the engine's or the runtime's).</summary>
         static bool Nested(Type type)
         {
-            return type.IsSerializable && !type.IsPrimitive && !type.IsEnum && !typeof(Delegate).IsAssignableFrom(type)
+            return type.IsDefined(typeof(SerializableAttribute), false) && !type.IsPrimitive && !type.IsEnum && !typeof(Delegate).IsAssignableFrom(type)
                 && type.Assembly != typeof(Object).Assembly && type.Assembly != typeof(object).Assembly;
         }
     }

@@ -235,7 +235,7 @@ namespace UnityEngine
                 foreach (var i in items) list.Add(i);
                 return list;
             }
-            if (v.ValueKind == JsonValueKind.Object && type.IsSerializable && type.Assembly != typeof(Object).Assembly && type.Assembly != typeof(object).Assembly)
+            if (v.ValueKind == JsonValueKind.Object && type.IsDefined(typeof(SerializableAttribute), false) && type.Assembly != typeof(Object).Assembly && type.Assembly != typeof(object).Assembly)
             {
                 // One of the game's [Serializable] classes or structs, as the inspector nests it: its
                 // fields by name, with the same values (references included) as a component's.
