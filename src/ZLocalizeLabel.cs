@@ -163,7 +163,7 @@ public class ZLocalizeLabel : MonoBehaviour
         return localLabel;
     }
 
-    public static ZLocalizeLabel SetText(Component comp, string text, object[] param)
+    public static ZLocalizeLabel SetText(Component comp, string text, params object[] param)
     {
         var localLabel = ZLocalizeLabel.GetOrCreate(comp, text);
         if (localLabel == null)

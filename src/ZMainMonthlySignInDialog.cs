@@ -231,7 +231,7 @@ public class ZMainMonthlySignInDialog : ZGameDialogBase
                     goClaimableEffect1.SetActive(true);
 
                     ZTableItem.Entry cfg = ZTableManager.Instance.GetItemByID(evt.itemId);
-                    GetEventComp().Send(GameEvents.UserResSyncAnim.Create(ZUserDataUtils.GetSubType(cfg), true));
+                    GetEventComp().Send(GameEvents.UserResSyncAnim.Create<LabelUpdateAnimCommon>(ZUserDataUtils.GetSubType(cfg), true));
                 }
             });
         });

@@ -196,7 +196,7 @@ public class ZMainSettingDialog : ZGameDialogBase
         string fbid = userData.FacebookId;
         int screenWidth = Screen.width;
         int screenHeight = Screen.height;
-        string subject = Singleton<ZLocalizationManager>.Instance.Translate<string>("TID_CODE_EMAIL_TITLE", new [] { version });
+        string subject = Singleton<ZLocalizationManager>.Instance.Translate<string>("TID_CODE_EMAIL_TITLE", version);
         string text = Singleton<ZLocalizationManager>.Instance.Translate("TID_CODE_EMAIL_BODY");
     }
 

@@ -244,9 +244,9 @@ public class ZStoryLogic : ZLogicBase {
 			StoryDebug("Story trigger 8: " + evt.furnitureEntry.Id);
 			ZTableFurnitureGroup.Entry group = ZGameTableTools.FindGroupForFurniture(evt.furnitureEntry.Id);
 			// group is used without a null check, so the furniture must belong to a group.
-			ZTableStory.Entry story = FindStoryForFurnitureGroupSet(group.Id, (int)ZStoryTriggerType.FirstFurnitureSetInFurnitureGroup);
-			if (story != null) {
-				storyList.Add(story);
+			ZTableStory.Entry groupStory = FindStoryForFurnitureGroupSet(group.Id, (int)ZStoryTriggerType.FirstFurnitureSetInFurnitureGroup);
+			if (groupStory != null) {
+				storyList.Add(groupStory);
 			}
 
 			storyList.Sort(delegate(ZTableStory.Entry a, ZTableStory.Entry b) {

@@ -50,6 +50,12 @@ namespace TaldaVel
 			_userData.NotifyDataChange();
 		}
 
+		public void ClearBoosters()
+		{
+			_boosterCounts.Clear();
+			_userData.NotifyDataChange();
+		}
+
 		public bool IsBoosterUnlocked(string boosterId)
 		{
 			return _unlockedBoosters.Contains(boosterId);

@@ -229,6 +229,7 @@ namespace UnityEngine
         public static AsyncOperation UnloadUnusedAssets() { var op = new AsyncOperation(); op.Finish(); return op; }
         public static void UnloadAsset(Object o) { }
         public static T GetBuiltinResource<T>(string path) where T : Object { return Wiring.Blank(typeof(T)) as T; }
+        public static Object GetBuiltinResource(Type type, string path) { return Wiring.Blank(type); }
     }
 }
 
