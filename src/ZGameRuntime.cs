@@ -16,7 +16,29 @@ public class ZGameRuntime : ZGameRuntimeBase<ZGameRuntime>
     {
         typeof(ZUserDataLogic),
         typeof(ZLoginLogic),
+        typeof(ZAccountLogic),
+        typeof(ZNetworkLogic),
+        typeof(ZPopDialogLogic),
+        typeof(ZPurchaseLogic),
+        typeof(ZMonthlySignInLogic),
+        typeof(ZBiLogic),
+        typeof(ZRatingLogic),
+        typeof(ZChestLogic),
+        typeof(ZStoryLogic),
+        typeof(ZSocialLogic),
+        typeof(ZBeginnerPackLogic),
+        typeof(ZNewFeatureLogic),
+        typeof(ZRoomChapterLogic),
+        typeof(ZShareLogic),
+        typeof(ZTakePhotoLogic),
+        typeof(ZSevenDaysRewardLogic),
+        typeof(ZNotificationLogic),
         typeof(ZAudioLogic),
+        typeof(ZDailyTaskLogic),
+        typeof(ZMailLogic),
+        typeof(ZGameHomeLogic),
+        typeof(TaldaVel.ZEraseLogic),
+        typeof(TaldaVel.ZEraseGameLogic),
     };
 
     private const string TABLE_GROUP = "0";
@@ -41,6 +63,7 @@ public class ZGameRuntime : ZGameRuntimeBase<ZGameRuntime>
         ec.Listen<GameEvents.LoginFinished>(evt => OnLoginFinished());
         ec.Listen<GameEvents.GameAskForQuit>(evt => Singleton<ZUIManager>.Instance.PushDialogIfNotExist("Main_Android_Quit_Dialog"));
         ec.Listen<GameEvents.GameQuit>(evt => Application.Quit());
+        ec.Listen<GameEvents.ShowSettingDialog>(evt => Singleton<ZUIManager>.Instance.PushDialogIfNotExist("Main_Setting_Dialog"));
     }
 
     private IEnumerator Start()

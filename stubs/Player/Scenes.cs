@@ -27,6 +27,20 @@ namespace Player
                     Root<ProtocolController>("ProtocolController");
                     break;
                 case "Main":
+                    Root<ZUICamera>("UICamera", cam => cam.gameObject.AddComponent<Camera>());
+                    Root<ZUIManager>("UICanvas", ui =>
+                    {
+                        ui.gameObject.AddComponent<Canvas>();
+                        var content = new GameObject("Content", typeof(RectTransform));
+                        content.transform.SetParent(ui.transform, false);
+                        ui.contentTrans = content.transform;
+                        ui.maskLayer = Child(content.transform, "MaskLayer");
+                        ui.transMaskLayer = Child(content.transform, "TransMaskLayer");
+                    });
+                    Root<ZResourceManager>("ZResourceManager");
+                    Root<ZAssetBundleManager>("ZAssetBundleManager");
+                    Root<ZUICommonConfig>("ZUICommonConfig");
+                    Root<ADSManager>("ADSManager");
                     Root<ZGameRuntime>("ZGameRuntime");
                     break;
                 default:
@@ -45,6 +59,13 @@ namespace Player
             Wiring.Wire(go);
             go.SetActive(true);
             return c;
+        }
+
+        static GameObject Child(Transform parent, string name)
+        {
+            var go = new GameObject(name, typeof(RectTransform));
+            go.transform.SetParent(parent, false);
+            return go;
         }
 
         public static void Frames(int n)
