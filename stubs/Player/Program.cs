@@ -88,6 +88,18 @@ namespace Player
         public static string Dump()
         {
             var sb = new StringBuilder();
+            var ui = UnityEngine.Object.FindObjectOfType<ZUIManager>();
+            if (ui != null)
+            {
+                var stack = ui.DumpUIStack().Split('\n', StringSplitOptions.RemoveEmptyEntries).Reverse();
+                sb.Append("Dialogs (top last): ").Append(string.Join(" > ", stack)).Append('\n');
+                var top = ui.GetTop();
+                if (top != null)
+                {
+                    foreach (var text in top.GetComponentsInChildren<UnityEngine.UI.Text>())
+                        if (!string.IsNullOrEmpty(text.text)) sb.Append("  ").Append(text.name).Append(": ").Append(text.text).Append('\n');
+                }
+            }
             foreach (var root in PlayerLoop.Roots()) DumpTree(root.transform, 0, sb);
             return sb.ToString();
         }

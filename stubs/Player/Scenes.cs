@@ -40,7 +40,11 @@ namespace Player
                     Root<ZResourceManager>("ZResourceManager");
                     Root<ZAssetBundleManager>("ZAssetBundleManager");
                     Root<ZUICommonConfig>("ZUICommonConfig");
-                    Root<ADSManager>("ADSManager");
+                    Root<ADSManager>("ADSManager", ads =>
+                    {
+                        ads.CloseButton = Child(ads.transform, "CloseButton");
+                        ads.CloseButton.AddComponent<UnityEngine.UI.Button>();
+                    });
                     Root<ZGameRuntime>("ZGameRuntime");
                     break;
                 default:
