@@ -899,7 +899,7 @@ namespace TaldaVel
       {
         // The rocket is spawned one cell away from the center. It is held for delay plus travel
         // plus removeDelay so it does not return to the pool before it arrives.
-        FxWithDuration(fxRocketName, begin + ZDirection.D_LEFT, delay + timeLeft + removeDelay, 0, (fxObj) =>
+        FxWithDuration(fxRocketName, begin + ZDirection.LEFT, delay + timeLeft + removeDelay, 0, (fxObj) =>
                 {
                   fxObj.transform.localRotation = Quaternion.Euler(0f, 0, 180);
                   fxObj.transform.DOLocalMove(leftEnd.ToMapPosition(), timeLeft).SetDelay(delay);
@@ -910,7 +910,7 @@ namespace TaldaVel
           FxWithDuration("fx_dj_daodan_b", leftEnd, 1f, timeLeft);
         }
 
-        FxWithDuration(fxRocketName, begin + ZDirection.D_RIGHT, delay + timeRight + removeDelay, 0, (fxObj) =>
+        FxWithDuration(fxRocketName, begin + ZDirection.RIGHT, delay + timeRight + removeDelay, 0, (fxObj) =>
                 {
                   fxObj.transform.localRotation = Quaternion.Euler(0f, 0, 0);
                   fxObj.transform.DOLocalMove(rightEnd.ToMapPosition(), timeRight).SetDelay(delay);
@@ -943,7 +943,7 @@ namespace TaldaVel
       string fxRocketName = ZEraseDefine.GetRocketFxByColor(color);
       seq.AppendCallback(() =>
       {
-        FxWithDuration(fxRocketName, begin + ZDirection.D_UP, timeUp + removeDelay, 0, (fxObj) =>
+        FxWithDuration(fxRocketName, begin + ZDirection.TOP, timeUp + removeDelay, 0, (fxObj) =>
                 {
                   fxObj.transform.localRotation = Quaternion.Euler(0f, 0, 90);
                   fxObj.transform.DOLocalMove(upEnd.ToMapPosition(), timeUp).SetDelay(delay);
@@ -952,7 +952,7 @@ namespace TaldaVel
         {
           FxWithDuration("fx_dj_daodan_b", upEnd, 1f, timeUp);
         }
-        FxWithDuration(fxRocketName, begin + ZDirection.D_DOWN, timeDown + removeDelay, 0, (fxObj) =>
+        FxWithDuration(fxRocketName, begin + ZDirection.BOTTOM, timeDown + removeDelay, 0, (fxObj) =>
                 {
                   fxObj.transform.localRotation = Quaternion.Euler(0f, 0, -90);
                   fxObj.transform.DOLocalMove(downEnd.ToMapPosition(), timeDown).SetDelay(delay);
