@@ -886,7 +886,7 @@ namespace TaldaVelEditor
 			if (GUILayout.Button("加载"))
 			{
 				var oldPath = PlayerPrefs.GetString("LEVEL_PATHS", Application.dataPath + "/Resources/Levels");
-				var file = "加载";
+				var file = UnityEditor.EditorUtility.OpenFilePanel("加载", oldPath, "json");
 				if (!string.IsNullOrEmpty(file))
 				{
 					// The path is split at the last '/'. For "a/b/c.json" the file name is
@@ -910,7 +910,7 @@ namespace TaldaVelEditor
 				if (string.IsNullOrEmpty(_fileName) || string.IsNullOrEmpty(_filePath))
 				{
 					var p = PlayerPrefs.GetString("LEVEL_PATHS", Application.dataPath + "/Resources/Levels");
-					string file = "baocun";
+					string file = UnityEditor.EditorUtility.SaveFilePanel("baocun", p, "", "json");
 					if (!string.IsNullOrEmpty(file))
 					{
 						var names = file.Split('/');
@@ -932,7 +932,7 @@ namespace TaldaVelEditor
 			}
 			if (GUILayout.Button("另存为"))
 			{
-				var file = "cunwei";
+				var file = UnityEditor.EditorUtility.SaveFilePanel("cunwei", _filePath, _fileName, "json");
 				if (!string.IsNullOrEmpty(file))
 				{
 					var dataStr = JsonUtility.ToJson(Save(), true);

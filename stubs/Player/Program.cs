@@ -14,13 +14,14 @@ namespace Player
     {
         const int FramesPerCommand = 30;
 
+        /// <summary>`--editor` starts the level editor's scene instead of the game.</summary>
         public static int Main(string[] args)
         {
-            Scenes.Boot();
+            Scenes.Boot(args.Contains("--editor") ? "Editor" : "Splash");
             Scenes.Frames(FramesPerCommand);
-            Console.WriteLine("Ready. Commands: tap <Component>.<Method> [args], dump, frames N, quit");
+            Console.WriteLine("Ready. Commands: tap <Component>.<Method> [args], gui <label>, text <label> <value>, touch x y, dump, frames N, quit");
             string line;
-            while (!Application.quitRequested && (line = Console.ReadLine()) != null)
+            while (!Application.quitRequested && (line = Commands.Input.ReadLine()) != null)
             {
                 line = line.Trim();
                 if (line.Length == 0 || line.StartsWith("#")) continue;
@@ -37,6 +38,18 @@ namespace Player
     {
         static readonly Assembly game = typeof(ZGameRuntime).Assembly;
 
+        /// <summary>Where typed lines come from; a file panel the game opens reads its path from here too.</summary>
+        public static System.IO.TextReader Input = Console.In;
+
+        static Commands() { UnityEditor.EditorUtility.filePanel = AnswerFilePanel; }
+
+        /// <summary>A file panel: says what it asks, and takes the next typed line as the path (empty cancels).</summary>
+        static string AnswerFilePanel(string title, string folder, string name, string extension)
+        {
+            Console.WriteLine("File panel \"" + title + "\" (folder " + folder + ", ." + extension + "): type a path, or an empty line to cancel");
+            return Input.ReadLine()?.Trim() ?? "";
+        }
+
         /// <summary>Runs one typed command and returns what it prints.</summary>
         public static string Run(string line)
         {
@@ -51,11 +64,39 @@ namespace Player
                 case "frames":
                     Scenes.Frames(int.Parse(parts[1]));
                     return "";
+                case "gui":
+                    GUIHost.Press(Rest(line, 1));
+                    return GuiFrames();
+                case "text":
+                    var words = line.Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
+                    GUIHost.Type(words[1], words.Length > 2 ? words[2] : "");
+                    return GuiFrames();
+                case "touch":
+                    var at = new Vector2(float.Parse(parts[1], CultureInfo.InvariantCulture), float.Parse(parts[2], CultureInfo.InvariantCulture));
+                    UnityEngine.Input.AddTouch(new Touch { fingerId = 0, position = at, phase = TouchPhase.Began });
+                    Scenes.Frames(1);
+                    UnityEngine.Input.AddTouch(new Touch { fingerId = 0, position = at, phase = TouchPhase.Ended });
+                    Scenes.Frames(1);
+                    return "";
                 case "dump":
                     return Dump();
                 default:
                     return "unknown command: " + parts[0] + "\n";
             }
+        }
+
+        static string Rest(string line, int words)
+        {
+            return line.Split(' ', words + 1, StringSplitOptions.RemoveEmptyEntries).ElementAtOrDefault(words) ?? "";
+        }
+
+        /// <summary>The frame that hands the GUI its input, and one more that draws what followed.</summary>
+        static string GuiFrames()
+        {
+            Scenes.Frames(1);
+            var unused = GUIHost.TakeUnused();
+            Scenes.Frames(1);
+            return unused.Count == 0 ? "" : "no control named " + string.Join(", ", unused) + " on screen\n";
         }
 
         /// <summary>What a wired button does: calls the public method on the newest active instance.</summary>
@@ -101,6 +142,17 @@ namespace Player
                 }
             }
             foreach (var root in PlayerLoop.Roots()) DumpTree(root.transform, 0, sb);
+            foreach (var board in UnityEngine.Object.FindObjectsOfType<TaldaVel.ZEraseMapBoard>())
+            {
+                var cam = ZUICamera.Instance.UICamera;
+                var grid = board.currentMapGrid;
+                Vector2 first = cam.WorldToScreenPoint(board.Coordinate2WordPos(new TaldaVel.ZCoordinate(0, 0)));
+                Vector2 next = cam.WorldToScreenPoint(board.Coordinate2WordPos(new TaldaVel.ZCoordinate(1, 0)));
+                sb.Append("Board ").Append(grid.width).Append('x').Append(grid.height).Append(": cell (0,0) at screen (")
+                    .Append(Mathf.RoundToInt(first.x)).Append(", ").Append(Mathf.RoundToInt(first.y)).Append("), cells ")
+                    .Append(Mathf.RoundToInt(next.x - first.x)).Append(" px apart (x right, y up)\n");
+            }
+            if (GUIHost.Screen.Length > 0) sb.Append("GUI:\n").Append(GUIHost.Screen);
             return sb.ToString();
         }
 

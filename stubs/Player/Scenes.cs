@@ -8,13 +8,13 @@ namespace Player
 {
     public static class Scenes
     {
-        /// <summary>Starts the player afresh: forgets every object and builds the splash scene.</summary>
-        public static void Boot()
+        /// <summary>Starts the player afresh: forgets every object and builds the first scene (the splash, or the level editor's).</summary>
+        public static void Boot(string scene = "Splash")
         {
             PlayerLoop.Reset();
             PlayerPrefs.Reload();
             SceneManager.sceneBuilder = Build;
-            Build("Splash");
+            Build(scene);
         }
 
         public static void Build(string scene)
@@ -46,6 +46,35 @@ namespace Player
                         ads.CloseButton.AddComponent<UnityEngine.UI.Button>();
                     });
                     Root<ZGameRuntime>("ZGameRuntime");
+                    break;
+                case "Editor":
+                    // The level editor's scene: the UI the play-test's game dialogs open in, and
+                    // the editor, whose board is fitted into the map area left of its right panel.
+                    Root<ZUICamera>("UICamera", cam =>
+                    {
+                        var camera = cam.gameObject.AddComponent<Camera>();
+                        camera.orthographic = true;
+                        camera.orthographicSize = Screen.height * 0.5f;
+                        cam.transform.position = new Vector3(0, 0, -100);
+                    });
+                    Root<ZUIManager>("UICanvas", ui =>
+                    {
+                        ui.gameObject.AddComponent<Canvas>();
+                        var content = new GameObject("Content", typeof(RectTransform));
+                        content.transform.SetParent(ui.transform, false);
+                        ui.contentTrans = content.transform;
+                        ui.maskLayer = Child(content.transform, "MaskLayer");
+                        ui.transMaskLayer = Child(content.transform, "TransMaskLayer");
+                    });
+                    Root<ZResourceManager>("ZResourceManager");
+                    Root<ZUICommonConfig>("ZUICommonConfig");
+                    Root<TaldaVelEditor.ZEditorEraseDialog>("Editor", editor =>
+                    {
+                        var area = (RectTransform)Child(editor.transform, "MapArea").transform;
+                        area.sizeDelta = new Vector2(Screen.width - 700, Screen.height - 100);
+                        area.position = new Vector3(-200, 0, 0);
+                        editor.mapArea = area;
+                    });
                     break;
                 default:
                     Debug.LogError("No scene named " + scene);

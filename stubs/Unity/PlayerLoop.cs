@@ -186,7 +186,9 @@ namespace UnityEngine
                 foreach (var co in b.coroutines.ToList())
                     if (!b.destroyed && b.isActiveAndEnabled) co.Step();
             foreach (var b in Live()) Call(b, "LateUpdate");
-            foreach (var b in Live()) Call(b, "OnGUI");
+            GUIHost.BeginFrame();
+            foreach (var b in Live()) { GUIHost.BeginOnGUI(); Call(b, "OnGUI"); }
+            GUIHost.EndFrame();
             FlushDestroys();
             Input.EndFrame();
         }

@@ -59,7 +59,19 @@ namespace UnityEngine
     {
         public delegate void LogCallback(string condition, string stackTrace, LogType type);
         public static event LogCallback logMessageReceived;
-        internal static void Raise(string text, LogType type) { logMessageReceived?.Invoke(text, "", type); }
+        /// <summary>
+        /// Tells each listener of a message; one that throws is reported on the console and the
+        /// others still hear it, as Unity keeps logging when a log callback fails.
+        /// </summary>
+        internal static void Raise(string text, LogType type)
+        {
+            if (logMessageReceived == null) return;
+            foreach (LogCallback listener in logMessageReceived.GetInvocationList())
+            {
+                try { listener(text, "", type); }
+                catch (Exception e) { Console.WriteLine("Exception in a log callback: " + e.Message); }
+            }
+        }
 
         static string Setting(string env, string fallback)
         {
@@ -92,7 +104,7 @@ namespace UnityEngine
         public static void Quit() { quitRequested = true; Debug.Log("Application.Quit"); }
         public static readonly List<string> openedUrls = new List<string>();
         public static void OpenURL(string url) { openedUrls.Add(url); Debug.Log("OpenURL " + url); }
-        internal static void Reset() { quitRequested = false; openedUrls.Clear(); }
+        internal static void Reset() { quitRequested = false; openedUrls.Clear(); logMessageReceived = null; }
     }
 
     public static class PlayerPrefs
