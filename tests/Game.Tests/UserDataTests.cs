@@ -1,0 +1,106 @@
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class UserDataTests
+    {
+        static ZUserData User { get { return ZGameRuntime.Instance.userData; } }
+
+        static void Send(ZGameEvent evt) { Singleton<ZEventManager>.Instance.Send(evt); }
+
+        [Fact]
+        public void TheFirstRunSavesTheStartingValuesAndAChangeIsThereAfterARestart()
+        {
+            var path = GameHost.NewDataPath();
+            GameHost.EnterMain(path);
+            var save = Path.Combine(path, "userData" + User.GetClientId());
+            Assert.True(File.Exists(save));
+            Assert.Equal(1000, User.GetCoins());
+            Assert.Equal(30, User.GetGems());
+            Assert.Equal(5, User.energyData.curValue);
+
+            Send(GameEvents.UserAddItem.Create(ZUserData.ItemType.COIN, 50, "test"));
+            Assert.Equal(1050, User.GetCoins());
+
+            GameHost.EnterMain(path);
+            Assert.Equal(1050, User.GetCoins());
+        }
+
+        [Fact]
+        public void SpendingMoreThanHeldIsRefusedAndSpendingLessLowersTheCoinsOnTheLabel()
+        {
+            GameHost.EnterMain();
+            bool? paid = null;
+            Send(GameEvents.UserCheckAndCostItem.Create(ZUserData.ItemType.COIN, 5000, ok => paid = ok));
+            Assert.False(paid);
+            Assert.Equal(1000, User.GetCoins());
+
+            Send(GameEvents.UserCheckAndCostItem.Create(ZUserData.ItemType.COIN, 300, ok => paid = ok));
+            Player.Scenes.Frames(30);
+            Assert.True(paid);
+            Assert.Equal(700, User.GetCoins());
+            Assert.Equal("700", Object.FindObjectOfType<ZUserCoinLabel>().GetComponent<UnityEngine.UI.Text>().text);
+        }
+
+        [Fact]
+        public void SpentEnergyComesBackOnePointPerRecoveryPeriodOfTheGameClock()
+        {
+            GameHost.EnterMain();
+            var cd = ZTableManager.Instance.GetGameConfigByID(1).PerEnergyRecoverCd;
+            User.energyData.DecreaseEnergy(2);
+            Assert.Equal(3, User.energyData.curValue);
+
+            var text = new GameObject("cd").AddComponent<UnityEngine.UI.Text>();
+            ZEnergyTimeFormatUtils.UpdateHeartCdTime(text);
+            Assert.Equal(string.Format("{0:00} : {1:00}", cd / 60, cd % 60), text.text);
+
+            ShiftClock(cd + 1);
+            Player.Scenes.Frames(2);
+            Assert.Equal(4, User.energyData.curValue);
+            ShiftClock(cd);
+            Player.Scenes.Frames(2);
+            Assert.Equal(5, User.energyData.curValue);
+            Assert.True(User.energyData.hasFullEnergy);
+        }
+
+        [Fact]
+        public void FinishingALevelRaisesTheLevelUpToTheLastLevelRow()
+        {
+            GameHost.EnterMain();
+            Send(GameEvents.FinishM3Level.Create(1));
+            Assert.Equal(2, User.GetLevel());
+            var last = ZTableManager.Instance.GetM3Level().entries.Count;
+            Send(GameEvents.FinishM3Level.Create(last));
+            Assert.Equal(last, User.GetLevel());
+            Assert.Equal(last, User.GetFinishedLevel());
+        }
+
+        [Fact]
+        public void AHouseWithADecoratedGroupAndANewRoomRoundTripsThroughTheSave()
+        {
+            var path = GameHost.NewDataPath();
+            GameHost.EnterMain(path);
+            var room = User.ownedHouses.currentHouse.currentRoom;
+            var group = room.furnitureGroups.Find(g => g.unlocked);
+            Assert.True(group.decorate());
+            Assert.True(group.select(1));
+            var json = User.ownedHouses.ToJson().ToString();
+
+            GameHost.EnterMain(path);
+            var loaded = User.ownedHouses.currentHouse.currentRoom.furnitureGroups.Find(g => g.id == group.id);
+            Assert.True(loaded.decorated);
+            Assert.Equal(1, loaded.selectShowId);
+            Assert.Equal(json, User.ownedHouses.ToJson().ToString());
+        }
+
+        /// <summary>Moves the game's clock on, as time passing would.</summary>
+        static void ShiftClock(int seconds)
+        {
+            var field = typeof(ZTimeUtils).GetField("_localTimeOffset", BindingFlags.NonPublic | BindingFlags.Static);
+            field.SetValue(null, (int)field.GetValue(null) + seconds);
+        }
+    }
+}
