@@ -191,9 +191,28 @@ namespace UnityEngine.Events
     public delegate void UnityAction<T0>(T0 arg0);
     public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
 
+    /// <summary>Persistent calls are the ones a prefab wires (a target object and a method with no arguments).</summary>
     public abstract class UnityEventBase
     {
-        internal abstract UnityEventBase CloneEvent();
+        readonly List<KeyValuePair<Object, string>> persistent = new List<KeyValuePair<Object, string>>();
+        internal void AddPersistentCall(Object target, string method) { persistent.Add(new KeyValuePair<Object, string>(target, method)); }
+        public int GetPersistentEventCount() { return persistent.Count; }
+        protected void InvokePersistent()
+        {
+            foreach (var call in persistent.ToArray())
+            {
+                if (call.Key == null) continue;
+                var m = call.Key.GetType().GetMethod(call.Value, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public, null, Type.EmptyTypes, null);
+                if (m != null) m.Invoke(call.Key, null);
+            }
+        }
+        /// <summary>A copy for an instantiated object: its persistent targets mapped into the copy.</summary>
+        internal UnityEventBase CloneEvent(Func<Object, Object> map)
+        {
+            var copy = (UnityEventBase)Activator.CreateInstance(GetType());
+            foreach (var call in persistent) copy.persistent.Add(new KeyValuePair<Object, string>(map(call.Key), call.Value));
+            return copy;
+        }
     }
 
     /// <summary>Listeners run in the order they were added.</summary>
@@ -203,9 +222,7 @@ namespace UnityEngine.Events
         public void AddListener(UnityAction call) { calls.Add(call); }
         public void RemoveListener(UnityAction call) { calls.Remove(call); }
         public void RemoveAllListeners() { calls.Clear(); }
-        public int GetPersistentEventCount() { return 0; }
-        public void Invoke() { foreach (var c in calls.ToArray()) c(); }
-        internal override UnityEventBase CloneEvent() { return (UnityEventBase)Activator.CreateInstance(GetType()); }
+        public void Invoke() { InvokePersistent(); foreach (var c in calls.ToArray()) c(); }
     }
 
     public class UnityEvent<T0> : UnityEventBase
@@ -214,8 +231,7 @@ namespace UnityEngine.Events
         public void AddListener(UnityAction<T0> call) { calls.Add(call); }
         public void RemoveListener(UnityAction<T0> call) { calls.Remove(call); }
         public void RemoveAllListeners() { calls.Clear(); }
-        public void Invoke(T0 arg) { foreach (var c in calls.ToArray()) c(arg); }
-        internal override UnityEventBase CloneEvent() { return (UnityEventBase)Activator.CreateInstance(GetType()); }
+        public void Invoke(T0 arg) { InvokePersistent(); foreach (var c in calls.ToArray()) c(arg); }
     }
 }
 

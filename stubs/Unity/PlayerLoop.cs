@@ -363,7 +363,7 @@ namespace UnityEngine
                     var v = f.GetValue(c);
                     if (v == null) continue;
                     if (v is Object o) { if (map.TryGetValue(o, out var n)) f.SetValue(c, n); }
-                    else if (v is Events.UnityEventBase ev) f.SetValue(c, ev.CloneEvent());
+                    else if (v is Events.UnityEventBase ev) f.SetValue(c, ev.CloneEvent(o => o != null && map.TryGetValue(o, out var n) ? n : o));
                     else if (v is Array || v is IList && v.GetType().IsGenericType || Nested(v.GetType())) f.SetValue(c, Copy(v, map, 0));
                 }
             }

@@ -216,6 +216,21 @@ namespace UnityEngine
                 return new Color(f[0], f[1], f[2], v.GetArrayLength() > 3 ? f[3] : 1f);
             }
             if (typeof(Object).IsAssignableFrom(type)) return Reference(v.GetString(), type, root, file).FirstOrDefault();
+            if (typeof(Events.UnityEventBase).IsAssignableFrom(type))
+            {
+                // The calls the inspector wires: each "[path:]Type.Method", a method with no arguments
+                // of the component of that type on the object at path (the root when no path).
+                var ev = (Events.UnityEventBase)Activator.CreateInstance(type);
+                foreach (var e in v.ValueKind == JsonValueKind.Array ? v.EnumerateArray().ToArray() : new[] { v })
+                {
+                    var text = e.GetString();
+                    int colon = text.IndexOf(':'), dot = text.LastIndexOf('.');
+                    var targetType = FindType(text.Substring(colon + 1, dot - colon - 1));
+                    var target = targetType == null ? null : Reference(colon < 0 ? "" : text.Substring(0, colon), targetType, root, file).FirstOrDefault();
+                    if (target != null) ev.AddPersistentCall(target, text.Substring(dot + 1));
+                }
+                return ev;
+            }
             var element = type.IsArray ? type.GetElementType() : type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>) ? type.GetGenericArguments()[0] : null;
             if (element != null && v.ValueKind == JsonValueKind.Array)
             {

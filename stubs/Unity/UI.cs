@@ -91,7 +91,7 @@ namespace UnityEngine.UI
         internal override Object CloneShallow()
         {
             var b = (Button)base.CloneShallow();
-            b.onClick = new ButtonClickedEvent();
+            b.onClick = (ButtonClickedEvent)onClick.CloneEvent(o => o);
             return b;
         }
         /// <summary>What a tap on the button does: selects it and runs onClick, when the button can be used.</summary>

@@ -1,0 +1,71 @@
+using System.Collections.Generic;
+using DG.Tweening;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class DialogTests
+    {
+        static ZUIManager UI { get { return Singleton<ZUIManager>.Instance; } }
+
+        [Fact]
+        public void TheStartReachesTheMainScreenShowingTheSavedValues()
+        {
+            GameHost.EnterMain();
+            Assert.IsType<ZMainDialog>(UI.GetTop());
+            Assert.Null(UI.FindDialogByName("Main_Loading_Dialog"));
+            var dump = Player.Commands.Dump();
+            Assert.Contains("Dialogs (top last): Main_Dialog", dump);
+            Assert.Contains("CoinLabel: 1000", dump);
+            Assert.Contains("GemLabel: 30", dump);
+            Assert.Contains("EnergyLabel: 5", dump);
+            Assert.Contains("LevelLabel: 1", dump);
+        }
+
+        [Fact]
+        public void DialogsStackAndTheBackKeyClosesTheTopOneKeepingTheMaskUnderIt()
+        {
+            GameHost.EnterMain();
+            var main = UI.GetTop();
+            var settings = UI.PushDialog("Main_Setting_Dialog");
+            Assert.Null(UI.PushDialogIfNotExist("Main_Setting_Dialog"));
+            var content = settings.transform.parent;
+            Assert.Equal(settings.transform.GetSiblingIndex() - 1, content.Find("MaskLayer").GetSiblingIndex());
+            Assert.True(content.Find("MaskLayer").gameObject.activeSelf);
+
+            var language = UI.PushDialog("Main_Language_Dialog");
+            Assert.Same(language, UI.GetTop());
+            Assert.True(UI.PopDialog("Main_Language_Dialog"));
+            Player.Scenes.Frames(30);
+            Assert.Same(settings, UI.GetTop());
+
+            Input.PressKey(KeyCode.Escape);
+            Player.Scenes.Frames(30);
+            Assert.Same(main, UI.GetTop());
+            Assert.False(content.Find("MaskLayer").gameObject.activeSelf);
+            Assert.Null(UI.PushDialog("No_Such_Dialog"));
+            Assert.Same(main, UI.GetTop());
+        }
+
+        [Fact]
+        public void ASequenceRunsItsStepsOverTheFrameClockAndEndsAtItsValues()
+        {
+            GameHost.Boot();
+            var go = new GameObject("moved");
+            var seen = new List<string>();
+            DOTween.Sequence()
+                .Append(go.transform.DOLocalMove(new Vector3(10, 0, 0), 0.5f))
+                .AppendCallback(() => seen.Add("moved:" + go.transform.localPosition.x))
+                .AppendInterval(0.5f)
+                .Append(go.transform.DOScale(2f, 0.5f))
+                .OnComplete(() => seen.Add("done"));
+            Player.Scenes.Frames(10);
+            Assert.Empty(seen);
+            Assert.InRange(go.transform.localPosition.x, 0.1f, 9.9f);
+            Player.Scenes.Frames(60);
+            Assert.Equal(new[] { "moved:10", "done" }, seen);
+            Assert.Equal(new Vector3(2, 2, 2), go.transform.localScale);
+        }
+    }
+}
