@@ -42,6 +42,14 @@ public class ProtocolController : MonoBehaviour
         }
     }
 
+    void Start()
+    {
+        if (!PlayerPrefs.HasKey("YinSi"))
+        {
+            ShowDialog();
+        }
+    }
+
     private void Show()
     {
         Dialog.SetActive(true);

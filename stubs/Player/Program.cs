@@ -18,7 +18,7 @@ namespace Player
         {
             Scenes.Boot();
             Scenes.Frames(FramesPerCommand);
-            Console.WriteLine("Ready. Commands: tap <Component>.<Method> [args], dump, frames N, quit");
+            Console.WriteLine("Ready. Commands: tap <Component>.<Method> [args], press <button name>, dump, frames N, quit");
             string line;
             while (!Application.quitRequested && (line = Console.ReadLine()) != null)
             {
@@ -48,6 +48,11 @@ namespace Player
                     PlayerLoop.FlushDestroys();
                     Scenes.Frames(1);
                     return result;
+                case "press":
+                    var pressed = Press(parts[1]);
+                    PlayerLoop.FlushDestroys();
+                    Scenes.Frames(1);
+                    return pressed;
                 case "frames":
                     Scenes.Frames(int.Parse(parts[1]));
                     return "";
@@ -74,6 +79,15 @@ namespace Player
             if (method == null) return "no method " + methodName + " taking " + args.Length + " arguments on " + typeName + "\n";
             var values = method.GetParameters().Select((p, i) => Convert(args[i], p.ParameterType)).ToArray();
             method.Invoke(instance, values);
+            return "";
+        }
+
+        /// <summary>A tap on the newest active button of that name: it is selected and its onClick runs.</summary>
+        public static string Press(string name)
+        {
+            var button = UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.Button>().LastOrDefault(b => b.name == name);
+            if (button == null) return "no active button " + name + "\n";
+            button.Press();
             return "";
         }
 

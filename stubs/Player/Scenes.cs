@@ -24,7 +24,13 @@ namespace Player
                 case "Splash":
                     Root<ZMainSplashDialog>("SplashCanvas", splash => splash.rootObj = splash.gameObject);
                     Root<GameController>("GameController");
-                    Root<ProtocolController>("ProtocolController");
+                    Root<ProtocolController>("ProtocolController", protocol =>
+                    {
+                        // The consent dialog, its backdrop and the agreement text start hidden.
+                        protocol.bg = Hidden(protocol.transform, "bg");
+                        protocol.Dialog = Hidden(protocol.transform, "Dialog");
+                        protocol.Content = Hidden(protocol.transform, "Content");
+                    });
                     break;
                 case "Main":
                     Root<ZUICamera>("UICamera", cam => cam.gameObject.AddComponent<Camera>());
@@ -69,6 +75,13 @@ namespace Player
         {
             var go = new GameObject(name, typeof(RectTransform));
             go.transform.SetParent(parent, false);
+            return go;
+        }
+
+        static GameObject Hidden(Transform parent, string name)
+        {
+            var go = Child(parent, name);
+            go.SetActive(false);
             return go;
         }
 

@@ -16,7 +16,9 @@ namespace UnityEngine.UI
     {
         public Color color { get; set; } = Color.white;
         public bool raycastTarget { get; set; } = true;
-        public Material material { get; set; }
+        Material _material;
+        /// <summary>The default material until one is set, as Unity gives.</summary>
+        public Material material { get { return _material ?? (_material = new Material()); } set { _material = value; } }
         public RectTransform rectTransform { get { return transform as RectTransform; } }
         public virtual void SetNativeSize() { }
         public void SetAllDirty() { }

@@ -1,0 +1,89 @@
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class SettingsTests
+    {
+        static ZUIManager UI { get { return Singleton<ZUIManager>.Instance; } }
+
+        static void Run(string command) { Player.Commands.Run(command); Player.Scenes.Frames(30); }
+
+        [Fact]
+        public void SwitchingMusicAndSoundOffReachesTheAudioAndIsKeptAfterARestart()
+        {
+            var path = GameHost.NewDataPath();
+            GameHost.EnterMain(path);
+            Run("tap ZMainDialog.OnSetting");
+            Assert.IsType<ZMainSettingDialog>(UI.GetTop());
+            Run("press MusicSwitch");
+            Run("press SoundSwitch");
+            Assert.False(Singleton<ZGameSettings>.Instance.musicEnabled);
+            Assert.False(ZAudioManager.Instance.musicOn);
+            Assert.False(ZAudioManager.Instance.soundOn);
+            Assert.False(UI.GetTop().transform.Find("MusicSwitch/on").gameObject.activeSelf);
+
+            GameHost.EnterMain(path);
+            Assert.False(Singleton<ZGameSettings>.Instance.musicEnabled);
+            Assert.False(ZAudioManager.Instance.musicOn);
+            Run("tap ZMainDialog.OnSetting");
+            Run("press MusicSwitch");
+            Assert.True(ZAudioManager.Instance.musicOn);
+        }
+
+        [Fact]
+        public void PickingALanguageRelabelsTheScreenAndIsSaved()
+        {
+            var path = GameHost.NewDataPath();
+            GameHost.EnterMain(path);
+            var label = Object.FindObjectOfType<ZUserEnergyComp>().cdValue;
+            var before = label.text;
+            Run("tap ZMainDialog.OnSetting");
+            Run("tap ZMainSettingDialog.OnLanguage");
+            Run("press EN");
+            Assert.Equal("EN", ZLocalizationManager.Instance.CurrentLang);
+            Assert.NotEqual(before, label.text);
+            Assert.Equal(ZLocalizationManager.Instance.Translate("TID_UI_ENERGY_FULL_RES"), label.text);
+
+            GameHost.EnterMain(path);
+            Assert.Equal("EN", ZGameSettings.GetSavedLanguage());
+        }
+
+        [Fact]
+        public void TheBackKeyOnTheMainScreenAsksToQuitAndYesEndsTheProgram()
+        {
+            GameHost.EnterMain();
+            Input.PressKey(KeyCode.Escape);
+            Player.Scenes.Frames(30);
+            Assert.IsType<ZMainAndroidQuitDialog>(UI.GetTop());
+            Run("tap ZMainAndroidQuitDialog.OnNo");
+            Assert.IsType<ZMainDialog>(UI.GetTop());
+            Assert.False(Application.quitRequested);
+
+            Run("tap ZMainDialog.OnSetting");
+            Run("tap ZMainSettingDialog.OnQuit");
+            Run("tap ZMainAndroidQuitDialog.OnYes");
+            Assert.True(Application.quitRequested);
+        }
+
+        [Fact]
+        public void TheConsentShowsUntilAcceptedAndRefusingQuits()
+        {
+            var path = GameHost.NewDataPath();
+            GameHost.Boot(path);
+            var protocol = Object.FindObjectOfType<ProtocolController>();
+            Assert.True(protocol.Dialog.activeSelf);
+            Run("press AcceptButton");
+            Assert.False(protocol.Dialog.activeSelf);
+            Assert.Equal(1, PlayerPrefs.GetInt("YinSi"));
+
+            GameHost.Boot(path);
+            Assert.False(Object.FindObjectOfType<ProtocolController>().Dialog.activeSelf);
+
+            GameHost.Boot();
+            Run("press RefuseButton");
+            Player.Scenes.Frames(60);
+            Assert.True(Application.quitRequested);
+        }
+    }
+}
