@@ -73,6 +73,7 @@ public class ZGameRuntime : ZGameRuntimeBase<ZGameRuntime>
 
         var tableTask = new InitTask(p => SetProgress(loading, p * 0.8f), null);
         ZTableManager.Instance.AddLoadTableTasks(ZGameConfig.TABLE_ROOT_PATH + "/" + TABLE_GROUP, tableTask);
+        Debug.LogFormat("Tables loaded: {0} rows", CountTableRows());
         yield return null;
 
         ZLocalizationManager.Instance.Init();
@@ -95,6 +96,22 @@ public class ZGameRuntime : ZGameRuntimeBase<ZGameRuntime>
         yield return null;
 
         GetEventComp().Send(GameEvents.StartLogin.Create());
+    }
+
+    /// <summary>
+    /// The rows of every table the manager holds.
+    /// </summary>
+    private static int CountTableRows()
+    {
+        int rows = 0;
+        foreach (var field in typeof(ZTableManager).GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic))
+        {
+            var table = field.GetValue(ZTableManager.Instance) as ZTableInterface;
+            var entries = table == null ? null : table.GetType().GetProperty("entries");
+            var list = entries == null ? null : entries.GetValue(table) as ICollection;
+            rows += list == null ? 0 : list.Count;
+        }
+        return rows;
     }
 
     private static void SetProgress(ZMainLoadingDialog loading, float progress)
