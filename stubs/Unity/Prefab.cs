@@ -31,8 +31,10 @@
 // strings, numbers and booleans as they are (an enum by its name), numbers arrays for Vector2/3/4,
 // Color and Rect, and for a reference to an engine object (a GameObject, a Transform, a component)
 // a path from the root, such as "Content/Item (1)" ("" is the root); a list or array takes a JSON
-// array of such values, and "Content/*" stands for every child of Content. A RectTransform or
-// Transform entry in "components" sets the object's own transform (e.g. "sizeDelta": [200, 80]).
+// array of such values, and "Content/*" stands for every child of Content; one of the game's
+// [Serializable] classes or structs takes a JSON object of its fields, set the same way. A
+// RectTransform or Transform entry in "components" sets the object's own transform (e.g.
+// "sizeDelta": [200, 80]).
 // Comments and trailing commas are allowed.
 //
 // The tree read is a template, as a prefab asset is: it belongs to no scene, so it is never active
@@ -214,6 +216,21 @@ namespace UnityEngine
                 return new Color(f[0], f[1], f[2], v.GetArrayLength() > 3 ? f[3] : 1f);
             }
             if (typeof(Object).IsAssignableFrom(type)) return Reference(v.GetString(), type, root, file).FirstOrDefault();
+            if (typeof(Events.UnityEventBase).IsAssignableFrom(type))
+            {
+                // The calls the inspector wires: each "[path:]Type.Method", a method with no arguments
+                // of the component of that type on the object at path (the root when no path).
+                var ev = (Events.UnityEventBase)Activator.CreateInstance(type);
+                foreach (var e in v.ValueKind == JsonValueKind.Array ? v.EnumerateArray().ToArray() : new[] { v })
+                {
+                    var text = e.GetString();
+                    int colon = text.IndexOf(':'), dot = text.LastIndexOf('.');
+                    var targetType = FindType(text.Substring(colon + 1, dot - colon - 1));
+                    var target = targetType == null ? null : Reference(colon < 0 ? "" : text.Substring(0, colon), targetType, root, file).FirstOrDefault();
+                    if (target != null) ev.AddPersistentCall(target, text.Substring(dot + 1));
+                }
+                return ev;
+            }
             var element = type.IsArray ? type.GetElementType() : type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>) ? type.GetGenericArguments()[0] : null;
             if (element != null && v.ValueKind == JsonValueKind.Array)
             {
@@ -232,6 +249,19 @@ namespace UnityEngine
                 var list = (IList)Activator.CreateInstance(type);
                 foreach (var i in items) list.Add(i);
                 return list;
+            }
+            if (v.ValueKind == JsonValueKind.Object && type.IsDefined(typeof(SerializableAttribute), false) && type.Assembly != typeof(Object).Assembly && type.Assembly != typeof(object).Assembly)
+            {
+                // One of the game's [Serializable] classes or structs, as the inspector nests it: its
+                // fields by name, with the same values (references included) as a component's.
+                var nested = Activator.CreateInstance(type);
+                foreach (var p in v.EnumerateObject())
+                {
+                    var (memberType, setter) = Member(type, p.Name);
+                    if (setter == null) { Debug.LogWarning("Prefab " + file + ": " + type.Name + " has no field " + p.Name); continue; }
+                    setter(nested, Convert(p.Value, memberType, root, file));
+                }
+                return nested;
             }
             return JsonSerializer.Deserialize(v.GetRawText(), type);
         }
