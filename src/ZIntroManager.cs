@@ -38,6 +38,17 @@ public class ZIntroManager : Singleton<ZIntroManager>
     private string _runningStep = string.Empty;
     private bool _maskActive;
 
+    /// <summary>
+    /// The board asks before it plays a swap or a tap whether the tutorial lets those cells be
+    /// touched; with no intro running every cell may be.
+    /// </summary>
+    private void Awake()
+    {
+        var ec = GetEventComp();
+        ec.Listen<GameEvents.IsCoordsValidInFTE>(evt => evt.validCallback(!IsIntroRunning));
+        ec.Listen<GameEvents.IsCoordValidInFTE>(evt => evt.validCallback(!IsIntroRunning));
+    }
+
     public bool IsIntroRunning
     {
         get { return _runningGroup.HasValue; }

@@ -18,7 +18,7 @@ namespace Player
         {
             Scenes.Boot();
             Scenes.Frames(FramesPerCommand);
-            Console.WriteLine("Ready. Commands: tap <Component>.<Method> [args], dump, frames N, quit");
+            Console.WriteLine("Ready. Commands: tap <Component>.<Method> [args], drag x y dir, touch x y, dump, frames N, quit");
             string line;
             while (!Application.quitRequested && (line = Console.ReadLine()) != null)
             {
@@ -51,6 +51,10 @@ namespace Player
                 case "frames":
                     Scenes.Frames(int.Parse(parts[1]));
                     return "";
+                case "drag":
+                    return Drag(int.Parse(parts[1]), int.Parse(parts[2]), parts[3]);
+                case "touch":
+                    return Touch(int.Parse(parts[1]), int.Parse(parts[2]));
                 case "dump":
                     return Dump();
                 default:
@@ -77,6 +81,55 @@ namespace Player
             return "";
         }
 
+        /// <summary>A finger on board cell (x, y) swiping one cell towards dir (up, down, left, right).</summary>
+        public static string Drag(int x, int y, string dir)
+        {
+            var board = UnityEngine.Object.FindObjectOfType<TaldaVel.ZEraseMapBoard>();
+            if (board == null) return "no board\n";
+            int dx = 0, dy = 0;
+            switch (dir.ToLowerInvariant())
+            {
+                case "up": case "top": dy = 1; break;
+                case "down": case "bottom": dy = -1; break;
+                case "left": dx = -1; break;
+                case "right": dx = 1; break;
+                default: return "no direction " + dir + " (up, down, left, right)\n";
+            }
+            Vector2 from = CellOnScreen(board, x, y), to = CellOnScreen(board, x + dx, y + dy);
+            Finger(from, TouchPhase.Began);
+            Finger(Vector2.Lerp(from, to, 0.5f), TouchPhase.Moved);
+            Finger(to, TouchPhase.Moved);
+            Finger(to, TouchPhase.Ended);
+            Scenes.Frames(FramesAfterInput);
+            return "";
+        }
+
+        /// <summary>A finger tapping board cell (x, y).</summary>
+        public static string Touch(int x, int y)
+        {
+            var board = UnityEngine.Object.FindObjectOfType<TaldaVel.ZEraseMapBoard>();
+            if (board == null) return "no board\n";
+            Vector2 at = CellOnScreen(board, x, y);
+            Finger(at, TouchPhase.Began);
+            Finger(at, TouchPhase.Ended);
+            Scenes.Frames(FramesAfterInput);
+            return "";
+        }
+
+        const int FramesAfterInput = 30;
+
+        static Vector2 CellOnScreen(TaldaVel.ZEraseMapBoard board, int x, int y)
+        {
+            return Singleton<ZUICamera>.Instance.UICamera.WorldToScreenPoint(board.Coordinate2WordPos(new TaldaVel.ZCoordinate(x, y)));
+        }
+
+        /// <summary>One frame with the first finger at position in the given phase.</summary>
+        static void Finger(Vector2 position, TouchPhase phase)
+        {
+            Input.AddTouch(new Touch { fingerId = 0, position = position, phase = phase });
+            Scenes.Frames(1);
+        }
+
         static object Convert(string s, Type t)
         {
             if (t.IsEnum) return Enum.Parse(t, s, true);
@@ -98,10 +151,48 @@ namespace Player
                 {
                     foreach (var text in top.GetComponentsInChildren<UnityEngine.UI.Text>())
                         if (!string.IsNullOrEmpty(text.text)) sb.Append("  ").Append(text.name).Append(": ").Append(text.text).Append('\n');
+                    if (top is TaldaVel.ZEraseGameDialog) DumpBoard(sb);
                 }
             }
             foreach (var root in PlayerLoop.Roots()) DumpTree(root.transform, 0, sb);
             return sb.ToString();
+        }
+
+        /// <summary>
+        /// The running board, top row first: each cell's piece, with the layers over or under it
+        /// after a '+'; '#' is no cell, '.' a cell with nothing in it. Rows and columns are
+        /// numbered as drag and touch take them.
+        /// </summary>
+        static void DumpBoard(StringBuilder sb)
+        {
+            var controller = Singleton<TaldaVel.ZEraseManager>.Instance.eraseController;
+            var map = controller == null ? null : controller.eraseMap;
+            if (map == null) return;
+            var runtime = controller.eraseRuntime;
+            sb.Append("Board (").Append(runtime.mode == TaldaVel.ZMapMode.TIME ? "time" : "moves").Append(" left ")
+                .Append(runtime.mode == TaldaVel.ZMapMode.TIME ? (int)runtime.timeLeft : runtime.moveLeft)
+                .Append(controller.isWaitingForInput ? ", waiting for input" : "").Append("):\n");
+            const int width = 15;
+            sb.Append("     ");
+            for (int x = 0; x < map.width; x++) sb.Append(x.ToString().PadRight(width));
+            sb.Append('\n');
+            for (int y = map.height - 1; y >= 0; y--)
+            {
+                sb.Append(y.ToString().PadLeft(3)).Append("  ");
+                for (int x = 0; x < map.width; x++)
+                {
+                    var co = new TaldaVel.ZCoordinate(x, y);
+                    string cell = "#";
+                    if (map.GetCell(co) != null)
+                    {
+                        var names = map.mapLayers.Select(layer => map.GetElement(co, layer)).Where(e => e != null)
+                            .OrderBy(e => e.layer == TaldaVel.ZElementLayer.OBJECT ? 0 : 1).Select(e => e.name.ToString()).ToList();
+                        cell = names.Count == 0 ? "." : string.Join("+", names);
+                    }
+                    sb.Append(cell.PadRight(width));
+                }
+                sb.Append('\n');
+            }
         }
 
         static void DumpTree(Transform t, int depth, StringBuilder sb)
@@ -112,6 +203,8 @@ namespace Player
             sb.Append(new string(' ', depth * 2)).Append(go.name);
             if (names.Count > 0) sb.Append(" [").Append(string.Join(", ", names)).Append(']');
             sb.Append('\n');
+            // The board's pieces and ground are shown as rows of names with the game dialog.
+            if (go.GetComponent<TaldaVel.ZEraseMapBoard>() != null) return;
             foreach (Transform child in t) DumpTree(child, depth + 1, sb);
         }
 

@@ -27,7 +27,14 @@ namespace Player
                     Root<ProtocolController>("ProtocolController");
                     break;
                 case "Main":
-                    Root<ZUICamera>("UICamera", cam => cam.gameObject.AddComponent<Camera>());
+                    Root<ZUICamera>("UICamera", cam =>
+                    {
+                        // The UI camera: orthographic, one screen pixel to one world unit, in front of the canvas.
+                        var camera = cam.gameObject.AddComponent<Camera>();
+                        camera.orthographic = true;
+                        camera.orthographicSize = Screen.height * 0.5f;
+                        cam.transform.position = new Vector3(0, 0, -100);
+                    });
                     Root<ZUIManager>("UICanvas", ui =>
                     {
                         ui.gameObject.AddComponent<Canvas>();

@@ -26,7 +26,6 @@ namespace Game.Tests
                     ZTableManager.Instance.LoadOneTable(key, text.text);
             }
             ZGameRuntime.Instance.userData = new ZUserData();
-            ZGameRuntime.Instance.GameConfig = ZTableManager.Instance.GetGameConfigByID(1);
             var m3 = ZGameRuntime.Instance.userData.m3UserData;
             // What ZUserDataLogic does with the player's booster changes.
             m3.BoosterChangeEvent += (id, n) => ZEventManager.Instance.Send(GameEvents.BoosterChange.Create(id, n));
