@@ -64,6 +64,7 @@ public class ZGameRuntime : ZGameRuntimeBase<ZGameRuntime>
         ec.Listen<GameEvents.GameAskForQuit>(evt => Singleton<ZUIManager>.Instance.PushDialogIfNotExist("Main_Android_Quit_Dialog"));
         ec.Listen<GameEvents.GameQuit>(evt => Application.Quit());
         ec.Listen<GameEvents.ShowSettingDialog>(evt => Singleton<ZUIManager>.Instance.PushDialogIfNotExist("Main_Setting_Dialog"));
+        ec.Listen<GameEvents.ShowEnergyDialog>(evt => Singleton<ZUIManager>.Instance.PushDialogIfNotExist("Main_Energy_Details_Dailog"));
     }
 
     private IEnumerator Start()
