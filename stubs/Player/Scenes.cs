@@ -33,16 +33,7 @@ namespace Player
                     });
                     break;
                 case "Main":
-                    Root<ZUICamera>("UICamera", cam => cam.gameObject.AddComponent<Camera>());
-                    Root<ZUIManager>("UICanvas", ui =>
-                    {
-                        ui.gameObject.AddComponent<Canvas>();
-                        var content = new GameObject("Content", typeof(RectTransform));
-                        content.transform.SetParent(ui.transform, false);
-                        ui.contentTrans = content.transform;
-                        ui.maskLayer = Child(content.transform, "MaskLayer");
-                        ui.transMaskLayer = Child(content.transform, "TransMaskLayer");
-                    });
+                    UICameraAndCanvas();
                     Root<ZResourceManager>("ZResourceManager");
                     Root<ZAssetBundleManager>("ZAssetBundleManager");
                     Root<ZUICommonConfig>("ZUICommonConfig");
@@ -56,22 +47,7 @@ namespace Player
                 case "Editor":
                     // The level editor's scene: the UI the play-test's game dialogs open in, and
                     // the editor, whose board is fitted into the map area left of its right panel.
-                    Root<ZUICamera>("UICamera", cam =>
-                    {
-                        var camera = cam.gameObject.AddComponent<Camera>();
-                        camera.orthographic = true;
-                        camera.orthographicSize = Screen.height * 0.5f;
-                        cam.transform.position = new Vector3(0, 0, -100);
-                    });
-                    Root<ZUIManager>("UICanvas", ui =>
-                    {
-                        ui.gameObject.AddComponent<Canvas>();
-                        var content = new GameObject("Content", typeof(RectTransform));
-                        content.transform.SetParent(ui.transform, false);
-                        ui.contentTrans = content.transform;
-                        ui.maskLayer = Child(content.transform, "MaskLayer");
-                        ui.transMaskLayer = Child(content.transform, "TransMaskLayer");
-                    });
+                    UICameraAndCanvas();
                     Root<ZResourceManager>("ZResourceManager");
                     Root<ZUICommonConfig>("ZUICommonConfig");
                     Root<TaldaVelEditor.ZEditorEraseDialog>("Editor", editor =>
@@ -86,6 +62,28 @@ namespace Player
                     Debug.LogError("No scene named " + scene);
                     break;
             }
+        }
+
+        /// <summary>The UI camera and the canvas the dialogs open in, as the Main and Editor scenes have them.</summary>
+        static void UICameraAndCanvas()
+        {
+            Root<ZUICamera>("UICamera", cam =>
+            {
+                // The UI camera: orthographic, one screen pixel to one world unit, in front of the canvas.
+                var camera = cam.gameObject.AddComponent<Camera>();
+                camera.orthographic = true;
+                camera.orthographicSize = Screen.height * 0.5f;
+                cam.transform.position = new Vector3(0, 0, -100);
+            });
+            Root<ZUIManager>("UICanvas", ui =>
+            {
+                ui.gameObject.AddComponent<Canvas>();
+                var content = new GameObject("Content", typeof(RectTransform));
+                content.transform.SetParent(ui.transform, false);
+                ui.contentTrans = content.transform;
+                ui.maskLayer = Child(content.transform, "MaskLayer");
+                ui.transMaskLayer = Child(content.transform, "TransMaskLayer");
+            });
         }
 
         /// <summary>A scene root carrying T: wired before it wakes, as a loaded scene object is.</summary>
