@@ -93,6 +93,11 @@ public class ZGameRuntime : ZGameRuntimeBase<ZGameRuntime>
             logic.gameObject.SetActive(true);
         }
         GetEventComp().Send(ZGameEventBase<GameEvents.LoadLocalUserData>.Create());
+        if (Debug.isDebugBuild)
+        {
+            // A development build carries the cheat panel over the UI.
+            ZCommonDebugDialog.Load();
+        }
         SetProgress(loading, 1f);
         yield return null;
 

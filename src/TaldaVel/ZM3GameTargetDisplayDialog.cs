@@ -30,8 +30,16 @@ namespace TaldaVel
                 UpdateTarget(runtime.goal);
             }
 
-            // In the editor the map is played again and again, so the goals are not waited on.
-            Delay(isEditor ? 0f : DISPLAY_TIME, OnClose);
+            // In the editor the map is played again and again, so the goals are not waited on: the
+            // dialog closes on the next frame, once the game dialog has hooked its ClosedEvent.
+            if (isEditor)
+            {
+                Invoke("OnClose", 0f);
+            }
+            else
+            {
+                Delay(DISPLAY_TIME, OnClose);
+            }
         }
 
         private void UpdateTarget(ZEraseGoal goal)

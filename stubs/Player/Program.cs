@@ -62,7 +62,7 @@ namespace Player
                     Scenes.Frames(1);
                     return result;
                 case "press":
-                    var pressed = Press(parts[1]);
+                    var pressed = Press(Rest(line, 1));
                     PlayerLoop.FlushDestroys();
                     Scenes.Frames(1);
                     return pressed;
@@ -120,10 +120,11 @@ namespace Player
             return "";
         }
 
-        /// <summary>A tap on the newest active button of that name: it is selected and its onClick runs.</summary>
+        /// <summary>A tap on the newest active button of that name, or showing that label: it is selected and its onClick runs.</summary>
         public static string Press(string name)
         {
-            var button = UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.Button>().LastOrDefault(b => b.name == name);
+            var button = UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.Button>()
+                .LastOrDefault(b => b.name == name || b.GetComponentsInChildren<UnityEngine.UI.Text>().Any(t => t.text == name));
             if (button == null) return "no active button " + name + "\n";
             button.Press();
             return "";
@@ -238,13 +239,10 @@ namespace Player
         {
             var layers = map is TaldaVel.ZEraseMap game ? game.mapLayers
                 : Enum.GetValues<TaldaVel.ZElementLayer>().Where(l => l != TaldaVel.ZElementLayer.NULL && l != TaldaVel.ZElementLayer.COUNT).ToArray();
-            const int width = 15;
-            sb.Append("     ");
-            for (int x = 0; x < map.width; x++) sb.Append(x.ToString().PadRight(width));
-            sb.Append('\n');
+            var rows = new List<string[]>();
             for (int y = map.height - 1; y >= 0; y--)
             {
-                sb.Append(y.ToString().PadLeft(3)).Append("  ");
+                var row = new string[map.width];
                 for (int x = 0; x < map.width; x++)
                 {
                     var co = new TaldaVel.ZCoordinate(x, y);
@@ -255,10 +253,16 @@ namespace Player
                             .OrderBy(e => e.layer == TaldaVel.ZElementLayer.OBJECT ? 0 : 1).Select(e => e.name.ToString()).ToList();
                         cell = names.Count == 0 ? "." : string.Join("+", names);
                     }
-                    sb.Append(cell.PadRight(width));
+                    row[x] = cell;
                 }
-                sb.Append('\n');
+                rows.Add(row);
             }
+            int width = Math.Max(15, rows.SelectMany(r => r).Max(c => c.Length) + 2);
+            sb.Append("     ");
+            for (int x = 0; x < map.width; x++) sb.Append(x.ToString().PadRight(width));
+            sb.Append('\n');
+            for (int i = 0; i < rows.Count; i++)
+                sb.Append((map.height - 1 - i).ToString().PadLeft(3)).Append("  ").Append(string.Concat(rows[i].Select(c => c.PadRight(width)))).Append('\n');
         }
 
         static void DumpTree(Transform t, int depth, StringBuilder sb)
