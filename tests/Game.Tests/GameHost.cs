@@ -23,6 +23,14 @@ namespace Game.Tests
             Player.Scenes.Frames(5);
         }
 
+        /// <summary>Starts the Player on the level editor's scene, as `--editor` does.</summary>
+        public static void EnterEditor(string dataPath = null)
+        {
+            Application.persistentDataPath = dataPath ?? NewDataPath();
+            Player.Scenes.Boot("Editor");
+            Player.Scenes.Frames(5);
+        }
+
         /// <summary>Boots and taps through the splash into the Main scene.</summary>
         public static void EnterMain(string dataPath = null)
         {
