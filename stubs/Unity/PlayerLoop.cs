@@ -342,6 +342,7 @@ namespace UnityEngine
             {
                 if (c is Transform || c.destroyed) continue;
                 var cc = (Component)c.CloneShallow();
+                Unserialized(cc);
                 cc.gameObject = go;
                 go.components.Add(cc);
                 map[c] = cc;
@@ -354,6 +355,34 @@ namespace UnityEngine
             }
             if (!root) go.SetActiveSilently(o.activeSelf);
             return go;
+        }
+
+        /// <summary>
+        /// The game's fields that Unity does not serialize (private ones without [SerializeField],
+        /// [NonSerialized] or readonly ones, dictionaries, sets, delegates) start in the copy as a new
+        /// instance has them: Instantiate constructs the copy and copies only serialized fields.
+        /// </summary>
+        static void Unserialized(Component copy)
+        {
+            object fresh = null;
+            for (var type = copy.GetType(); type != null && type.Assembly != typeof(Object).Assembly; type = type.BaseType)
+            {
+                foreach (var f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (Serialized(f)) continue;
+                    fresh = fresh ?? Activator.CreateInstance(copy.GetType(), true);
+                    f.SetValue(copy, f.GetValue(fresh));
+                }
+            }
+        }
+
+        static bool Serialized(FieldInfo f)
+        {
+            if (f.IsInitOnly || f.GetCustomAttribute<NonSerializedAttribute>() != null) return false;
+            if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) return false;
+            var t = f.FieldType;
+            if (typeof(Delegate).IsAssignableFrom(t)) return false;
+            return !t.IsGenericType || t.GetGenericTypeDefinition() == typeof(List<>);
         }
 
         static void Remap(Component c, Dictionary<Object, Object> map)
