@@ -60,6 +60,10 @@ public class ZGameRuntime : ZGameRuntimeBase<ZGameRuntime>
         currentABTestGroup = PlayerPrefs.GetInt(ZUserData.AB_TEST_PREF_KEY, 0);
 
         var ec = GetEventComp();
+        // The main screen is pushed as soon as the user data is stable, just before LoginFinished:
+        // the logics hear LoginFinished before this root does (the newest listener runs first),
+        // and the dialogs they pop at login go above the main screen.
+        ec.Listen<GameEvents.UserDataStableFromServer>(evt => Singleton<ZUIManager>.Instance.PushDialogIfNotExist("Main_Dialog"));
         ec.Listen<GameEvents.LoginFinished>(evt => OnLoginFinished());
         ec.Listen<GameEvents.GameAskForQuit>(evt => Singleton<ZUIManager>.Instance.PushDialogIfNotExist("Main_Android_Quit_Dialog"));
         ec.Listen<GameEvents.GameQuit>(evt => Application.Quit());
@@ -107,7 +111,6 @@ public class ZGameRuntime : ZGameRuntimeBase<ZGameRuntime>
 
     private void OnLoginFinished()
     {
-        Singleton<ZUIManager>.Instance.PushDialogIfNotExist("Main_Dialog");
         GetEventComp().Send(ZGameEventBase<GameEvents.GameStart>.Create());
     }
 

@@ -26,7 +26,7 @@ namespace Player
                 if (line.Length == 0 || line.StartsWith("#")) continue;
                 if (line == "quit") break;
                 try { Console.Write(Commands.Run(line)); }
-                catch (Exception e) { Console.WriteLine("error: " + (e.InnerException ?? e).Message); }
+                catch (Exception e) { Console.WriteLine("error: " + (Environment.GetEnvironmentVariable("PLAYER_TRACE") != null ? (e.InnerException ?? e).ToString() : (e.InnerException ?? e).Message)); }
             }
             Scenes.Frames(FramesPerCommand);
             return 0;
@@ -63,12 +63,24 @@ namespace Player
         {
             int dot = target.LastIndexOf('.');
             string typeName = target.Substring(0, dot), methodName = target.Substring(dot + 1);
+            // "Component[i]" picks the i-th active instance in the order dump lists them (a row of a list).
+            int index = -1, bracket = typeName.IndexOf('[');
+            if (bracket > 0 && typeName.EndsWith("]"))
+            {
+                index = int.Parse(typeName.Substring(bracket + 1, typeName.Length - bracket - 2), CultureInfo.InvariantCulture);
+                typeName = typeName.Substring(0, bracket);
+            }
             var type = game.GetTypes().Concat(typeof(UnityEngine.Object).Assembly.GetTypes())
                 .FirstOrDefault(t => t.Name == typeName || t.FullName == typeName);
             if (type == null) return "no component " + typeName + "\n";
-            var instance = UnityEngine.Object.FindObjectsOfType<Component>()
-                .Where(c => type.IsInstanceOfType(c) && (!(c is Behaviour b) || b.enabled)).LastOrDefault();
-            if (instance == null) return "no active " + typeName + "\n";
+            Component instance;
+            if (index >= 0)
+                instance = PlayerLoop.Roots().Where(r => r.activeInHierarchy).SelectMany(r => r.GetComponentsInChildren<Component>()).Where(c => type.IsInstanceOfType(c))
+                    .Where(c => !(c is Behaviour b) || b.enabled).ElementAtOrDefault(index);
+            else
+                instance = UnityEngine.Object.FindObjectsOfType<Component>()
+                    .Where(c => type.IsInstanceOfType(c) && (!(c is Behaviour b) || b.enabled)).LastOrDefault();
+            if (instance == null) return "no active " + typeName + (index >= 0 ? "[" + index + "]" : "") + "\n";
             var method = type.GetMethods(BindingFlags.Instance | BindingFlags.Public)
                 .FirstOrDefault(m => m.Name == methodName && m.GetParameters().Length == args.Length);
             if (method == null) return "no method " + methodName + " taking " + args.Length + " arguments on " + typeName + "\n";

@@ -16,7 +16,10 @@ namespace UnityEngine.UI
     {
         public Color color { get; set; } = Color.white;
         public bool raycastTarget { get; set; } = true;
-        public Material material { get; set; }
+        /// <summary>The graphic's material; Unity's default UI material while none is set.</summary>
+        public Material material { get { return _material ?? defaultGraphicMaterial; } set { _material = value; } }
+        Material _material;
+        public static Material defaultGraphicMaterial { get; } = new Material { name = "Default UI Material" };
         public RectTransform rectTransform { get { return transform as RectTransform; } }
         public virtual void SetNativeSize() { }
         public void SetAllDirty() { }
