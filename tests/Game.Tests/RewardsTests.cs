@@ -14,6 +14,7 @@ namespace Game.Tests
     public class RewardsTests : IDisposable
     {
         readonly string data = GameHost.NewDataPath();
+        readonly string server = Environment.GetEnvironmentVariable("GAME_SERVER_PATH");
 
         public RewardsTests()
         {
@@ -22,7 +23,7 @@ namespace Game.Tests
 
         public void Dispose()
         {
-            Environment.SetEnvironmentVariable("GAME_SERVER_PATH", null);
+            Environment.SetEnvironmentVariable("GAME_SERVER_PATH", server);
         }
 
         static ZUserData User { get { return ZGameRuntime.Instance.userData; } }
