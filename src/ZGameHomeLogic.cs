@@ -80,6 +80,12 @@ public class ZGameHomeLogic : ZLogicBase
             }
         });
 
+        // The beauty bar of the main dialog follows the current room's beauty.
+        ec.Listen<UserDataProps.Beauty>(evt =>
+        {
+            ec.Send(GameEvents.UserResSyncAnim.Create<LabelUpdateAnimCommon>(ZUserData.ItemType.BEAUTY, false));
+        });
+
         // Every push of the main dialog, at start or on coming home, shows the current room in it.
         ec.Listen<ZUIEvents.DialogPush>(evt =>
         {
@@ -252,6 +258,11 @@ public class ZGameHomeLogic : ZLogicBase
         ShowCurrentRoom(mainDialog);
     }
 
+    /// <summary>
+    /// Shows the current room once its bundle is loaded: a room whose bundle is not here yet is
+    /// downloaded first (the room list says how), and shown when the download is done if it is
+    /// still the current room. Showing another room lets the previous room's bundle go.
+    /// </summary>
     private void ShowCurrentRoom(ZMainDialog mainDialog)
     {
         ZRoomData roomData = currentRoom;
@@ -259,7 +270,35 @@ public class ZGameHomeLogic : ZLogicBase
         {
             return;
         }
-        mainDialog.SetRoom(roomData);
+
+        ZGameEventComponent ec = GetEventComp();
+        ec.Send(GameEvents.CheckRoomIsLoad.Create(roomData.id, (bool isLoaded) =>
+        {
+            if (isLoaded)
+            {
+                SetRoom(mainDialog, roomData);
+                return;
+            }
+
+            ec.Send(GameEvents.DownloadRoom.Create(-1, roomData.entry, (int taskId) =>
+            {
+                if (currentRoom == roomData)
+                {
+                    SetRoom(FindMainDialog(), roomData);
+                }
+            }));
+        }));
+    }
+
+    private void SetRoom(ZMainDialog mainDialog, ZRoomData roomData)
+    {
+        if (mainDialog == null || mainDialog.SetRoom(roomData) == null)
+        {
+            return;
+        }
+        // The beauty bar shows the room now on screen.
+        GetEventComp().Send(GameEvents.UserResSyncAnim.Create<LabelUpdateAnimCommon>(ZUserData.ItemType.BEAUTY, false));
+        GetEventComp().Send(GameEvents.ClearRoomCache.Create(roomData.id));
     }
 
     /// <summary>

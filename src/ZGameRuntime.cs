@@ -42,6 +42,7 @@ public class ZGameRuntime : ZGameRuntimeBase<ZGameRuntime>
     };
 
     private const string TABLE_GROUP = "0";
+    private const int BUNDLE_WAIT_FRAMES = 300;
 
     public ZUserData userData;
     public bool isOffline;
@@ -71,10 +72,19 @@ public class ZGameRuntime : ZGameRuntimeBase<ZGameRuntime>
         var loading = Singleton<ZUIManager>.Instance.PushDialog("Main_Loading_Dialog") as ZMainLoadingDialog;
         yield return null;
 
-        var tableTask = new InitTask(p => SetProgress(loading, p * 0.8f), null);
+        var tableTask = new InitTask(p => SetProgress(loading, p * 0.7f), null);
         ZTableManager.Instance.AddLoadTableTasks(ZGameConfig.TABLE_ROOT_PATH + "/" + TABLE_GROUP, tableTask);
         Debug.LogFormat("Tables loaded: {0} rows", CountTableRows());
         yield return null;
+
+        // The shipped bundles and the manifest, then the downloaded bundles kept in the cache. A
+        // bundle that can't be opened never calls back: the game goes on, loading from Resources.
+        bool bundlesReady = false;
+        Singleton<ZAssetBundleManager>.Instance.Initialize(() => bundlesReady = true, p => SetProgress(loading, 0.7f + p * 0.1f));
+        for (int frame = 0; !bundlesReady && frame < BUNDLE_WAIT_FRAMES; frame++)
+        {
+            yield return null;
+        }
 
         ZLocalizationManager.Instance.Init();
         ZLocalizationManager.Instance.CurrentLang = ZGameSettings.GetSavedLanguage();

@@ -86,7 +86,20 @@ namespace UnityEngine
         public static int targetFrameRate { get; set; } = 30;
         public static bool runInBackground { get; set; }
         public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
-        public static NetworkReachability internetReachability { get; set; } = NetworkReachability.NotReachable;
+        /// <summary>
+        /// The device's network as GAME_NETWORK names it: "wifi" (reachable over a local area
+        /// network), "carrier" (over mobile data), anything else or unset not reachable.
+        /// </summary>
+        public static NetworkReachability internetReachability { get; set; } = NetworkSetting();
+        static NetworkReachability NetworkSetting()
+        {
+            switch ((Environment.GetEnvironmentVariable("GAME_NETWORK") ?? "").Trim().ToLowerInvariant())
+            {
+                case "wifi": return NetworkReachability.ReachableViaLocalAreaNetwork;
+                case "carrier": return NetworkReachability.ReachableViaCarrierDataNetwork;
+                default: return NetworkReachability.NotReachable;
+            }
+        }
         /// <summary>Set by Quit; the host ends its loop when it sees it.</summary>
         public static bool quitRequested { get; private set; }
         public static void Quit() { quitRequested = true; Debug.Log("Application.Quit"); }
