@@ -560,6 +560,9 @@ public class ZMainDialog : ZGameDialogBase
 
     private void ExitPhotoMode()
     {
+        uiBackgroundPanelElements.SetActive(false);
+        GetEventComp().Send(ZGameEventBase<GameEvents.ZGH_ExitPhotoMode>.Create());
+        GetEventComp().Send(ZGameEventBase<GameEvents.UpdateAllRoomUis>.Create());
     }
 
     // 进入主界面时，需要做下的界面状态处理

@@ -49,7 +49,7 @@ namespace Player
                     Scenes.Frames(1);
                     return result;
                 case "press":
-                    var pressed = Press(parts[1]);
+                    var pressed = Press(line.Substring(line.IndexOf(' ') + 1).Trim());
                     PlayerLoop.FlushDestroys();
                     Scenes.Frames(1);
                     return pressed;
@@ -82,13 +82,24 @@ namespace Player
             return "";
         }
 
-        /// <summary>A tap on the newest active button of that name: it is selected and its onClick runs.</summary>
+        /// <summary>
+        /// A tap on the newest active button of that name, or whose path ends with the given one
+        /// ("Parent/Child", names may hold spaces): it is selected and its onClick runs.
+        /// </summary>
         public static string Press(string name)
         {
-            var button = UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.Button>().LastOrDefault(b => b.name == name);
+            var button = UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.Button>().LastOrDefault(b => PathEndsWith(b.transform, name));
             if (button == null) return "no active button " + name + "\n";
             button.Press();
             return "";
+        }
+
+        static bool PathEndsWith(Transform t, string path)
+        {
+            var names = path.Split('/');
+            for (int i = names.Length - 1; i >= 0; i--, t = t.parent)
+                if (t == null || t.name != names[i]) return false;
+            return true;
         }
 
         static object Convert(string s, Type t)

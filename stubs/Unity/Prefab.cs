@@ -31,7 +31,9 @@
 // strings, numbers and booleans as they are (an enum by its name), numbers arrays for Vector2/3/4,
 // Color and Rect, and for a reference to an engine object (a GameObject, a Transform, a component)
 // a path from the root, such as "Content/Item (1)" ("" is the root); a list or array takes a JSON
-// array of such values, and "Content/*" stands for every child of Content; one of the game's
+// array of such values, and "Content/*" stands for every child of Content; an asset (a clip, a
+// sprite...) takes a JSON object of its properties, e.g. {"name": "open", "length": 0.3}, and is a
+// blank one of its type with them; one of the game's
 // [Serializable] classes or structs takes a JSON object of its fields, set the same way. A
 // RectTransform or Transform entry in "components" sets the object's own transform (e.g.
 // "sizeDelta": [200, 80]).
@@ -214,6 +216,20 @@ namespace UnityEngine
                 if (type == typeof(Rect)) return new Rect(f[0], f[1], f[2], f[3]);
                 if (type == typeof(Quaternion)) return Quaternion.Euler(f[0], f[1], f[2]);
                 return new Color(f[0], f[1], f[2], v.GetArrayLength() > 3 ? f[3] : 1f);
+            }
+            if (v.ValueKind == JsonValueKind.Object && typeof(Object).IsAssignableFrom(type) && type != typeof(GameObject) && !typeof(Component).IsAssignableFrom(type))
+            {
+                // An asset the object refers to (a clip, a sprite...): a blank one of that type,
+                // with the properties given, such as {"name": "open", "length": 0.3} for a clip.
+                var asset = Wiring.Blank(type);
+                if (asset == null) return null;
+                foreach (var p in v.EnumerateObject())
+                {
+                    var (memberType, setter) = Member(type, p.Name);
+                    if (setter == null) { Debug.LogWarning("Prefab " + file + ": " + type.Name + " has no field " + p.Name); continue; }
+                    setter(asset, Convert(p.Value, memberType, root, file));
+                }
+                return asset;
             }
             if (typeof(Object).IsAssignableFrom(type)) return Reference(v.GetString(), type, root, file).FirstOrDefault();
             if (typeof(Events.UnityEventBase).IsAssignableFrom(type))
