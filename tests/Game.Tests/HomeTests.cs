@@ -37,6 +37,13 @@ namespace Game.Tests
             }
         }
 
+        static ZGameHomeLogic.NewRoomHint Hint()
+        {
+            ZGameHomeLogic.NewRoomHint hint = null;
+            Singleton<ZEventManager>.Instance.Send(GameEvents.ZGH_CheckNewRoomHint.Create(h => hint = h));
+            return hint;
+        }
+
         static void WithNetwork(NetworkReachability network, Action action)
         {
             var was = Application.internetReachability;
@@ -91,16 +98,31 @@ namespace Game.Tests
             var dump = Player.Commands.Dump();
             Assert.Contains("> Main_New_Room_Dialog", dump);
             Assert.Contains("title: 卧室", dump);
+            Assert.True(Hint().shouldShowHintInMainDialog());
 
             Run("tap ZMainNewRoomDialog.onGoRoomList");
             var list = UI.GetTop();
             Assert.Equal("Main_Room_Chapter_Dialog", list.dialogName);
             Assert.DoesNotContain(list.GetComponentsInChildren<Transform>(), t => t.name == "locked");
+            Assert.False(Hint().shouldShowHintInMainDialog());
+            Assert.Equal(2, Hint().getNewRoomIdInRoomListDialog());
 
             WithNetwork(NetworkReachability.ReachableViaLocalAreaNetwork, () => Run("press roomListRoot/buttons"));
             Assert.Equal(2, Houses.currentHouse.currentRoom.id);
+            Assert.False(Hint().shouldShowHintInRoomListDialog());
             Assert.Equal("Main_Dialog", UI.GetTop().dialogName);
             Assert.Equal(new[] { "group_201" }, Shown("roomParentNode/RoomDialog(Clone)").Where(n => n.StartsWith("group")));
+        }
+
+        [Fact]
+        public void EnteringTheHomeWithTheFurniturePanelSelectsTheFirstGroupWaitingForThePlayer()
+        {
+            GameHost.EnterMain();
+            Run("press group_101/icon_button", "tap ZDecorationBuyPanel.onBuy", "tap ZDecorationSelectPanel.onCancel", "tap ZMainDialog.OnSetting");
+            Singleton<ZEventManager>.Instance.Send(GameEvents.ZGH_EnterHomeAndOpenFurniturePanel.Create(1));
+            Player.Scenes.Frames(5);
+            Assert.Equal("Main_Dialog", UI.GetTop().dialogName);
+            Assert.Equal(new[] { "SelectPanel" }, Shown("uiDecorationParent"));
         }
 
         [Fact]
