@@ -167,6 +167,14 @@ namespace Game.Tests
             Assert.Contains("group_201", Shown("roomParentNode/RoomDialog(Clone)"));
             Assert.True(Directory.Exists(Path.Combine(data, "Cache", "AssetBundles", "room2")));
 
+            // Leaving the room lets its bundle go; the cached copy is opened again, without a network.
+            var downloaded = Singleton<ZAssetBundleManager>.Instance.GetBaseBundleByName("room2");
+            Houses.setCurrentRoom(ZTableManager.Instance.GetRoomByID(1));
+            Run("tap ZMainDialog.OnGoHome", "frames 5");
+            Assert.Null(downloaded.AssetBundle);
+            Assert.True(Singleton<ZAssetBundleManager>.Instance.GetBaseBundleByName("room2").IsReady());
+            Houses.setCurrentRoom(ZTableManager.Instance.GetRoomByID(2));
+
             GameHost.EnterMain(data);
             Assert.Equal(2, Houses.currentHouse.currentRoom.id);
             Assert.Contains("group_201", Shown("roomParentNode/RoomDialog(Clone)"));
