@@ -175,7 +175,7 @@ public class ZHttp
         {
             var dir = Path.Combine(_root, userId);
             Directory.CreateDirectory(dir);
-            File.WriteAllText(Path.Combine(dir, fileName), text, Encoding.UTF8);
+            File.WriteAllText(Path.Combine(dir, fileName), text, new UTF8Encoding(false));
             return true;
         }
         catch (Exception e)
