@@ -15,6 +15,7 @@ public class ZLoginLogic : ZLogicBase
     }
 
     private LoginState _loginState = LoginState.NOT_LOGIN;
+    private long _sentProgressId = -1;
 
     public LoginState loginState
     {
@@ -89,12 +90,14 @@ public class ZLoginLogic : ZLogicBase
 
     /// <summary>
     /// ZUserDataLogic gives changed data a new progress id each second; a progress id the server
-    /// has not had yet is sent to it.
+    /// has not had yet is sent to it, once.
     /// </summary>
     private void Update()
     {
-        if (_loginState == LoginState.LOGIN_SUCCESS && userData.syncId != userData.processId)
+        if (_loginState == LoginState.LOGIN_SUCCESS && userData.syncId != userData.processId
+            && _sentProgressId != userData.processId)
         {
+            _sentProgressId = userData.processId;
             SaveToServer();
         }
     }
