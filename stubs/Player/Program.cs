@@ -62,16 +62,29 @@ namespace Player
             }
         }
 
-        /// <summary>What a wired button does: calls the public method on the newest active instance.</summary>
+        /// <summary>
+        /// What a wired button does: calls the public method on the newest active instance, or on
+        /// the newest whose field has the given value when the component is written
+        /// Component[field=value] (one of several alike buttons, e.g. ZM3BoosterBtn[boosterId=in_one_erase]).
+        /// </summary>
         public static string Tap(string target, string[] args)
         {
+            string field = null, value = null;
+            int open = target.IndexOf('['), close = target.IndexOf(']');
+            if (open > 0 && close > open && target.IndexOf('=', open) is int eq && eq > open && eq < close)
+            {
+                field = target.Substring(open + 1, eq - open - 1);
+                value = target.Substring(eq + 1, close - eq - 1);
+                target = target.Substring(0, open) + target.Substring(close + 1);
+            }
             int dot = target.LastIndexOf('.');
             string typeName = target.Substring(0, dot), methodName = target.Substring(dot + 1);
             var type = game.GetTypes().Concat(typeof(UnityEngine.Object).Assembly.GetTypes())
                 .FirstOrDefault(t => t.Name == typeName || t.FullName == typeName);
             if (type == null) return "no component " + typeName + "\n";
             var instance = UnityEngine.Object.FindObjectsOfType<Component>()
-                .Where(c => type.IsInstanceOfType(c) && (!(c is Behaviour b) || b.enabled)).LastOrDefault();
+                .Where(c => type.IsInstanceOfType(c) && (!(c is Behaviour b) || b.enabled))
+                .Where(c => field == null || ValueOf(c, field) == value).LastOrDefault();
             if (instance == null) return "no active " + typeName + "\n";
             var method = type.GetMethods(BindingFlags.Instance | BindingFlags.Public)
                 .FirstOrDefault(m => m.Name == methodName && m.GetParameters().Length == args.Length);
@@ -128,6 +141,15 @@ namespace Player
         {
             Input.AddTouch(new Touch { fingerId = 0, position = position, phase = phase });
             Scenes.Frames(1);
+        }
+
+        static string ValueOf(Component c, string name)
+        {
+            var flags = BindingFlags.Instance | BindingFlags.Public;
+            var f = c.GetType().GetField(name, flags);
+            var p = f == null ? c.GetType().GetProperty(name, flags) : null;
+            var v = f != null ? f.GetValue(c) : p != null ? p.GetValue(c) : null;
+            return v == null ? null : System.Convert.ToString(v, CultureInfo.InvariantCulture);
         }
 
         static object Convert(string s, Type t)

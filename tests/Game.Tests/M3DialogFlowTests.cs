@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using TaldaVel;
@@ -8,204 +7,344 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>
-    /// The match-3 dialogs from their prefabs, pushed as the game pushes them, with the tables and
-    /// a fresh player's data (wait on the core and the model joining the build).
+    /// Match-3 from the main screen's Play to the level's end dialogs, booted as the Player boots
+    /// the game and driven with the Player's own commands (tap, drag, touch).
     /// </summary>
     public class M3DialogFlowTests
     {
-        static readonly string[] Tables = { "m3_element", "m3_msg", "m3_swap", "m3_score", "m3_level", "booster", "game_config", "m3_goal", "string", "audio", "m3_times_price", "item", "daily_quest" };
+        static void Tap(string target) { Player.Commands.Run("tap " + target); }
+        static void Frames(int n) { Player.Scenes.Frames(n); }
+        static ZGameDialogBase Top() { return ZUIManager.Instance.GetTop(); }
+        static ZUserData User { get { return ZGameRuntime.Instance.userData; } }
+        static ZEraseMapController Board { get { return ZEraseManager.Instance.eraseController; } }
 
-        static ZM3UserData Setup()
+        /// <summary>The main screen, with the board's random pieces on a fixed seed.</summary>
+        static void EnterMain()
         {
-            PlayerLoop.Reset();
-            Application.persistentDataPath = GameHost.NewDataPath();
-            foreach (var key in Tables)
-            {
-                var text = Resources.Load<TextAsset>("Tables/0/" + key);
-                if (text != null)
-                    ZTableManager.Instance.LoadOneTable(key, text.text);
-            }
-            ZGameRuntime.Instance.userData = new ZUserData();
-            var m3 = ZGameRuntime.Instance.userData.m3UserData;
-            // What ZUserDataLogic does with the player's booster changes.
-            m3.BoosterChangeEvent += (id, n) => ZEventManager.Instance.Send(GameEvents.BoosterChange.Create(id, n));
-            new GameObject("ADSManager").AddComponent<ADSManager>();
-            var ui = ZUIManager.Instance;
-            PlayerLoop.Frame();
-            return m3;
+            GameHost.EnterMain();
+            typeof(ZEraseRandom).GetField("_randomGen", BindingFlags.NonPublic | BindingFlags.Static)
+                .SetValue(null, new ZConsistentRandom(11));
         }
 
-        static void Frames(int n)
+        /// <summary>Play on the start dialog, the banner closed, then frames until the board waits.</summary>
+        static void PlayFromStartDialog()
         {
-            for (int i = 0; i < n; i++)
-                PlayerLoop.Frame();
+            Tap("ZM3PregameDialog.Play");
+            Frames(70);
+            Tap("ADSManager.CloseBigBanner");
+            Settle();
         }
 
-        static ZEraseRuntimeData Runtime(int level)
+        static void Settle()
         {
-            var map = Match3Play.LoadLevel(level);
-            return new ZEraseRuntimeData(level, new[] { map }, new string[0], new ZEraseMapExtraData(map));
+            for (int i = 0; i < 3000 && Board != null && !Board.isWaitingForInput && !Board.eraseRuntime.hasEnded; i++)
+                Frames(1);
+            Frames(5);
+        }
+
+        static void EnterLevel()
+        {
+            EnterMain();
+            Tap("ZMainDialog.OnMatch3");
+            PlayFromStartDialog();
+        }
+
+        /// <summary>A swap of a cell with its right or upper neighbour that makes a match (or none).</summary>
+        static (int x, int y, string dir) FindSwap(bool match, params ZElementName[] colors)
+        {
+            var map = Board.eraseMap;
+            foreach (var (dir, d) in new[] { ("right", ZDirection.RIGHT), ("up", ZDirection.TOP) })
+                for (int y = 0; y < map.height; y++)
+                    for (int x = 0; x < map.width; x++)
+                    {
+                        var a = new ZCoordinate(x, y);
+                        if (!map.CanSwap(a, a + d)) continue;
+                        var ea = map.GetElement(a, ZElementLayer.OBJECT);
+                        var eb = map.GetElement(a + d, ZElementLayer.OBJECT);
+                        map.SwapElement(a, a + d);
+                        var patterns = ZPatternUtil.FindErasePatterns(map, ea, eb);
+                        map.SwapElement(a, a + d);
+                        bool colorOk = colors.Length == 0 || colors.Contains(ea.name) || colors.Contains(eb.name);
+                        if ((patterns.Count > 0) == match && (!match || colorOk) && ea.name.ToString().StartsWith("NORMAL") && eb.name.ToString().StartsWith("NORMAL"))
+                            return (x, y, dir);
+                    }
+            return (-1, -1, null);
+        }
+
+        static void Drag((int x, int y, string dir) swap)
+        {
+            Player.Commands.Run("drag " + swap.x + " " + swap.y + " " + swap.dir);
+            Settle();
+        }
+
+        static int IdAt(int x, int y) { return Board.eraseMap.GetElement(new ZCoordinate(x, y), ZElementLayer.OBJECT).id; }
+
+        [Fact]
+        public void PlayOpensTheStartDialogThenSpendsEnergyAndOpensTheBoard()
+        {
+            EnterMain();
+            Tap("ZMainDialog.OnMatch3");
+            var start = Top() as ZM3PregameDialog;
+            Assert.NotNull(start);
+            Assert.True(start.targets[1].root.activeSelf);
+            Assert.Equal("20", start.targets[0].num.text);
+            Assert.Equal(3, start.GetComponentsInChildren<ZM3BoosterItem>(false).Length);
+            Assert.Equal(5, User.energyData.curValue);
+
+            PlayFromStartDialog();
+            Assert.True(Top() is ZEraseGameDialog);
+            Assert.Equal(4, User.energyData.curValue);
+            Assert.Equal(8, Board.eraseMap.width);
+            Assert.Equal(20, Board.eraseRuntime.moveLeft);
         }
 
         [Fact]
-        public void TheStartDialogShowsTheGoalsAndLetsThePlayerChooseAndBuyPreGameBoosters()
+        public void WithoutEnergyTheEnergyDialogOpensAndNothingIsSpent()
         {
-            var m3 = Setup();
-            m3.UnlockBooster("pre_line_erase");
-            m3.AddBoosterCount("pre_line_erase", 2);
-            m3.UnlockBooster("pre_double_bomb");
-            var dialog = ZUIManager.Instance.PushDialog("Game_Start_Dialog") as ZM3PregameDialog;
-            dialog.Init(5);
-            Frames(2);
+            EnterMain();
+            User.energyData.DecreaseEnergy(5);
+            Tap("ZMainDialog.OnMatch3");
+            PlayFromStartDialog();
+            Assert.Equal("Main_Energy_Details_Dailog(Clone)", Top().name);
+            Assert.Equal(0, User.energyData.curValue);
+            Assert.Null(Board);
+            Assert.Null(Object.FindObjectOfType<ZEraseGameDialog>());
+        }
 
-            Assert.True(dialog.targets[2].root.activeInHierarchy);
-            Assert.Equal("30", dialog.targets[2].num.text);
-            Assert.False(dialog.targets[3].root.activeSelf);
-            Assert.False(dialog.gold.activeSelf);
-            var items = dialog.GetComponentsInChildren<ZM3BoosterItem>(false);
-            Assert.Equal(new[] { "pre_line_erase", "pre_double_bomb", "pre_color_erase" }, items.Select(i => i.boosterId).ToArray());
-            Assert.Equal("x2", items[0].num.text);
+        [Fact]
+        public void ADragWithoutAMatchSwapsBackAndOneWithAMatchIsPlayedOut()
+        {
+            EnterLevel();
+            var none = FindSwap(false);
+            int before = IdAt(none.x, none.y);
+            Drag(none);
+            Assert.Equal(before, IdAt(none.x, none.y));
+            Assert.Equal(20, Board.eraseRuntime.moveLeft);
 
-            dialog.OnBooster("pre_line_erase");
-            Assert.True(items[0].selected);
-            Assert.True(items[0].choose.activeSelf);
-            Assert.Equal(1, PlayerPrefs.GetInt("m3.booster.pre_line_erase", 0));
-            dialog.OnBooster("pre_color_erase");
-            Assert.Same(dialog, ZUIManager.Instance.GetTop());
-            items[1].button.onClick.Invoke();
-            var buy = ZUIManager.Instance.GetTop() as ZM3BuyBoosterDialog;
+            var match = FindSwap(true);
+            before = IdAt(match.x, match.y);
+            Drag(match);
+            Assert.NotEqual(before, IdAt(match.x, match.y));
+            Assert.Equal(19, Board.eraseRuntime.moveLeft);
+            Assert.True(Board.isWaitingForInput);
+        }
+
+        [Fact]
+        public void MeetingTheGoalsEndsWithBonusTimeTheCoinRewardAndTheNextLevelAtHome()
+        {
+            EnterLevel();
+            bool bonus = false;
+            for (int i = 0; i < 40 && Board != null && !Board.eraseRuntime.hasEnded && Top() is ZEraseGameDialog; i++)
+            {
+                Player.Commands.Run("drag " + string.Join(" ", FindSwapText()));
+                for (int f = 0; f < 3000 && Board != null && !Board.isWaitingForInput && !(Top() is ZM3GameLevelCompleteDialog); f++)
+                {
+                    Frames(1);
+                    bonus |= Top() is ZM3GameSuccessDialog;
+                }
+            }
+            for (int f = 0; f < 3000 && !(Top() is ZM3GameLevelCompleteDialog); f++)
+            {
+                Frames(1);
+                bonus |= Top() is ZM3GameSuccessDialog;
+            }
+            Assert.True(bonus);
+            var complete = Top() as ZM3GameLevelCompleteDialog;
+            Assert.NotNull(complete);
+            int reward = int.Parse(complete.coinLabel.text.Substring(2));
+            Assert.True(reward >= 20);
+            Assert.Equal(1000 + reward, User.GetCoins());
+            Assert.Equal(2, User.GetLevel());
+            Assert.Equal(5, User.energyData.curValue);
+
+            Tap("TaldaVel.ZM3GameLevelCompleteDialog.OnContinue");
+            Frames(60);
+            Assert.True(Top() is ZMainDialog);
+            Assert.Null(Board);
+        }
+
+        static string[] FindSwapText()
+        {
+            var s = FindSwap(true, ZElementName.NORMAL_A, ZElementName.NORMAL_B);
+            return new[] { s.x.ToString(), s.y.ToString(), s.dir };
+        }
+
+        /// <summary>The level down to its last move, which a match then spends.</summary>
+        static ZM3GameContinueDialog RunOutOfMoves()
+        {
+            EnterLevel();
+            Board.eraseRuntime.CostMoveOrTime(Board.eraseRuntime.moveLeft);
+            Drag(FindSwap(true));
+            for (int f = 0; f < 300 && !(Top() is ZM3GameContinueDialog); f++)
+                Frames(1);
+            return Top() as ZM3GameContinueDialog;
+        }
+
+        [Fact]
+        public void OutOfMovesPayingGemsAddsMovesAndPlayGoesOn()
+        {
+            var dialog = RunOutOfMoves();
+            Assert.NotNull(dialog);
+            Assert.Equal("9", dialog.costGem.text);
+            Tap("ZM3GameContinueDialog.OnPurchase");
+            Frames(30);
+            Assert.Equal(21, User.GetGems());
+            Assert.Equal(5, Board.eraseRuntime.moveLeft);
+            Assert.True(Top() is ZEraseGameDialog);
+            Settle();
+            Assert.True(Board.isWaitingForInput);
+        }
+
+        [Fact]
+        public void OutOfMovesWithTooFewGemsNothingIsSpent()
+        {
+            var dialog = RunOutOfMoves();
+            User.ModifyGems(-25);
+            Tap("ZM3GameContinueDialog.OnPurchase");
+            Frames(30);
+            Assert.Equal(5, User.GetGems());
+            Assert.Same(dialog, Top());
+            Assert.Equal(0, Board.eraseRuntime.moveLeft);
+        }
+
+        [Fact]
+        public void ClosingTheContinueDialogOpensTheRestartDialogAndCountsAFail()
+        {
+            RunOutOfMoves();
+            Tap("ZM3GameContinueDialog.OnClose");
+            Frames(30);
+            Assert.True(Top() is ZM3GameRestartDialog);
+            Assert.Equal(1, User.m3UserData.GetFailCount(1));
+            Assert.Equal(30, User.GetGems());
+
+            // Retry: the lost level is left and played again for another heart.
+            var lost = Board;
+            Tap("ZM3GameRestartDialog.Play");
+            Settle();
+            Assert.NotSame(lost, Board);
+            Assert.Equal(20, Board.eraseRuntime.moveLeft);
+            Assert.Equal(3, User.energyData.curValue);
+        }
+
+        [Fact]
+        public void BuyingABoosterWithGemsAddsIt()
+        {
+            EnterMain();
+            User.m3UserData.UnlockBooster("pre_line_erase");
+            Tap("ZMainDialog.OnMatch3");
+            Tap("ZM3PregameDialog.OnBooster pre_line_erase");
+            var buy = Top() as ZM3BuyBoosterDialog;
             Assert.NotNull(buy);
             Assert.Equal("x3", buy.boosterNum.text);
+            Assert.Equal("24", buy.price.text);
 
-            var used = (string[])typeof(ZM3StartBaseDialog).GetMethod("GetUsedBoosters", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(dialog, null);
-            Assert.Equal(new[] { "pre_line_erase" }, used);
+            Tap("ZM3BuyBoosterDialog.OnBuy");
+            Assert.Equal(3, User.m3UserData.GetBoosterCount("pre_line_erase"));
+            Assert.Equal(6, User.GetGems());
+            Assert.True(Top() is ZM3PregameDialog);
+            Assert.Equal("x3", Top().GetComponentsInChildren<ZM3BoosterItem>(false)[0].num.text);
 
-            ZUIManager.Instance.ClearDialogs();
-            Frames(2);
-            var again = ZUIManager.Instance.PushDialog("Game_Start_Dialog") as ZM3PregameDialog;
-            again.Init(1);
-            Frames(2);
-            Assert.True(again.GetComponentsInChildren<ZM3BoosterItem>(false)[0].selected);
+            Tap("ZM3BuyBoosterDialog.OnBuy");
+            Tap("ZM3PregameDialog.OnBooster pre_double_bomb");
+            Assert.Equal(6, User.GetGems());
+        }
+
+        [Fact]
+        public void APreGameBoosterChosenInTheStartDialogIsOnTheBoardAtStart()
+        {
+            EnterMain();
+            User.m3UserData.UnlockBooster("pre_line_erase");
+            User.m3UserData.AddBoosterCount("pre_line_erase", 1);
+            Tap("ZMainDialog.OnMatch3");
+            Tap("ZM3PregameDialog.OnBooster pre_line_erase");
+            PlayFromStartDialog();
+
+            var map = Board.eraseMap;
+            var names = Enumerable.Range(0, map.width).SelectMany(x => Enumerable.Range(0, map.height)
+                .Select(y => map.GetElement(new ZCoordinate(x, y), ZElementLayer.OBJECT))).Where(e => e != null).Select(e => e.name);
+            Assert.Contains(names, n => n == ZElementName.LINE_H || n == ZElementName.LINE_V);
+        }
+
+        [Fact]
+        public void AnInGameBoosterTappedOnACellErasesThereAndIsSpent()
+        {
+            EnterMain();
+            User.m3UserData.UnlockBooster("in_one_erase");
+            User.m3UserData.AddBoosterCount("in_one_erase", 1);
+            Tap("ZMainDialog.OnMatch3");
+            PlayFromStartDialog();
+            int before = IdAt(3, 3);
+
+            Tap("ZM3BoosterBtn[boosterId=in_one_erase].OnClick");
+            Assert.Equal("in_one_erase", ((ZEraseGameDialog)Top()).boosterId);
+            Player.Commands.Run("touch 3 3");
+            Settle();
+            Assert.NotEqual(before, IdAt(3, 3));
+            Assert.Equal(0, User.m3UserData.GetBoosterCount("in_one_erase"));
+            Assert.Equal(20, Board.eraseRuntime.moveLeft);
+
+            // None left: the button opens the booster shop instead.
+            Tap("ZM3BoosterBtn[boosterId=in_one_erase].OnClick");
+            Assert.True(Top() is ZM3BuyBoosterDialog);
+        }
+
+        [Fact]
+        public void InGameSettingsSwitchMusicAndSoundAndHomeLeavesTheLevelAfterConfirming()
+        {
+            EnterLevel();
+            Tap("TaldaVel.ZEraseGameDialog.OnSetting");
+            var settings = Top() as ZM3GameSettingsDialog;
+            Assert.NotNull(settings);
+            Tap("ZM3GameSettingsDialog.OnMusicOff");
+            Tap("ZM3GameSettingsDialog.OnSoundOff");
+            Assert.False(ZGameSettings.Instance.musicEnabled);
+            Assert.False(ZGameSettings.Instance.soundEnabled);
+            Assert.True(settings.musicOff.activeSelf);
+            Tap("ZM3GameSettingsDialog.OnMusicON");
+            Assert.True(ZGameSettings.Instance.musicEnabled);
+
+            Tap("ZM3GameSettingsDialog.OnHome");
+            Frames(10);
+            Assert.True(Top() is ZM3EndGameDialog);
+            Assert.NotNull(Board);
+            Tap("ZM3EndGameDialog.OnEnd");
+            Frames(30);
+            Assert.True(Top() is ZMainDialog);
+            Assert.Null(Board);
+            Assert.Equal(4, User.energyData.curValue);
         }
 
         [Fact]
         public void TheRestartDialogLeavesTheLostLevelOnceAndRetriesItFromHome()
         {
-            Setup();
-            var log = new List<string>();
-            var ec = new GameObject("listener").AddComponent<ZLogicBase>().GetEventComp();
-            ec.Listen<GameEvents.EraseEndGame>(e => log.Add("end"));
-            ec.Listen<GameEvents.GameToHome>(e => log.Add("home"));
-            ec.Listen<GameEvents.ErasePlayLevel>(e => log.Add("play " + e.levelId + " " + e.eraseMapDatas.Length + " " + e.usedItems.Length));
-
+            EnterMain();
+            int plays = 0, homes = 0;
+            var ec = ZGameRuntime.Instance.GetEventComp();
+            ec.Listen<GameEvents.ErasePlayLevel>(e => plays++);
+            ec.Listen<GameEvents.GameToHome>(e => homes++);
             var dialog = ZUIManager.Instance.PushDialog("Game_Lose_Restart_Dialog") as ZM3GameRestartDialog;
-            dialog.Init(3);
-            Frames(2);
-            dialog.Play();
-            dialog.Play();
-            Assert.Equal(new[] { "end", "home", "play 3 1 0" }, log);
-
-            log.Clear();
-            var other = ZUIManager.Instance.PushDialog("Game_Lose_Restart_Dialog") as ZM3GameRestartDialog;
-            other.Init(3);
-            other.OnClose();
-            other.OnClose();
-            Frames(3);
-            Assert.Equal(new[] { "end", "home" }, log);
+            dialog.Init(1);
+            Tap("ZM3GameRestartDialog.Play");
+            Tap("ZM3GameRestartDialog.Play");
+            Assert.Equal(1, plays);
+            Assert.Equal(1, homes);
         }
 
         [Fact]
         public void TheTargetDisplayShowsTheGoalsAndClosesByItself()
         {
-            Setup();
-            var dialog = ZUIManager.Instance.PushDialog("Game_Target_Display_Dialog") as ZM3GameTargetDisplayDialog;
-            dialog.Init(Runtime(5), false);
-            bool closed = false;
-            dialog.ClosedEvent += () => closed = true;
-            Frames(2);
-            Assert.True(dialog.targets[2].root.activeInHierarchy);
-            Assert.False(dialog.targets[3].root.activeSelf);
-            Assert.False(dialog.coinTarget.activeSelf);
-            Frames(30);
-            Assert.False(closed);
-            Frames(40);
-            Assert.True(closed);
-        }
-
-        [Fact]
-        public void InGameBoosterButtonsPickTheBoosterForTheNextTapOrOpenTheShop()
-        {
-            var m3 = Setup();
-            var camObj = new GameObject("UICamera");
-            var cam = camObj.AddComponent<Camera>();
-            cam.orthographic = true;
-            cam.orthographicSize = Screen.height * 0.5f;
-            camObj.transform.position = new Vector3(0, 0, -100);
-            camObj.AddComponent<ZUICamera>();
-            m3.UnlockBooster("in_one_erase");
-            m3.AddBoosterCount("in_one_erase", 1);
-            m3.UnlockBooster("in_line_erase");
-            new GameObject("ZEraseLogic").AddComponent<ZEraseLogic>();
-            new GameObject("ZEraseGameLogic").AddComponent<ZEraseGameLogic>();
-            Frames(1);
-            var map = Match3Play.LoadLevel(1);
-            ZEventManager.Instance.Send(GameEvents.EraseStartGame.Create(1, new[] { map }, new ZEraseMapExtraData(map), new string[0]));
+            EnterMain();
+            Tap("ZMainDialog.OnMatch3");
+            Tap("ZM3PregameDialog.Play");
+            Frames(70);
+            Tap("ADSManager.CloseBigBanner");
             Frames(3);
-            var game = Object.FindObjectOfType<ZEraseGameDialog>();
-            Assert.True(ZUIManager.Instance.GetTop() is ZM3GameTargetDisplayDialog);
-            Frames(80);
-            Assert.Same(game, ZUIManager.Instance.GetTop());
-
-            var buttons = game.GetComponentsInChildren<ZM3BoosterBtn>(false);
-            Assert.Equal(new[] { "in_one_erase", "in_line_erase", "in_bomb_set", "in_shuffle" }, buttons.Select(b => b.boosterId).ToArray());
-            Assert.Equal("x1", buttons[0].num.text);
-            Assert.True(buttons[1].buy.activeSelf);
-            Assert.True(buttons[2].locked.activeSelf);
-
-            buttons[0].OnClick();
-            Assert.Equal("in_one_erase", game.boosterId);
-            Assert.True(game.mask.gameObject.activeSelf);
-            Assert.True(game.guidPage.gameObject.activeSelf);
-            Assert.True(buttons[1].mask.activeSelf);
-            Assert.False(buttons[1].button.interactable);
-            game.OnMask();
-            Assert.True(string.IsNullOrEmpty(game.boosterId));
-            Assert.False(game.mask.gameObject.activeSelf);
-            Assert.False(buttons[1].mask.activeSelf);
-
-            buttons[0].OnClick();
-            Frames(60);
-            ZEventManager.Instance.Send(GameEvents.EraseAction.Create(ZEraseActionType.TAP, new ZCoordinate(2, 2), ZDirection.NONE));
-            Frames(2);
-            Assert.True(string.IsNullOrEmpty(game.boosterId));
-            Assert.Equal(0, m3.GetBoosterCount("in_one_erase"));
-            Assert.True(buttons[0].buy.activeSelf);
-
-            buttons[1].OnClick();
-            Assert.True(ZUIManager.Instance.GetTop() is ZM3BuyBoosterDialog);
-        }
-
-        [Fact]
-        public void TheOtherMatch3DialogsFindTheirPartsInTheirPrefabs()
-        {
-            Setup();
-            var runtime = Runtime(5);
-            var cont = ZUIManager.Instance.PushDialog("Game_Continue_Dialog") as ZM3GameContinueDialog;
-            cont.Init(runtime, ok => { });
-            Frames(2);
-            Assert.True(cont.targets[2].root.activeInHierarchy);
-            Assert.False(cont.targets[3].root.activeSelf);
-            Assert.Same(cont.transform.Find("Extra").gameObject, cont.extra.extra);
-            var end = ZUIManager.Instance.PushDialog("Game_End_Confirm_Dialog") as ZM3EndGameDialog;
-            end.Init(runtime);
-            Frames(2);
-            Assert.Equal("0/30", end.targets[0].num.text);
-            var settings = ZUIManager.Instance.PushDialog("Game_Settings_Dialog") as ZM3GameSettingsDialog;
-            settings.Init(runtime);
-            var complete = ZUIManager.Instance.PushDialog("Game_Level_Complete_Dialog") as ZM3GameLevelCompleteDialog;
-            Assert.NotNull(complete.GetComponentInChildren<ZUserCoinLabel>());
-            Assert.NotNull(ZUIManager.Instance.PushDialog("Game_Success_Dialog") as ZM3GameSuccessDialog);
-            Frames(2);
+            var display = Top() as ZM3GameTargetDisplayDialog;
+            Assert.NotNull(display);
+            Assert.True(display.targets[1].root.activeInHierarchy);
+            Assert.False(display.targets[2].root.activeSelf);
+            Frames(100);
+            Assert.True(Top() is ZEraseGameDialog);
         }
     }
 }
