@@ -60,6 +60,10 @@ public class ZGameRuntime : ZGameRuntimeBase<ZGameRuntime>
         currentABTestGroup = PlayerPrefs.GetInt(ZUserData.AB_TEST_PREF_KEY, 0);
 
         var ec = GetEventComp();
+        // The main screen is pushed as soon as the user data is stable, just before LoginFinished:
+        // the logics hear LoginFinished before this root does (the newest listener runs first),
+        // and the dialogs they pop at login go above the main screen.
+        ec.Listen<GameEvents.UserDataStableFromServer>(evt => Singleton<ZUIManager>.Instance.PushDialogIfNotExist("Main_Dialog"));
         ec.Listen<GameEvents.LoginFinished>(evt => OnLoginFinished());
         ec.Listen<GameEvents.GameAskForQuit>(evt => Singleton<ZUIManager>.Instance.PushDialogIfNotExist("Main_Android_Quit_Dialog"));
         ec.Listen<GameEvents.GameQuit>(evt => Application.Quit());
@@ -74,6 +78,7 @@ public class ZGameRuntime : ZGameRuntimeBase<ZGameRuntime>
 
         var tableTask = new InitTask(p => SetProgress(loading, p * 0.8f), null);
         ZTableManager.Instance.AddLoadTableTasks(ZGameConfig.TABLE_ROOT_PATH + "/" + TABLE_GROUP, tableTask);
+        Debug.LogFormat("Tables loaded: {0} rows", CountTableRows());
         yield return null;
 
         ZLocalizationManager.Instance.Init();
@@ -98,6 +103,22 @@ public class ZGameRuntime : ZGameRuntimeBase<ZGameRuntime>
         GetEventComp().Send(GameEvents.StartLogin.Create());
     }
 
+    /// <summary>
+    /// The rows of every table the manager holds.
+    /// </summary>
+    private static int CountTableRows()
+    {
+        int rows = 0;
+        foreach (var field in typeof(ZTableManager).GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic))
+        {
+            var table = field.GetValue(ZTableManager.Instance) as ZTableInterface;
+            var entries = table == null ? null : table.GetType().GetProperty("entries");
+            var list = entries == null ? null : entries.GetValue(table) as ICollection;
+            rows += list == null ? 0 : list.Count;
+        }
+        return rows;
+    }
+
     private static void SetProgress(ZMainLoadingDialog loading, float progress)
     {
         if (loading != null)
@@ -108,7 +129,6 @@ public class ZGameRuntime : ZGameRuntimeBase<ZGameRuntime>
 
     private void OnLoginFinished()
     {
-        Singleton<ZUIManager>.Instance.PushDialogIfNotExist("Main_Dialog");
         GetEventComp().Send(ZGameEventBase<GameEvents.GameStart>.Create());
     }
 

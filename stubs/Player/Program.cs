@@ -14,19 +14,20 @@ namespace Player
     {
         const int FramesPerCommand = 30;
 
+        /// <summary>`--editor` starts the level editor's scene instead of the game.</summary>
         public static int Main(string[] args)
         {
-            Scenes.Boot();
+            Scenes.Boot(args.Contains("--editor") ? "Editor" : "Splash");
             Scenes.Frames(FramesPerCommand);
-            Console.WriteLine("Ready. Commands: tap <Component>.<Method> [args], drag x y dir, touch x y, dump, frames N, quit");
+            Console.WriteLine("Ready. Commands: tap <Component>.<Method> [args], press <button name>, drag x y dir, touch x y, gui <label>, text <label> <value>, dump, frames N, quit");
             string line;
-            while (!Application.quitRequested && (line = Console.ReadLine()) != null)
+            while (!Application.quitRequested && (line = Commands.Input.ReadLine()) != null)
             {
                 line = line.Trim();
                 if (line.Length == 0 || line.StartsWith("#")) continue;
                 if (line == "quit") break;
                 try { Console.Write(Commands.Run(line)); }
-                catch (Exception e) { Console.WriteLine("error: " + (e.InnerException ?? e).Message); }
+                catch (Exception e) { Console.WriteLine("error: " + (Environment.GetEnvironmentVariable("PLAYER_TRACE") != null ? (e.InnerException ?? e).ToString() : (e.InnerException ?? e).Message)); }
             }
             Scenes.Frames(FramesPerCommand);
             return 0;
@@ -36,6 +37,18 @@ namespace Player
     public static class Commands
     {
         static readonly Assembly game = typeof(ZGameRuntime).Assembly;
+
+        /// <summary>Where typed lines come from; a file panel the game opens reads its path from here too.</summary>
+        public static System.IO.TextReader Input = Console.In;
+
+        static Commands() { UnityEditor.EditorUtility.filePanel = AnswerFilePanel; }
+
+        /// <summary>A file panel: says what it asks, and takes the next typed line as the path (empty cancels).</summary>
+        static string AnswerFilePanel(string title, string folder, string name, string extension)
+        {
+            Console.WriteLine("File panel \"" + title + "\" (folder " + folder + ", ." + extension + "): type a path, or an empty line to cancel");
+            return Input.ReadLine()?.Trim() ?? "";
+        }
 
         /// <summary>Runs one typed command and returns what it prints.</summary>
         public static string Run(string line)
@@ -48,6 +61,11 @@ namespace Player
                     PlayerLoop.FlushDestroys();
                     Scenes.Frames(1);
                     return result;
+                case "press":
+                    var pressed = Press(parts[1]);
+                    PlayerLoop.FlushDestroys();
+                    Scenes.Frames(1);
+                    return pressed;
                 case "frames":
                     Scenes.Frames(int.Parse(parts[1]));
                     return "";
@@ -55,6 +73,13 @@ namespace Player
                     return Drag(int.Parse(parts[1]), int.Parse(parts[2]), parts[3]);
                 case "touch":
                     return Touch(int.Parse(parts[1]), int.Parse(parts[2]));
+                case "gui":
+                    GUIHost.Press(Rest(line, 1));
+                    return GuiFrames();
+                case "text":
+                    var words = line.Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
+                    GUIHost.Type(words[1], words.Length > 2 ? words[2] : "");
+                    return GuiFrames();
                 case "dump":
                     return Dump();
                 default:
@@ -62,10 +87,24 @@ namespace Player
             }
         }
 
+        static string Rest(string line, int words)
+        {
+            return line.Split(' ', words + 1, StringSplitOptions.RemoveEmptyEntries).ElementAtOrDefault(words) ?? "";
+        }
+
+        /// <summary>The frame that hands the GUI its input, and one more that draws what followed.</summary>
+        static string GuiFrames()
+        {
+            Scenes.Frames(1);
+            var unused = GUIHost.TakeUnused();
+            Scenes.Frames(1);
+            return unused.Count == 0 ? "" : "no control named " + string.Join(", ", unused) + " on screen\n";
+        }
+
         /// <summary>
-        /// What a wired button does: calls the public method on the newest active instance, or on
-        /// the newest whose field has the given value when the component is written
-        /// Component[field=value] (one of several alike buttons, e.g. ZM3BoosterBtn[boosterId=in_one_erase]).
+        /// What a wired button does: calls the public method on the newest active instance; on the
+        /// newest whose field has the given value when the component is written Component[field=value]
+        /// (one of several alike buttons, e.g. ZM3BoosterBtn[boosterId=in_one_erase]).
         /// </summary>
         public static string Tap(string target, string[] args)
         {
@@ -79,18 +118,39 @@ namespace Player
             }
             int dot = target.LastIndexOf('.');
             string typeName = target.Substring(0, dot), methodName = target.Substring(dot + 1);
+            // "Component[i]" picks the i-th active instance in the order dump lists them (a row of a list).
+            int index = -1, bracket = typeName.IndexOf('[');
+            if (bracket > 0 && typeName.EndsWith("]"))
+            {
+                index = int.Parse(typeName.Substring(bracket + 1, typeName.Length - bracket - 2), CultureInfo.InvariantCulture);
+                typeName = typeName.Substring(0, bracket);
+            }
             var type = game.GetTypes().Concat(typeof(UnityEngine.Object).Assembly.GetTypes())
                 .FirstOrDefault(t => t.Name == typeName || t.FullName == typeName);
             if (type == null) return "no component " + typeName + "\n";
-            var instance = UnityEngine.Object.FindObjectsOfType<Component>()
-                .Where(c => type.IsInstanceOfType(c) && (!(c is Behaviour b) || b.enabled))
-                .Where(c => field == null || ValueOf(c, field) == value).LastOrDefault();
-            if (instance == null) return "no active " + typeName + "\n";
+            Component instance;
+            if (index >= 0)
+                instance = PlayerLoop.Roots().Where(r => r.activeInHierarchy).SelectMany(r => r.GetComponentsInChildren<Component>()).Where(c => type.IsInstanceOfType(c))
+                    .Where(c => !(c is Behaviour b) || b.enabled).ElementAtOrDefault(index);
+            else
+                instance = UnityEngine.Object.FindObjectsOfType<Component>()
+                    .Where(c => type.IsInstanceOfType(c) && (!(c is Behaviour b) || b.enabled))
+                    .Where(c => field == null || ValueOf(c, field) == value).LastOrDefault();
+            if (instance == null) return "no active " + typeName + (index >= 0 ? "[" + index + "]" : "") + "\n";
             var method = type.GetMethods(BindingFlags.Instance | BindingFlags.Public)
                 .FirstOrDefault(m => m.Name == methodName && m.GetParameters().Length == args.Length);
             if (method == null) return "no method " + methodName + " taking " + args.Length + " arguments on " + typeName + "\n";
             var values = method.GetParameters().Select((p, i) => Convert(args[i], p.ParameterType)).ToArray();
             method.Invoke(instance, values);
+            return "";
+        }
+
+        /// <summary>A tap on the newest active button of that name: it is selected and its onClick runs.</summary>
+        public static string Press(string name)
+        {
+            var button = UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.Button>().LastOrDefault(b => b.name == name);
+            if (button == null) return "no active button " + name + "\n";
+            button.Press();
             return "";
         }
 
@@ -139,7 +199,7 @@ namespace Player
         /// <summary>One frame with the first finger at position in the given phase.</summary>
         static void Finger(Vector2 position, TouchPhase phase)
         {
-            Input.AddTouch(new Touch { fingerId = 0, position = position, phase = phase });
+            UnityEngine.Input.AddTouch(new Touch { fingerId = 0, position = position, phase = phase });
             Scenes.Frames(1);
         }
 
@@ -177,6 +237,17 @@ namespace Player
                 }
             }
             foreach (var root in PlayerLoop.Roots()) DumpTree(root.transform, 0, sb);
+            foreach (var board in UnityEngine.Object.FindObjectsOfType<TaldaVel.ZEraseMapBoard>())
+            {
+                var cam = ZUICamera.Instance.UICamera;
+                var grid = board.currentMapGrid;
+                Vector2 first = cam.WorldToScreenPoint(board.Coordinate2WordPos(new TaldaVel.ZCoordinate(0, 0)));
+                Vector2 next = cam.WorldToScreenPoint(board.Coordinate2WordPos(new TaldaVel.ZCoordinate(1, 0)));
+                sb.Append("Board ").Append(grid.width).Append('x').Append(grid.height).Append(": cell (0,0) at screen (")
+                    .Append(Mathf.RoundToInt(first.x)).Append(", ").Append(Mathf.RoundToInt(first.y)).Append("), cells ")
+                    .Append(Mathf.RoundToInt(next.x - first.x)).Append(" px apart (x right, y up)\n");
+            }
+            if (GUIHost.Screen.Length > 0) sb.Append("GUI:\n").Append(GUIHost.Screen);
             return sb.ToString();
         }
 
