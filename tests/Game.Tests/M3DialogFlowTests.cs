@@ -163,9 +163,11 @@ namespace Game.Tests
             Assert.Null(Board);
         }
 
+        /// <summary>A match of the level's goal pieces when there is one, else any match.</summary>
         static string[] FindSwapText()
         {
             var s = FindSwap(true, ZElementName.NORMAL_A, ZElementName.NORMAL_B);
+            if (s.dir == null) s = FindSwap(true);
             return new[] { s.x.ToString(), s.y.ToString(), s.dir };
         }
 
@@ -263,6 +265,26 @@ namespace Game.Tests
             var names = Enumerable.Range(0, map.width).SelectMany(x => Enumerable.Range(0, map.height)
                 .Select(y => map.GetElement(new ZCoordinate(x, y), ZElementLayer.OBJECT))).Where(e => e != null).Select(e => e.name);
             Assert.Contains(names, n => n == ZElementName.LINE_H || n == ZElementName.LINE_V);
+        }
+
+        [Fact]
+        public void TheChosenPreGameBoosterIsRememberedForTheNextStartWhileInStock()
+        {
+            EnterMain();
+            User.m3UserData.UnlockBooster("pre_line_erase");
+            User.m3UserData.AddBoosterCount("pre_line_erase", 1);
+            Tap("ZMainDialog.OnMatch3");
+            Tap("ZM3PregameDialog.OnBooster pre_line_erase");
+            Tap("ZM3PregameDialog.OnClose");
+            Frames(30);
+            Tap("ZMainDialog.OnMatch3");
+            Assert.True(Top().GetComponentsInChildren<ZM3BoosterItem>(false)[0].selected);
+
+            Tap("ZM3PregameDialog.OnClose");
+            Frames(30);
+            User.m3UserData.CostBooster("pre_line_erase", 1);
+            Tap("ZMainDialog.OnMatch3");
+            Assert.False(Top().GetComponentsInChildren<ZM3BoosterItem>(false)[0].selected);
         }
 
         [Fact]
