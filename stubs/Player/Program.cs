@@ -101,9 +101,21 @@ namespace Player
             return unused.Count == 0 ? "" : "no control named " + string.Join(", ", unused) + " on screen\n";
         }
 
-        /// <summary>What a wired button does: calls the public method on the newest active instance.</summary>
+        /// <summary>
+        /// What a wired button does: calls the public method on the newest active instance; on the
+        /// newest whose field has the given value when the component is written Component[field=value]
+        /// (one of several alike buttons, e.g. ZM3BoosterBtn[boosterId=in_one_erase]).
+        /// </summary>
         public static string Tap(string target, string[] args)
         {
+            string field = null, value = null;
+            int open = target.IndexOf('['), close = target.IndexOf(']');
+            if (open > 0 && close > open && target.IndexOf('=', open) is int eq && eq > open && eq < close)
+            {
+                field = target.Substring(open + 1, eq - open - 1);
+                value = target.Substring(eq + 1, close - eq - 1);
+                target = target.Substring(0, open) + target.Substring(close + 1);
+            }
             int dot = target.LastIndexOf('.');
             string typeName = target.Substring(0, dot), methodName = target.Substring(dot + 1);
             // "Component[i]" picks the i-th active instance in the order dump lists them (a row of a list).
@@ -122,7 +134,8 @@ namespace Player
                     .Where(c => !(c is Behaviour b) || b.enabled).ElementAtOrDefault(index);
             else
                 instance = UnityEngine.Object.FindObjectsOfType<Component>()
-                    .Where(c => type.IsInstanceOfType(c) && (!(c is Behaviour b) || b.enabled)).LastOrDefault();
+                    .Where(c => type.IsInstanceOfType(c) && (!(c is Behaviour b) || b.enabled))
+                    .Where(c => field == null || ValueOf(c, field) == value).LastOrDefault();
             if (instance == null) return "no active " + typeName + (index >= 0 ? "[" + index + "]" : "") + "\n";
             var method = type.GetMethods(BindingFlags.Instance | BindingFlags.Public)
                 .FirstOrDefault(m => m.Name == methodName && m.GetParameters().Length == args.Length);
@@ -199,6 +212,15 @@ namespace Player
         {
             UnityEngine.Input.AddTouch(new Touch { fingerId = 0, position = position, phase = phase });
             Scenes.Frames(1);
+        }
+
+        static string ValueOf(Component c, string name)
+        {
+            var flags = BindingFlags.Instance | BindingFlags.Public;
+            var f = c.GetType().GetField(name, flags);
+            var p = f == null ? c.GetType().GetProperty(name, flags) : null;
+            var v = f != null ? f.GetValue(c) : p != null ? p.GetValue(c) : null;
+            return v == null ? null : System.Convert.ToString(v, CultureInfo.InvariantCulture);
         }
 
         static object Convert(string s, Type t)
