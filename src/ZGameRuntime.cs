@@ -109,6 +109,7 @@ public class ZGameRuntime : ZGameRuntimeBase<ZGameRuntime>
     {
         Singleton<ZUIManager>.Instance.PushDialogIfNotExist("Main_Dialog");
         GetEventComp().Send(ZGameEventBase<GameEvents.GameStart>.Create());
+        GetEventComp().Send(GameEvents.IAP_Init.Create(userData.GetUserId()));
     }
 
     private void Update()

@@ -363,6 +363,8 @@ public class ZMainDialog : ZGameDialogBase
 
     public void OnGem()
     {
+        var dialog = Singleton<ZUIManager>.Instance.PushDialog("Main_Shop_Dialog") as ZMainShopDialog;
+        dialog.SetSlot(ZBiLogic.SLOT_IAP_SHOP);
     }
 
     // 点击金币

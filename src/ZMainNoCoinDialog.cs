@@ -27,6 +27,8 @@ public class ZMainNoCoinDialog : ZGameDialogBase
 
     public void BtnBuy_OnClick()
     {
+        var dialog = Singleton<ZUIManager>.Instance.PushDialog("Main_Shop_Dialog") as ZMainShopDialog;
+        dialog.SetSlot(ZBiLogic.SLOT_NO_GEM);
     }
 
     void UserAddItem(GameEvents.UserAddItem e)
@@ -47,7 +49,17 @@ public class ZMainNoCoinDialog : ZGameDialogBase
 
     long Refresh(long current, long need)
     {
-        return 0;
+        long check = need - current;
+        if (check > 0)
+        {
+            txtCoin.text = string.Format("<color=#{0}>{1}</color>/{2}", ColorUtility.ToHtmlStringRGB(clrCurrent), current, need);
+        }
+        else
+        {
+            txtCoin.text = string.Format("{0}/{1}", current, need);
+        }
+        txtGem.text = Singleton<ZGameRuntime>.Instance.userData.GetGems().ToString();
+        return check;
     }
 
     public override void OnClose()

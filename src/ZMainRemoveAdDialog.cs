@@ -52,5 +52,7 @@ public class ZMainRemoveAdDialog : ZGameDialogBase
 
     public void OnShop()
     {
+        var dialog = Singleton<ZUIManager>.Instance.PushDialog("Main_Shop_Dialog") as ZMainShopDialog;
+        dialog.SetSlot(ZBiLogic.SLOT_POP_UP);
     }
 }

@@ -15,6 +15,18 @@ public class ZMainWaitingDialog : ZComponentBase
 
     public static void ShowWaiting(string tid = null)
 	{
+        waitingDepth++;
+        if (_currentDialog == null)
+        {
+            _currentDialog = Singleton<ZUIManager>.Instance.LoadPrefabToFront("Dialogs/Main_Waiting_Dialog");
+            if (_currentDialog == null)
+            {
+                return;
+            }
+        }
+        _currentDialog.SetActive(true);
+        _currentDialog.transform.SetAsLastSibling();
+        _currentDialog.GetComponent<ZMainWaitingDialog>().SetUp(tid);
 	}
 
     /// <summary>

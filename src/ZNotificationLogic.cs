@@ -63,6 +63,7 @@ public class ZNotificationLogic : ZLogicBase
     private void ScheduleNotifications() {
         _notifications.Clear();
         _scheduledDateTimes.Clear();
+        ZPlatformUtils.Instance.ClearNotifications();
 
         ScheduleNotificationsForEnergyFull();
         ScheduleNotificationsForInactiveUsers();
@@ -72,6 +73,7 @@ public class ZNotificationLogic : ZLogicBase
         if (_notifications.Count > 0) {
             DumpNotificationInfo();
             adjustNotificationId();
+            ZPlatformUtils.Instance.ScheduleNotifications(_notifications);
         }
     }
 

@@ -5,6 +5,20 @@ using UnityEngine;
 public class ZPlatformUtilsEditor : ZPlatformUtils
 {
     private string _uuid = string.Empty;
+
+    public class sShare
+    {
+        public string title;
+        public string content;
+        public string url;
+        public string image;
+    }
+
+    /// <summary>
+    /// What was handed to the system: the notifications now scheduled and the shares sent.
+    /// </summary>
+    public readonly List<ZPlatformUtils.sNotification> scheduledNotifications = new List<ZPlatformUtils.sNotification>();
+    public readonly List<sShare> shares = new List<sShare>();
     
     public override string GetUUID()
     {
@@ -115,14 +129,18 @@ public class ZPlatformUtilsEditor : ZPlatformUtils
 
     public override void ScheduleNotifications(List<ZPlatformUtils.sNotification> nl)
     {
+        scheduledNotifications.AddRange(nl);
     }
 
     public override void ClearNotifications()
     {
+        scheduledNotifications.Clear();
     }
 
     public override void NativeShare(string title, string content, string url, string image)
     {
+        Debug.LogFormat("NativeShare: {0}, {1}, {2}, {3}", title, content, url, image);
+        shares.Add(new sShare { title = title, content = content, url = url, image = image });
     }
 
     public override void SaveImageToGallery(string folder, string imagePath)

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 
 using UnityEngine;
 
@@ -26,6 +27,12 @@ public class ZPurchaseLogic : ZLogicBase
         eventComp.Listen<GameEvents.IAP_BuyProduct>(evt => { BuyProduct(evt.id, evt.slot); });
         eventComp.Listen<GameEvents.IAP_Init>(evt => { InitIAP(evt.uid); });
 
+        eventComp.Listen<GameEvents.Gem2Coin>(evt =>
+        {
+            var dialog = Singleton<ZUIManager>.Instance.PushDialog("Main_Shop_Dialog") as ZMainShopDialog;
+            dialog.SetSlot(ZBiLogic.SLOT_NO_GEM);
+        });
+
         eventComp.Listen<GameEvents.IAP_SetUserId>(evt =>
         {
         });
@@ -33,6 +40,14 @@ public class ZPurchaseLogic : ZLogicBase
 
     private void InitIAP(string userId)
     {
+        Debug.LogFormat("IAP >> InitIAP: {0}", userId);
+
+        var productIds = new List<string>();
+        foreach (var entry in ZTableManager.Instance.GetIapStore().entries)
+        {
+            productIds.Add(entry.GetPlatformIdentifier());
+        }
+        BillingService.Init(userId, productIds);
     }
 
     /// <summary>
@@ -71,6 +86,7 @@ public class ZPurchaseLogic : ZLogicBase
                 var oldGemNum = (int) Singleton<ZGameRuntime>.Instance.userData.GetGems();
                 var payoutData = new ZIAPGamePayout(string.Empty, "gem", string.Empty, 0, slot, oldGemNum + entry.GemNum,
                     oldGemNum);
+                BillingService.Purchase(entry.GetPlatformIdentifier(), payoutData);
             }
             else
             {
@@ -84,6 +100,7 @@ public class ZPurchaseLogic : ZLogicBase
 
     private void OnIAPInitDone()
     {
+        Debug.Log("IAP >> OnIAPInitDone");
     }
 
     private void OnPurchaseSuccess(string productId, string tranId, Action<bool> callback)

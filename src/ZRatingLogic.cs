@@ -123,6 +123,14 @@ public class ZRatingLogic : ZLogicBase
                     dialog.Init(e.onClose);
             });
         comp.Listen<GameEvents.DumpRateInfo>(e => DumpRateInfo());
+        comp.Listen<GameEvents.TryPopDialog>(e =>
+            {
+                if (e.eventType != ZPopDialogLogic.PopEvent.rate_us)
+                {
+                    return;
+                }
+                comp.Send(GameEvents.TryRateIt.Create(null, () => e.trigger(null)));
+            });
     }
 
     private bool shouldRateForNewUser 
@@ -291,6 +299,9 @@ public class ZRatingLogic : ZLogicBase
 
     private void ShowRate(Action onSuccess)
     {
+        SetRatingVersion();
+        var dialog = Singleton<ZUIManager>.Instance.PushDialog("Main_Rate_A_Dialog", null) as ZMainRateADialog;
+        dialog.Init(onSuccess);
     }
 
     private void RateIt()

@@ -65,7 +65,8 @@ public class ZRvComp : ZComponentBase
 
     private void CheckRvAvailability()
     {
-
+        // CytarenSdk.PlayVideo always has a video to play.
+        SetAvailability(getAvailability(true));
     }
 
     void OnClicked()

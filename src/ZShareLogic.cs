@@ -309,6 +309,21 @@ public class ZShareLogic : ZLogicBase
 
     private void ShowShareDialog(string id, Texture2D texture=null)
     {
+        var entry = ZTableManager.Instance.GetShareByID(id);
+        if (entry == null)
+            return;
+
+        _curShareId = id;
+        GenFinalResult(texture, entry);
+        var message = _message ?? Singleton<ZLocalizationManager>.Instance.Translate(entry.Desc);
+        var url = GetUrl(id);
+        var dialog = Singleton<ZUIManager>.Instance.PushDialog("Main_Share_Dialog") as ZMainShareDialog;
+        dialog.Init(message, _finalRt, () =>
+        {
+            var imagePath = SaveToImage("share_" + id + ".jpg", _finalRt);
+            ZPlatformUtils.Instance.NativeShare(Application.productName, message, url, imagePath);
+            GetEventComp().Send(GameEvents.ZGB_SendShareSendBi.Create(id));
+        });
     }
 
     private bool TryTriggerM3Share(TaldaVel.ZEraseRuntimeData runtimeData)

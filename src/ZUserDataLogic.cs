@@ -398,7 +398,7 @@ public class ZUserDataLogic : ZLogicBase
         int gem = entry.GemNum;
 
         bool isFirstDouble = entry.FirstDouble == 1;
-        if (iapData.GetProductBuyCount(id) <= 0)
+        if (iapData.GetProductBuyCount(id) <= 1)
         {
             if (isFirstDouble)
             {
@@ -474,6 +474,8 @@ public class ZUserDataLogic : ZLogicBase
     {
         if (type == ZUserData.ItemType.GEM)
         {
+            var dialog = Singleton<ZUIManager>.Instance.PushDialog("Main_Shop_Dialog") as ZMainShopDialog;
+            dialog.SetSlot(ZBiLogic.SLOT_NO_GEM);
         }
         else if (type == ZUserData.ItemType.COIN)
         {

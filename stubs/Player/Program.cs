@@ -56,6 +56,14 @@ namespace Player
                 case "frames":
                     Scenes.Frames(int.Parse(parts[1]));
                     return "";
+                case "pause":
+                    PlayerLoop.ApplicationPause(true);
+                    Scenes.Frames(1);
+                    return "";
+                case "resume":
+                    PlayerLoop.ApplicationPause(false);
+                    Scenes.Frames(1);
+                    return "";
                 case "dump":
                     return Dump();
                 default:
@@ -115,6 +123,15 @@ namespace Player
                 }
             }
             foreach (var root in PlayerLoop.Roots()) DumpTree(root.transform, 0, sb);
+            if (ZPlatformUtils.Instance is ZPlatformUtilsEditor platform)
+            {
+                if (platform.scheduledNotifications.Count > 0) sb.Append("Notifications scheduled:\n");
+                foreach (var n in platform.scheduledNotifications)
+                    sb.Append("  ").Append(ZTimeUtils.localStart.AddSeconds(n.endTime).ToString("yyyy-MM-dd HH:mm"))
+                        .Append(" (in ").Append(n.seconds).Append(" s) ").Append(n.title).Append(": ").Append(n.text).Append('\n');
+                foreach (var s in platform.shares)
+                    sb.Append("Shared: ").Append(s.content).Append(' ').Append(s.url).Append(' ').Append(s.image).Append('\n');
+            }
             return sb.ToString();
         }
 

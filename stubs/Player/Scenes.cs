@@ -13,6 +13,9 @@ namespace Player
         {
             PlayerLoop.Reset();
             PlayerPrefs.Reload();
+            // The device is online when the game's server can be reached (its folder is there).
+            Application.internetReachability = ZHttp.Instance != null
+                ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable;
             SceneManager.sceneBuilder = Build;
             Build("Splash");
         }

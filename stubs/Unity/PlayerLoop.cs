@@ -191,6 +191,23 @@ namespace UnityEngine
             Input.EndFrame();
         }
 
+        /// <summary>
+        /// Sends OnApplicationPause(paused) to every active behaviour, as Unity does when the app goes
+        /// to the background (true) and comes back (false).
+        /// </summary>
+        public static void ApplicationPause(bool paused)
+        {
+            foreach (var b in Live())
+            {
+                MethodInfo m = null;
+                for (var t = b.GetType(); t != null && t != typeof(MonoBehaviour) && m == null; t = t.BaseType)
+                    m = t.GetMethod("OnApplicationPause", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, new[] { typeof(bool) }, null);
+                if (m == null) continue;
+                try { m.Invoke(b, new object[] { paused }); }
+                catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
+            }
+        }
+
         static List<MonoBehaviour> Live()
         {
             return behaviours.Where(b => !b.destroyed && b.awoken && b.isActiveAndEnabled).ToList();

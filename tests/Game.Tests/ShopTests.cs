@@ -1,0 +1,249 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class ShopTests
+    {
+        static ZUserData User { get { return ZGameRuntime.Instance.userData; } }
+
+        static ZUIManager UI { get { return Singleton<ZUIManager>.Instance; } }
+
+        static void Send(ZGameEvent evt) { Singleton<ZEventManager>.Instance.Send(evt); }
+
+        static void Run(string command) { Player.Commands.Run(command); Player.Scenes.Frames(30); }
+
+        static string Translate(string tid) { return Singleton<ZLocalizationManager>.Instance.Translate(tid); }
+
+        /// <summary>Enters the game online: logged in to a server folder of its own.</summary>
+        static void EnterOnline(Action play)
+        {
+            var server = GameHost.NewDataPath();
+            Environment.SetEnvironmentVariable("GAME_SERVER_PATH", server);
+            try
+            {
+                GameHost.EnterMain();
+                play();
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("GAME_SERVER_PATH", null);
+            }
+        }
+
+        [Fact]
+        public void TheShopListsPacksThenGemsAndAnUnpaidPurchaseEndsInTheFailureMessage()
+        {
+            EnterOnline(() =>
+            {
+                Run("press uiGem");
+                var shop = Assert.IsType<ZMainShopDialog>(UI.GetTop());
+                var listed = shop.GetComponentsInChildren<ZComponentBase>()
+                    .Where(c => c is ZShopPackItem || c is ZShopGemItem)
+                    .Select(c => c.transform.Find("txtGem").GetComponent<UnityEngine.UI.Text>().text);
+                Assert.Equal(new[] { "200", "60", "330", "700" }, listed);
+
+                Run("press BuyGemButton");
+                var message = Assert.IsType<ZCommonMessageDialog>(UI.GetTop());
+                Assert.Equal(Translate("TID_UI_PURCHASE_FAILED"), message.titleLabel.text);
+                Assert.Equal(30, User.GetGems());
+            });
+        }
+
+        [Fact]
+        public void AVerifiedPurchaseGrantsTheGemsDoubledOnlyTheFirstTimeAndShowsTheSuccessDialog()
+        {
+            EnterOnline(() =>
+            {
+                Run("press uiGem");
+                BillingService.VerifyNextPurchase();
+                Run("press BuyGemButton");
+                Assert.Equal(30 + 2 * 700, User.GetGems());
+                Assert.Equal("Main_Purchase_Success_2_Dialog", UI.GetTop().dialogName);
+                Assert.Null(UI.FindDialogByName("Main_Shop_Dialog"));
+
+                Run("press CloseButton");
+                Run("press uiGem");
+                BillingService.VerifyNextPurchase();
+                Run("press BuyGemButton");
+                Assert.Equal(30 + 3 * 700, User.GetGems());
+            });
+        }
+
+        [Fact]
+        public void NotLoggedInABuyEndsInTheFailureMessageWithoutReachingTheStore()
+        {
+            GameHost.EnterMain();
+            Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+            int asked = BillingService.purchases.Count;
+            Run("press uiGem");
+            Run("press BuyGemButton");
+            Assert.IsType<ZCommonMessageDialog>(UI.GetTop());
+            Assert.Equal(asked, BillingService.purchases.Count);
+            Application.internetReachability = NetworkReachability.NotReachable;
+        }
+
+        [Fact]
+        public void TooFewGemsOpensTheShop()
+        {
+            GameHost.EnterMain();
+            Send(GameEvents.UserCheckAndCostItem.Create(ZUserData.ItemType.GEM, 500, ok => { }));
+            Player.Scenes.Frames(30);
+            Assert.IsType<ZMainShopDialog>(UI.GetTop());
+        }
+
+        [Fact]
+        public void WatchingAVideoFromTheGetCoinDialogGrantsCoinsAndGems()
+        {
+            GameHost.EnterMain();
+            Send(GameEvents.UserCheckAndCostItem.Create(ZUserData.ItemType.COIN, 5000, ok => { }));
+            Player.Scenes.Frames(30);
+            Assert.IsType<ZMainGetCoinDialog>(UI.GetTop());
+            Run("press WatchVideoButton");
+            Assert.Equal(2000, User.GetCoins());
+            Assert.Equal(130, User.GetGems());
+        }
+
+        [Fact]
+        public void TheNoCoinDialogResendsItsRequestOnceEnoughCoinsArrive()
+        {
+            GameHost.EnterMain();
+            bool? paid = null;
+            var request = GameEvents.UserCheckAndCostItem.Create(ZUserData.ItemType.COIN, 1500, ok => paid = ok);
+            var dialog = (ZMainNoCoinDialog)UI.PushDialog("Main_No_Coin_Dialog");
+            dialog.Init(User.GetCoins(), 1500, request);
+
+            Send(GameEvents.UserAddItem.Create(ZUserData.ItemType.COIN, 200, "test"));
+            Assert.Null(paid);
+            // The dialog hears of a gain before the coins are added, so it sees them at the next gain.
+            Send(GameEvents.UserAddItem.Create(ZUserData.ItemType.COIN, 300, "test"));
+            Send(GameEvents.UserAddItem.Create(ZUserData.ItemType.COIN, 100, "test"));
+            Assert.True(paid);
+            Assert.Equal(100, User.GetCoins());
+
+            Run("press BuyButton");
+            Assert.IsType<ZMainShopDialog>(UI.GetTop());
+        }
+
+        [Fact]
+        public void AtTheFirstRateLevelAWinAsksForARatingAndLovingItOpensTheStorePage()
+        {
+            GameHost.EnterMain();
+            User.SetLevel(ZTableManager.Instance.GetGameConfigByID(1).FirstRateLevel);
+            Send(GameEvents.PopCondition.Create(ZPopDialogLogic.PopCondition.m3_pass));
+            Assert.IsType<ZMainRateADialog>(UI.GetTop());
+            Run("press LoveItButton");
+            Assert.IsType<ZMainRateBDialog>(UI.GetTop());
+            Run("press RateButton");
+            Assert.Contains(Application.identifier, Application.openedUrls);
+            Assert.Equal("Main_Dialog", UI.GetTop().dialogName);
+        }
+
+        [Fact]
+        public void NoThanksStoresTheCoolDownSoTheNextWinDoesNotAsk()
+        {
+            GameHost.EnterMain();
+            User.SetLevel(ZTableManager.Instance.GetGameConfigByID(1).FirstRateLevel);
+            Send(GameEvents.PopCondition.Create(ZPopDialogLogic.PopCondition.m3_pass));
+            Run("press NotReallyButton");
+            Assert.True(PlayerPrefs.HasKey("zrl.dont.rate.it.timestamp"));
+
+            Send(GameEvents.PopCondition.Create(ZPopDialogLogic.PopCondition.m3_pass));
+            Player.Scenes.Frames(30);
+            Assert.Equal("Main_Dialog", UI.GetTop().dialogName);
+        }
+
+        static ZPlatformUtilsEditor Platform { get { return (ZPlatformUtilsEditor)ZPlatformUtils.Instance; } }
+
+        [Fact]
+        public void SharingFromTheSettingsSavesThePictureAndSendsTheLink()
+        {
+            GameHost.EnterMain();
+            Run("tap ZMainDialog.OnSetting");
+            Run("tap ZMainSettingDialog.OnShare");
+            var dialog = Assert.IsType<ZMainShareDialog>(UI.GetTop());
+            Assert.Equal(Translate("TID_SHARE_SETTINGS"), dialog.message.text);
+            Run("press ShareButton");
+            var share = Platform.shares.Last();
+            Assert.Equal(Path.Combine(Application.persistentDataPath, "share_settings.jpg"), share.image.Replace('/', Path.DirectorySeparatorChar));
+            Assert.True(File.Exists(share.image));
+            Assert.EndsWith("/" + ZTableGameShareConfig.VERSION + "/" + ZTableGameShareConfig.APP_ID + "/"
+                + Singleton<ZLocalizationManager>.Instance.CurrentLang.ToLower(), share.url);
+        }
+
+        [Fact]
+        public void AWinAfterManyTriesOffersToShareIt()
+        {
+            GameHost.EnterMain();
+            User.SetLevel(5);
+            Send(GameEvents.ShareTryM3Win.Create(null, 5));
+            var dialog = Assert.IsType<ZMainShareDialog>(UI.GetTop());
+            Assert.Equal(string.Format(Translate("TID_SHARE_M3_WIN_CHALLENGE_TIMES"), 5), dialog.message.text);
+            Run("press ShareButton");
+            Assert.EndsWith("?key=5", Platform.shares.Last().url);
+            Assert.True(File.Exists(Platform.shares.Last().image));
+        }
+
+        [Fact]
+        public void PausingSchedulesTheComeBackNotificationsAndDumpPrintsThem()
+        {
+            GameHost.EnterMain();
+            Run("pause");
+            var comeBack = Platform.scheduledNotifications.Where(n => n.title == Translate("TID_NOTIFICATION_AWAKE_TITLE_ANDROID")).ToList();
+            Assert.Equal(30, comeBack.Count);
+            var first = ZTimeUtils.localStart.AddSeconds(comeBack[0].endTime);
+            Assert.Equal(DateTime.Now.Date.AddDays(3).AddHours(20).AddMinutes(20), first);
+            Assert.Equal(Enumerable.Range(0, Platform.scheduledNotifications.Count), Platform.scheduledNotifications.Select(n => n.id));
+            Assert.Contains(comeBack[0].text, Player.Commands.Run("dump"));
+
+            Run("pause");
+            Assert.Equal(30, Platform.scheduledNotifications.Count(n => n.title == comeBack[0].title));
+        }
+
+        [Fact]
+        public void TheDayCountersStartOnTheFirstDayAndCountTheDaysSince()
+        {
+            GameHost.EnterMain();
+            Assert.Equal(DateTime.Now.Day, PlayerPrefs.GetInt("Dayyy"));
+            Assert.False(GameController.instance.isNewDay());
+            GameController.instance.OpenQianDao();
+            Assert.Equal(DateTime.Now.Day, PlayerPrefs.GetInt("7DayTime2"));
+            Assert.Equal(1, GameController.instance.LastUnlockDays());
+
+            PlayerPrefs.SetInt("Dayyy", DateTime.Now.Day - 1);
+            PlayerPrefs.SetInt("7DayTime2", DateTime.Now.Day - 2);
+            Assert.True(GameController.instance.isNewDay());
+            Assert.Equal(3, GameController.instance.LastUnlockDays());
+        }
+
+        [Fact]
+        public void TheSettingPanelSlidesOutAndBackAndTurnsTheMusicOff()
+        {
+            GameHost.EnterMain();
+            var panel = UnityEngine.Object.FindObjectOfType<SettingUI>().target.transform;
+            var start = panel.localPosition;
+            Run("press SettingButton");
+            Assert.Equal(start.x - 300, panel.localPosition.x, 3);
+            Run("press Music");
+            Assert.False(Singleton<ZGameSettings>.Instance.musicEnabled);
+            Assert.True(panel.Find("Music/Off").gameObject.activeSelf);
+            Run("press SettingButton");
+            Assert.Equal(start.x, panel.localPosition.x, 3);
+        }
+
+        [Fact]
+        public void TheCoinsGrantedAreGivenWhenTheDialogIsClosed()
+        {
+            GameHost.EnterMain();
+            var dialog = (GetMoney)UI.PushDialog("Main_GetMoney", null);
+            dialog.Open(1000);
+            Player.Scenes.Frames(30);
+            Assert.Equal(1000, User.GetCoins());
+            Run("press CloseButton");
+            Assert.Equal(2000, User.GetCoins());
+        }
+    }
+}
