@@ -14,10 +14,8 @@ public static class MonoBehaviourExt
 
     private static IEnumerator DelayRoutine(float seconds, Action action)
     {
-        if (seconds > 0f)
-        {
-            yield return new WaitForSeconds(seconds);
-        }
+        // Even no delay waits for the next frame, as a coroutine's WaitForSeconds(0) does.
+        yield return new WaitForSeconds(seconds);
         if (action != null)
         {
             action();

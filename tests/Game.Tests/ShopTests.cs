@@ -44,7 +44,7 @@ namespace Game.Tests
                 var listed = shop.GetComponentsInChildren<ZComponentBase>()
                     .Where(c => c is ZShopPackItem || c is ZShopGemItem)
                     .Select(c => c.transform.Find("txtGem").GetComponent<UnityEngine.UI.Text>().text);
-                Assert.Equal(new[] { "200", "60", "330", "700" }, listed);
+                Assert.Equal(new[] { "100", "200", "60", "330", "700" }, listed);
 
                 Run("press BuyGemButton");
                 var message = Assert.IsType<ZCommonMessageDialog>(UI.GetTop());
