@@ -55,7 +55,8 @@ namespace Game.Tests
 
             var text = new GameObject("cd").AddComponent<UnityEngine.UI.Text>();
             ZEnergyTimeFormatUtils.UpdateHeartCdTime(text);
-            Assert.Equal(string.Format("{0:00} : {1:00}", cd / 60, cd % 60), text.text);
+            // The game's clock is the wall clock, which may pass a second between the two calls.
+            Assert.Contains(text.text, new[] { Countdown(cd), Countdown(cd - 1) });
 
             ShiftClock(cd + 1);
             Player.Scenes.Frames(2);
@@ -95,6 +96,8 @@ namespace Game.Tests
             Assert.Equal(1, loaded.selectShowId);
             Assert.Equal(json, User.ownedHouses.ToJson().ToString());
         }
+
+        static string Countdown(int seconds) { return string.Format("{0:00} : {1:00}", seconds / 60, seconds % 60); }
 
         /// <summary>Moves the game's clock on, as time passing would.</summary>
         static void ShiftClock(int seconds)
