@@ -19,10 +19,6 @@ public class ZMainWaitingDialog : ZComponentBase
         if (_currentDialog == null)
         {
             _currentDialog = Singleton<ZUIManager>.Instance.LoadPrefabToFront("Dialogs/Main_Waiting_Dialog");
-            if (_currentDialog == null)
-            {
-                return;
-            }
         }
         _currentDialog.SetActive(true);
         _currentDialog.transform.SetAsLastSibling();

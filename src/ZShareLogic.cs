@@ -310,9 +310,6 @@ public class ZShareLogic : ZLogicBase
     private void ShowShareDialog(string id, Texture2D texture=null)
     {
         var entry = ZTableManager.Instance.GetShareByID(id);
-        if (entry == null)
-            return;
-
         _curShareId = id;
         GenFinalResult(texture, entry);
         var message = _message ?? Singleton<ZLocalizationManager>.Instance.Translate(entry.Desc);

@@ -83,7 +83,6 @@ namespace Game.Tests
             Run("press BuyGemButton");
             Assert.IsType<ZCommonMessageDialog>(UI.GetTop());
             Assert.Equal(asked, BillingService.purchases.Count);
-            Application.internetReachability = NetworkReachability.NotReachable;
         }
 
         [Fact]
