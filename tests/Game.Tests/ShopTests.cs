@@ -18,11 +18,15 @@ namespace Game.Tests
 
         static string Translate(string tid) { return Singleton<ZLocalizationManager>.Instance.Translate(tid); }
 
-        /// <summary>Enters the game online: logged in to a server folder of its own.</summary>
-        static void EnterOnline(Action play)
+        /// <summary>Enters the game with a network, logged in to a server folder of its own or not.</summary>
+        static void EnterOnline(Action play, bool server = true)
         {
-            var server = GameHost.NewDataPath();
-            Environment.SetEnvironmentVariable("GAME_SERVER_PATH", server);
+            var network = Application.internetReachability;
+            Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+            if (server)
+            {
+                Environment.SetEnvironmentVariable("GAME_SERVER_PATH", GameHost.NewDataPath());
+            }
             try
             {
                 GameHost.EnterMain();
@@ -30,6 +34,7 @@ namespace Game.Tests
             }
             finally
             {
+                Application.internetReachability = network;
                 Environment.SetEnvironmentVariable("GAME_SERVER_PATH", null);
             }
         }
@@ -76,13 +81,14 @@ namespace Game.Tests
         [Fact]
         public void NotLoggedInABuyEndsInTheFailureMessageWithoutReachingTheStore()
         {
-            GameHost.EnterMain();
-            Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-            int asked = BillingService.purchases.Count;
-            Run("press uiGem");
-            Run("press BuyGemButton");
-            Assert.IsType<ZCommonMessageDialog>(UI.GetTop());
-            Assert.Equal(asked, BillingService.purchases.Count);
+            EnterOnline(() =>
+            {
+                int asked = BillingService.purchases.Count;
+                Run("press uiGem");
+                Run("press BuyGemButton");
+                Assert.IsType<ZCommonMessageDialog>(UI.GetTop());
+                Assert.Equal(asked, BillingService.purchases.Count);
+            }, false);
         }
 
         [Fact]
