@@ -46,8 +46,19 @@ public class ZComponentBase : MonoBehaviour
         return length;
     }
 
+    /// <summary>
+    /// Calls the action after the given seconds; with none (an animation without a clip) at once.
+    /// </summary>
     public void Delay(float seconds, Action action)
     {
+        if (seconds <= 0f)
+        {
+            if (action != null)
+            {
+                action();
+            }
+            return;
+        }
         MonoBehaviourExt.Delay(this, seconds, action);
     }
 }

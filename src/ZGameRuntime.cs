@@ -140,6 +140,7 @@ public class ZGameRuntime : ZGameRuntimeBase<ZGameRuntime>
     private void OnLoginFinished()
     {
         GetEventComp().Send(ZGameEventBase<GameEvents.GameStart>.Create());
+        GetEventComp().Send(GameEvents.IAP_Init.Create(userData.GetUserId()));
     }
 
     private void Update()

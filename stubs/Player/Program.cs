@@ -69,6 +69,14 @@ namespace Player
                 case "frames":
                     Scenes.Frames(int.Parse(parts[1]));
                     return "";
+                case "pause":
+                    PlayerLoop.ApplicationPause(true);
+                    Scenes.Frames(1);
+                    return "";
+                case "resume":
+                    PlayerLoop.ApplicationPause(false);
+                    Scenes.Frames(1);
+                    return "";
                 case "drag":
                     return Drag(int.Parse(parts[1]), int.Parse(parts[2]), parts[3]);
                 case "touch":
@@ -248,6 +256,15 @@ namespace Player
                 }
             }
             foreach (var root in PlayerLoop.Roots()) DumpTree(root.transform, 0, sb);
+            if (ZPlatformUtils.Instance is ZPlatformUtilsEditor platform)
+            {
+                if (platform.scheduledNotifications.Count > 0) sb.Append("Notifications scheduled:\n");
+                foreach (var n in platform.scheduledNotifications)
+                    sb.Append("  ").Append(ZTimeUtils.localStart.AddSeconds(n.endTime).ToString("yyyy-MM-dd HH:mm"))
+                        .Append(" (in ").Append(n.seconds).Append(" s) ").Append(n.title).Append(": ").Append(n.text).Append('\n');
+                foreach (var s in platform.shares)
+                    sb.Append("Shared: ").Append(s.content).Append(' ').Append(s.url).Append(' ').Append(s.image).Append('\n');
+            }
             foreach (var board in UnityEngine.Object.FindObjectsOfType<TaldaVel.ZEraseMapBoard>())
             {
                 var cam = ZUICamera.Instance.UICamera;

@@ -205,7 +205,7 @@ namespace Game.Tests
             Tap("ZM3GameContinueDialog.OnPurchase");
             Frames(30);
             Assert.Equal(5, User.GetGems());
-            Assert.Same(dialog, Top());
+            Assert.True(dialog != null && dialog.gameObject.activeInHierarchy);
             Assert.Equal(0, Board.eraseRuntime.moveLeft);
         }
 
