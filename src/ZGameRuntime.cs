@@ -42,6 +42,7 @@ public class ZGameRuntime : ZGameRuntimeBase<ZGameRuntime>
     };
 
     private const string TABLE_GROUP = "0";
+    private const int BUNDLE_WAIT_FRAMES = 300;
 
     public ZUserData userData;
     public bool isOffline;
@@ -60,6 +61,10 @@ public class ZGameRuntime : ZGameRuntimeBase<ZGameRuntime>
         currentABTestGroup = PlayerPrefs.GetInt(ZUserData.AB_TEST_PREF_KEY, 0);
 
         var ec = GetEventComp();
+        // The main screen is pushed as soon as the user data is stable, just before LoginFinished:
+        // the logics hear LoginFinished before this root does (the newest listener runs first),
+        // and the dialogs they pop at login go above the main screen.
+        ec.Listen<GameEvents.UserDataStableFromServer>(evt => Singleton<ZUIManager>.Instance.PushDialogIfNotExist("Main_Dialog"));
         ec.Listen<GameEvents.LoginFinished>(evt => OnLoginFinished());
         ec.Listen<GameEvents.GameAskForQuit>(evt => Singleton<ZUIManager>.Instance.PushDialogIfNotExist("Main_Android_Quit_Dialog"));
         ec.Listen<GameEvents.GameQuit>(evt => Application.Quit());
@@ -72,10 +77,19 @@ public class ZGameRuntime : ZGameRuntimeBase<ZGameRuntime>
         var loading = Singleton<ZUIManager>.Instance.PushDialog("Main_Loading_Dialog") as ZMainLoadingDialog;
         yield return null;
 
-        var tableTask = new InitTask(p => SetProgress(loading, p * 0.8f), null);
+        var tableTask = new InitTask(p => SetProgress(loading, p * 0.7f), null);
         ZTableManager.Instance.AddLoadTableTasks(ZGameConfig.TABLE_ROOT_PATH + "/" + TABLE_GROUP, tableTask);
         Debug.LogFormat("Tables loaded: {0} rows", CountTableRows());
         yield return null;
+
+        // The shipped bundles and the manifest, then the downloaded bundles kept in the cache. A
+        // bundle that can't be opened never calls back: the game goes on, loading from Resources.
+        bool bundlesReady = false;
+        Singleton<ZAssetBundleManager>.Instance.Initialize(() => bundlesReady = true, p => SetProgress(loading, 0.7f + p * 0.1f));
+        for (int frame = 0; !bundlesReady && frame < BUNDLE_WAIT_FRAMES; frame++)
+        {
+            yield return null;
+        }
 
         ZLocalizationManager.Instance.Init();
         ZLocalizationManager.Instance.CurrentLang = ZGameSettings.GetSavedLanguage();
@@ -130,8 +144,8 @@ public class ZGameRuntime : ZGameRuntimeBase<ZGameRuntime>
 
     private void OnLoginFinished()
     {
-        Singleton<ZUIManager>.Instance.PushDialogIfNotExist("Main_Dialog");
         GetEventComp().Send(ZGameEventBase<GameEvents.GameStart>.Create());
+        GetEventComp().Send(GameEvents.IAP_Init.Create(userData.GetUserId()));
     }
 
     private void Update()

@@ -363,6 +363,8 @@ public class ZMainDialog : ZGameDialogBase
 
     public void OnGem()
     {
+        var dialog = Singleton<ZUIManager>.Instance.PushDialog("Main_Shop_Dialog") as ZMainShopDialog;
+        dialog.SetSlot(ZBiLogic.SLOT_IAP_SHOP);
     }
 
     // 点击金币
@@ -560,6 +562,9 @@ public class ZMainDialog : ZGameDialogBase
 
     private void ExitPhotoMode()
     {
+        uiBackgroundPanelElements.SetActive(false);
+        GetEventComp().Send(ZGameEventBase<GameEvents.ZGH_ExitPhotoMode>.Create());
+        GetEventComp().Send(ZGameEventBase<GameEvents.UpdateAllRoomUis>.Create());
     }
 
     // 进入主界面时，需要做下的界面状态处理

@@ -27,7 +27,7 @@ namespace Player
                 if (line.Length == 0 || line.StartsWith("#")) continue;
                 if (line == "quit") break;
                 try { Console.Write(Commands.Run(line)); }
-                catch (Exception e) { Console.WriteLine("error: " + (e.InnerException ?? e).Message); }
+                catch (Exception e) { Console.WriteLine("error: " + (Environment.GetEnvironmentVariable("PLAYER_TRACE") != null ? (e.InnerException ?? e).ToString() : (e.InnerException ?? e).Message)); }
             }
             Scenes.Frames(FramesPerCommand);
             return 0;
@@ -62,13 +62,25 @@ namespace Player
                     Scenes.Frames(1);
                     return result;
                 case "press":
-                    var pressed = Press(Rest(line, 1));
+                    var pressed = Press(line.Substring(line.IndexOf(' ') + 1).Trim());
                     PlayerLoop.FlushDestroys();
                     Scenes.Frames(1);
                     return pressed;
                 case "frames":
                     Scenes.Frames(int.Parse(parts[1]));
                     return "";
+                case "pause":
+                    PlayerLoop.ApplicationPause(true);
+                    Scenes.Frames(1);
+                    return "";
+                case "resume":
+                    PlayerLoop.ApplicationPause(false);
+                    Scenes.Frames(1);
+                    return "";
+                case "drag":
+                    return Drag(int.Parse(parts[1]), int.Parse(parts[2]), parts[3]);
+                case "touch":
+                    return Touch(int.Parse(parts[1]), int.Parse(parts[2]));
                 case "gui":
                     GUIHost.Press(Rest(line, 1));
                     return GuiFrames();
@@ -76,10 +88,6 @@ namespace Player
                     var words = line.Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
                     GUIHost.Type(words[1], words.Length > 2 ? words[2] : "");
                     return GuiFrames();
-                case "drag":
-                    return Drag(int.Parse(parts[1]), int.Parse(parts[2]), parts[3]);
-                case "touch":
-                    return Touch(int.Parse(parts[1]), int.Parse(parts[2]));
                 case "dump":
                     return Dump();
                 default:
@@ -101,17 +109,42 @@ namespace Player
             return unused.Count == 0 ? "" : "no control named " + string.Join(", ", unused) + " on screen\n";
         }
 
-        /// <summary>What a wired button does: calls the public method on the newest active instance.</summary>
+        /// <summary>
+        /// What a wired button does: calls the public method on the newest active instance; on the
+        /// newest whose field has the given value when the component is written Component[field=value]
+        /// (one of several alike buttons, e.g. ZM3BoosterBtn[boosterId=in_one_erase]).
+        /// </summary>
         public static string Tap(string target, string[] args)
         {
+            string field = null, value = null;
+            int open = target.IndexOf('['), close = target.IndexOf(']');
+            if (open > 0 && close > open && target.IndexOf('=', open) is int eq && eq > open && eq < close)
+            {
+                field = target.Substring(open + 1, eq - open - 1);
+                value = target.Substring(eq + 1, close - eq - 1);
+                target = target.Substring(0, open) + target.Substring(close + 1);
+            }
             int dot = target.LastIndexOf('.');
             string typeName = target.Substring(0, dot), methodName = target.Substring(dot + 1);
+            // "Component[i]" picks the i-th active instance in the order dump lists them (a row of a list).
+            int index = -1, bracket = typeName.IndexOf('[');
+            if (bracket > 0 && typeName.EndsWith("]"))
+            {
+                index = int.Parse(typeName.Substring(bracket + 1, typeName.Length - bracket - 2), CultureInfo.InvariantCulture);
+                typeName = typeName.Substring(0, bracket);
+            }
             var type = game.GetTypes().Concat(typeof(UnityEngine.Object).Assembly.GetTypes())
                 .FirstOrDefault(t => t.Name == typeName || t.FullName == typeName);
             if (type == null) return "no component " + typeName + "\n";
-            var instance = UnityEngine.Object.FindObjectsOfType<Component>()
-                .Where(c => type.IsInstanceOfType(c) && (!(c is Behaviour b) || b.enabled)).LastOrDefault();
-            if (instance == null) return "no active " + typeName + "\n";
+            Component instance;
+            if (index >= 0)
+                instance = PlayerLoop.Roots().Where(r => r.activeInHierarchy).SelectMany(r => r.GetComponentsInChildren<Component>()).Where(c => type.IsInstanceOfType(c))
+                    .Where(c => !(c is Behaviour b) || b.enabled).ElementAtOrDefault(index);
+            else
+                instance = UnityEngine.Object.FindObjectsOfType<Component>()
+                    .Where(c => type.IsInstanceOfType(c) && (!(c is Behaviour b) || b.enabled))
+                    .Where(c => field == null || ValueOf(c, field) == value).LastOrDefault();
+            if (instance == null) return "no active " + typeName + (index >= 0 ? "[" + index + "]" : "") + "\n";
             var method = type.GetMethods(BindingFlags.Instance | BindingFlags.Public)
                 .FirstOrDefault(m => m.Name == methodName && m.GetParameters().Length == args.Length);
             if (method == null) return "no method " + methodName + " taking " + args.Length + " arguments on " + typeName + "\n";
@@ -120,14 +153,26 @@ namespace Player
             return "";
         }
 
-        /// <summary>A tap on the newest active button of that name, or showing that label: it is selected and its onClick runs.</summary>
+        /// <summary>
+        /// A tap on the newest active button of that name, or whose path ends with the given one
+        /// ("Parent/Child", names may hold spaces), or showing that label: it is selected and its
+        /// onClick runs.
+        /// </summary>
         public static string Press(string name)
         {
             var button = UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.Button>()
-                .LastOrDefault(b => b.name == name || b.GetComponentsInChildren<UnityEngine.UI.Text>().Any(t => t.text == name));
+                .LastOrDefault(b => PathEndsWith(b.transform, name) || b.GetComponentsInChildren<UnityEngine.UI.Text>().Any(t => t.text == name));
             if (button == null) return "no active button " + name + "\n";
             button.Press();
             return "";
+        }
+
+        static bool PathEndsWith(Transform t, string path)
+        {
+            var names = path.Split('/');
+            for (int i = names.Length - 1; i >= 0; i--, t = t.parent)
+                if (t == null || t.name != names[i]) return false;
+            return true;
         }
 
         /// <summary>A finger on board cell (x, y) swiping one cell towards dir (up, down, left, right).</summary>
@@ -175,8 +220,17 @@ namespace Player
         /// <summary>One frame with the first finger at position in the given phase.</summary>
         static void Finger(Vector2 position, TouchPhase phase)
         {
-            Input.AddTouch(new Touch { fingerId = 0, position = position, phase = phase });
+            UnityEngine.Input.AddTouch(new Touch { fingerId = 0, position = position, phase = phase });
             Scenes.Frames(1);
+        }
+
+        static string ValueOf(Component c, string name)
+        {
+            var flags = BindingFlags.Instance | BindingFlags.Public;
+            var f = c.GetType().GetField(name, flags);
+            var p = f == null ? c.GetType().GetProperty(name, flags) : null;
+            var v = f != null ? f.GetValue(c) : p != null ? p.GetValue(c) : null;
+            return v == null ? null : System.Convert.ToString(v, CultureInfo.InvariantCulture);
         }
 
         static object Convert(string s, Type t)
@@ -204,6 +258,15 @@ namespace Player
                 }
             }
             foreach (var root in PlayerLoop.Roots()) DumpTree(root.transform, 0, sb);
+            if (ZPlatformUtils.Instance is ZPlatformUtilsEditor platform)
+            {
+                if (platform.scheduledNotifications.Count > 0) sb.Append("Notifications scheduled:\n");
+                foreach (var n in platform.scheduledNotifications)
+                    sb.Append("  ").Append(ZTimeUtils.localStart.AddSeconds(n.endTime).ToString("yyyy-MM-dd HH:mm"))
+                        .Append(" (in ").Append(n.seconds).Append(" s) ").Append(n.title).Append(": ").Append(n.text).Append('\n');
+                foreach (var s in platform.shares)
+                    sb.Append("Shared: ").Append(s.content).Append(' ').Append(s.url).Append(' ').Append(s.image).Append('\n');
+            }
             var editor = UnityEngine.Object.FindObjectOfType<TaldaVelEditor.ZEditorEraseDialog>();
             var editBoard = UnityEngine.Object.FindObjectOfType<TaldaVelEditor.ZEditorEraseMapBoard>();
             if (editor != null && editBoard != null)
