@@ -60,7 +60,6 @@ public class ZGameRuntime : ZGameRuntimeBase<ZGameRuntime>
         currentABTestGroup = PlayerPrefs.GetInt(ZUserData.AB_TEST_PREF_KEY, 0);
 
         var ec = GetEventComp();
-        ec.Listen<GameEvents.LoginFinished>(evt => OnLoginFinished());
         ec.Listen<GameEvents.GameAskForQuit>(evt => Singleton<ZUIManager>.Instance.PushDialogIfNotExist("Main_Android_Quit_Dialog"));
         ec.Listen<GameEvents.GameQuit>(evt => Application.Quit());
         ec.Listen<GameEvents.ShowSettingDialog>(evt => Singleton<ZUIManager>.Instance.PushDialogIfNotExist("Main_Setting_Dialog"));
@@ -78,6 +77,7 @@ public class ZGameRuntime : ZGameRuntimeBase<ZGameRuntime>
         ZLocalizationManager.Instance.Init();
         ZLocalizationManager.Instance.CurrentLang = ZGameSettings.GetSavedLanguage();
         Singleton<ZGameSettings>.Instance.GetEventComp();
+        Singleton<ZIntroManager>.Instance.GetEventComp();
         SetProgress(loading, 0.9f);
         yield return null;
 
@@ -90,6 +90,9 @@ public class ZGameRuntime : ZGameRuntimeBase<ZGameRuntime>
         {
             logic.gameObject.SetActive(true);
         }
+        // Listened after the logics, so it runs before theirs (the newest listener runs first):
+        // the main screen is there, and its story started, when they answer the login.
+        GetEventComp().Listen<GameEvents.LoginFinished>(evt => OnLoginFinished());
         GetEventComp().Send(ZGameEventBase<GameEvents.LoadLocalUserData>.Create());
         SetProgress(loading, 1f);
         yield return null;
@@ -107,6 +110,8 @@ public class ZGameRuntime : ZGameRuntimeBase<ZGameRuntime>
 
     private void OnLoginFinished()
     {
+        // The main screen is the bottom dialog, as the dialogs over it (a story's) expect.
+        Singleton<ZUIManager>.Instance.PopDialog("Main_Loading_Dialog");
         Singleton<ZUIManager>.Instance.PushDialogIfNotExist("Main_Dialog");
         GetEventComp().Send(ZGameEventBase<GameEvents.GameStart>.Create());
     }

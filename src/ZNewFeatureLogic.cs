@@ -11,7 +11,28 @@ public class ZNewFeatureLogic : ZLogicBase {
                 Singleton<ZGameRuntime>.Instance.userData.shownFeatureLevel = evt.level;
             }
         });
+        // Shows the first feature unlocked since the last one shown, once; the chain goes on at
+        // once when there is none.
         comp.Listen<GameEvents.TryPopDialog>(evt => {
+            if (evt.eventType != ZPopDialogLogic.PopEvent.new_feature) {
+                return;
+            }
+            ZUserData userData = Singleton<ZGameRuntime>.Instance.userData;
+            ZTableNewFeature.Entry feature = null;
+            foreach (var entry in ZTableManager.Instance.GetNewFeature().entries) {
+                if (entry.UnlockLevel > userData.shownFeatureLevel && entry.UnlockLevel <= userData.GetLevel()
+                    && (feature == null || entry.UnlockLevel < feature.UnlockLevel)) {
+                    feature = entry;
+                }
+            }
+            if (feature == null) {
+                evt.trigger(null);
+                return;
+            }
+            userData.shownFeatureLevel = feature.UnlockLevel;
+            var dialog = Singleton<ZUIManager>.Instance.PushDialog("Main_New_Feature_Dialog") as ZMainNewFeatureDialog;
+            dialog.Init(feature);
+            evt.trigger(dialog);
         });
         // Maps a shown feature's table id to its menu button badge. Ids with no button mapping are
         // ignored.

@@ -1,7 +1,8 @@
 using UnityEngine.UI;
 
 /// <summary>
-/// A story step's dialog: it shows who speaks and what, and moves the story on or skips it.
+/// A story step's dialog: it shows who speaks and what, and moves the story on or skips it. The
+/// step's dialog closes as the story moves on, and when the story asks its current dialog to close.
 /// </summary>
 public class ZStoryDialogBase : ZGameDialogBase
 {
@@ -10,6 +11,11 @@ public class ZStoryDialogBase : ZGameDialogBase
 
     protected ZTableStory.Entry _story;
     protected ZTableStoryContent.Entry _step;
+
+    protected virtual void Awake()
+    {
+        GetEventComp().Listen<GameEvents.StoryCloseCurrentDialog>(evt => CloseDialog());
+    }
 
     public virtual void Init(ZTableStory.Entry story, ZTableStoryContent.Entry step)
     {
@@ -27,11 +33,22 @@ public class ZStoryDialogBase : ZGameDialogBase
 
     public virtual void OnNext()
     {
+        CloseDialog();
         GetEventComp().Send(ZGameEventBase<GameEvents.StoryNextStep>.Create());
+    }
+
+    /// <summary>
+    /// Chooses the step's option (1 to 3), which ends the story and leads where the option says.
+    /// </summary>
+    public virtual void OnOption(int optionId)
+    {
+        CloseDialog();
+        GetEventComp().Send(GameEvents.StoryNextStory.Create(optionId));
     }
 
     public virtual void OnSkip()
     {
+        CloseDialog();
         GetEventComp().Send(ZGameEventBase<GameEvents.StorySkip>.Create());
     }
 }

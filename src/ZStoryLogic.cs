@@ -474,6 +474,8 @@ public class ZStoryLogic : ZLogicBase {
 			_currentStory = storyToTrigger;
 			StoryDebug("Story 005 " + _currentStory);
 			TriggerStory();
+		} else {
+			EndCurrentStory(true, true);
 		}
 	}
 

@@ -36,6 +36,8 @@ namespace Player
                         ui.contentTrans = content.transform;
                         ui.maskLayer = Child(content.transform, "MaskLayer");
                         ui.transMaskLayer = Child(content.transform, "TransMaskLayer");
+                        var prompt = Child(ui.transform, "PromptLayer").AddComponent<ZCommonPromptLayer>();
+                        prompt.promptLabel = Child(prompt.transform, "PromptLabel").AddComponent<UnityEngine.UI.Text>();
                     });
                     Root<ZResourceManager>("ZResourceManager");
                     Root<ZAssetBundleManager>("ZAssetBundleManager");
