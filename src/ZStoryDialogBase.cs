@@ -2,12 +2,14 @@ using UnityEngine.UI;
 
 /// <summary>
 /// A story step's dialog: it shows who speaks and what, and moves the story on or skips it. The
-/// step's dialog closes as the story moves on, and when the story asks its current dialog to close.
+/// step's dialog closes as the story moves on or ends, and when the story asks its current dialog
+/// to close.
 /// </summary>
 public class ZStoryDialogBase : ZGameDialogBase
 {
     public Text nameLabel;
     public Text contentLabel;
+    public Text[] optionLabels;
 
     protected ZTableStory.Entry _story;
     protected ZTableStoryContent.Entry _step;
@@ -15,6 +17,7 @@ public class ZStoryDialogBase : ZGameDialogBase
     protected virtual void Awake()
     {
         GetEventComp().Listen<GameEvents.StoryCloseCurrentDialog>(evt => CloseDialog());
+        GetEventComp().Listen<GameEvents.StoryEnd>(evt => CloseDialog());
     }
 
     public virtual void Init(ZTableStory.Entry story, ZTableStoryContent.Entry step)
@@ -28,6 +31,16 @@ public class ZStoryDialogBase : ZGameDialogBase
         if (contentLabel != null)
         {
             ZLocalizeLabel.SetText(contentLabel, step.Content);
+        }
+        // Each option's button shows while the step has that option.
+        for (int i = 0; i < optionLabels.Length; i++)
+        {
+            string option = step.GetOptionByIndex(i);
+            optionLabels[i].gameObject.SetActive(!GameUtils.IsConfigStringNull(option));
+            if (!GameUtils.IsConfigStringNull(option))
+            {
+                ZLocalizeLabel.SetText(optionLabels[i], option);
+            }
         }
     }
 
