@@ -60,6 +60,11 @@ public class ZGameRuntime : ZGameRuntimeBase<ZGameRuntime>
         currentABTestGroup = PlayerPrefs.GetInt(ZUserData.AB_TEST_PREF_KEY, 0);
 
         var ec = GetEventComp();
+        // The main screen is pushed as soon as the user data is stable, just before LoginFinished:
+        // the logics hear LoginFinished before this root does (the newest listener runs first),
+        // and the dialogs they pop at login go above the main screen.
+        ec.Listen<GameEvents.UserDataStableFromServer>(evt => ShowMainDialog());
+        ec.Listen<GameEvents.LoginFinished>(evt => OnLoginFinished());
         ec.Listen<GameEvents.GameAskForQuit>(evt => Singleton<ZUIManager>.Instance.PushDialogIfNotExist("Main_Android_Quit_Dialog"));
         ec.Listen<GameEvents.GameQuit>(evt => Application.Quit());
         ec.Listen<GameEvents.ShowSettingDialog>(evt => Singleton<ZUIManager>.Instance.PushDialogIfNotExist("Main_Setting_Dialog"));
@@ -72,6 +77,7 @@ public class ZGameRuntime : ZGameRuntimeBase<ZGameRuntime>
 
         var tableTask = new InitTask(p => SetProgress(loading, p * 0.8f), null);
         ZTableManager.Instance.AddLoadTableTasks(ZGameConfig.TABLE_ROOT_PATH + "/" + TABLE_GROUP, tableTask);
+        Debug.LogFormat("Tables loaded: {0} rows", CountTableRows());
         yield return null;
 
         ZLocalizationManager.Instance.Init();
@@ -90,14 +96,27 @@ public class ZGameRuntime : ZGameRuntimeBase<ZGameRuntime>
         {
             logic.gameObject.SetActive(true);
         }
-        // Listened after the logics, so it runs before theirs (the newest listener runs first):
-        // the main screen is there, and its story started, when they answer the login.
-        GetEventComp().Listen<GameEvents.LoginFinished>(evt => OnLoginFinished());
         GetEventComp().Send(ZGameEventBase<GameEvents.LoadLocalUserData>.Create());
         SetProgress(loading, 1f);
         yield return null;
 
         GetEventComp().Send(GameEvents.StartLogin.Create());
+    }
+
+    /// <summary>
+    /// The rows of every table the manager holds.
+    /// </summary>
+    private static int CountTableRows()
+    {
+        int rows = 0;
+        foreach (var field in typeof(ZTableManager).GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic))
+        {
+            var table = field.GetValue(ZTableManager.Instance) as ZTableInterface;
+            var entries = table == null ? null : table.GetType().GetProperty("entries");
+            var list = entries == null ? null : entries.GetValue(table) as ICollection;
+            rows += list == null ? 0 : list.Count;
+        }
+        return rows;
     }
 
     private static void SetProgress(ZMainLoadingDialog loading, float progress)
@@ -108,11 +127,17 @@ public class ZGameRuntime : ZGameRuntimeBase<ZGameRuntime>
         }
     }
 
-    private void OnLoginFinished()
+    /// <summary>
+    /// The main screen is the bottom dialog, as the dialogs over it (a story's) expect.
+    /// </summary>
+    private void ShowMainDialog()
     {
-        // The main screen is the bottom dialog, as the dialogs over it (a story's) expect.
         Singleton<ZUIManager>.Instance.PopDialog("Main_Loading_Dialog");
         Singleton<ZUIManager>.Instance.PushDialogIfNotExist("Main_Dialog");
+    }
+
+    private void OnLoginFinished()
+    {
         GetEventComp().Send(ZGameEventBase<GameEvents.GameStart>.Create());
     }
 

@@ -186,7 +186,9 @@ namespace UnityEngine
                 foreach (var co in b.coroutines.ToList())
                     if (!b.destroyed && b.isActiveAndEnabled) co.Step();
             foreach (var b in Live()) Call(b, "LateUpdate");
-            foreach (var b in Live()) Call(b, "OnGUI");
+            GUIHost.BeginFrame();
+            foreach (var b in Live()) { GUIHost.BeginOnGUI(); Call(b, "OnGUI"); }
+            GUIHost.EndFrame();
             FlushDestroys();
             Input.EndFrame();
         }
@@ -363,7 +365,7 @@ namespace UnityEngine
                     var v = f.GetValue(c);
                     if (v == null) continue;
                     if (v is Object o) { if (map.TryGetValue(o, out var n)) f.SetValue(c, n); }
-                    else if (v is Events.UnityEventBase ev) f.SetValue(c, ev.CloneEvent());
+                    else if (v is Events.UnityEventBase ev) f.SetValue(c, ev.CloneEvent(o => o != null && map.TryGetValue(o, out var n) ? n : o));
                     else if (v is Array || v is IList && v.GetType().IsGenericType || Nested(v.GetType())) f.SetValue(c, Copy(v, map, 0));
                 }
             }

@@ -23,12 +23,24 @@ namespace Game.Tests
             Player.Scenes.Frames(5);
         }
 
-        /// <summary>Boots and taps through the splash into the Main scene.</summary>
-        public static void EnterMain(string dataPath = null)
+        /// <summary>
+        /// Boots and taps through the splash into the Main scene. The first-time story and tutorial
+        /// are then marked passed and ended, as the debug panel's switch for them does, so the main
+        /// screen is on top; withStory leaves them as a player meets them.
+        /// </summary>
+        public static void EnterMain(string dataPath = null, bool withStory = false)
         {
             Boot(dataPath);
             Player.Commands.Run("tap ZMainSplashDialog.OnClickPlay");
             Player.Scenes.Frames(60);
+            var runtime = UnityEngine.Object.FindObjectOfType<ZGameRuntime>();
+            if (withStory || runtime == null || runtime.userData == null)
+                return;
+            runtime.userData.DebugSetAllFTEData();
+            runtime.userData.DebugSetAllStoryPassed();
+            Singleton<ZEventManager>.Instance.Send(GameEvents.FteForceFinishAll.Create());
+            Singleton<ZEventManager>.Instance.Send(GameEvents.StoryForceFinishAll.Create());
+            Player.Scenes.Frames(1);
         }
     }
 }

@@ -41,7 +41,7 @@ namespace Game.Tests
         public void TheFirstStoryRunsItsStepsNamesThePlayerGivesItsItemAndDoesNotComeBack()
         {
             var path = GameHost.NewDataPath();
-            GameHost.EnterMain(path);
+            GameHost.EnterMain(path, withStory: true);
             Assert.Equal("Main_Story_Type_0_Dialog Main_Dialog", Stack);
             Assert.Equal(Shown("TID_STORY_CONTENT_1"), StepText());
             Tap("ZStoryDialogBase.OnNext");
@@ -61,7 +61,7 @@ namespace Game.Tests
             Assert.True(User.IsStoryPassed("new_player_2"));
             Assert.False(ZGameRuntime.Instance.GetLogic<ZStoryLogic>().HasStoryRunning);
 
-            GameHost.EnterMain(path);
+            GameHost.EnterMain(path, withStory: true);
             Assert.Equal("Main_Dialog", Stack);
             Assert.Equal(boosters + 1, User.m3UserData.GetBoosterCount("pre_double_bomb"));
         }
@@ -69,7 +69,7 @@ namespace Game.Tests
         [Fact]
         public void JumpToLastStepShowsTheLastStepAloneAndSkipEndsTheStoryAsPassedWithoutItsNextEvents()
         {
-            GameHost.EnterMain();
+            GameHost.EnterMain(withStory: true);
             Send(GameEvents.StoryJumpToLastStep.Create());
             Player.Scenes.Frames(2);
             Assert.Equal("Main_Story_Type_0_Dialog Main_Dialog", Stack);
@@ -91,7 +91,7 @@ namespace Game.Tests
         public void ANameWithABadWordIsRefusedAndACleanOneIsSavedAndShownOnTheMainScreen()
         {
             var path = GameHost.NewDataPath();
-            GameHost.EnterMain(path);
+            GameHost.EnterMain(path, withStory: true);
             Tap("ZStoryDialogBase.OnNext");
             Tap("ZStoryDialogBase.OnNext");
 
@@ -107,7 +107,7 @@ namespace Game.Tests
             // The story's name is given, so the one rename of the settings is still there.
             Assert.Equal(0, User.nameChangedTimes);
 
-            GameHost.EnterMain(path);
+            GameHost.EnterMain(path, withStory: true);
             Assert.Equal("Lucky", Object.FindObjectOfType<ZUserNameLabel>().GetComponent<Text>().text);
         }
 
@@ -115,7 +115,6 @@ namespace Game.Tests
         public void TheRenameFromTheSettingsIsCountedAndARandomNameComesFromTheNameTable()
         {
             GameHost.EnterMain();
-            Send(GameEvents.StoryForceFinishAll.Create());
             Send(ZGameEventBase<GameEvents.ShowSettingDialog>.Create());
             Tap("ZMainSettingDialog.OnChangeName");
             var dialog = ZUIManager.Instance.GetTop() as ZMainNameChangeDialog;
@@ -134,7 +133,7 @@ namespace Game.Tests
         [Fact]
         public void TheStoryOptionStartsTheTutorialWhoseStepsEndOnTheirTriggersAndWhichIsThenPassed()
         {
-            GameHost.EnterMain();
+            GameHost.EnterMain(withStory: true);
             Tap("ZStoryDialogBase.OnNext");
             Tap("ZStoryDialogBase.OnNext");
             GiveName("Anna");
@@ -159,7 +158,7 @@ namespace Game.Tests
         [Fact]
         public void SwapsAreFreeOutsideTheTutorialAndAForcedFinishEndsItAsPassed()
         {
-            GameHost.EnterMain();
+            GameHost.EnterMain(withStory: true);
             bool? valid = null;
             var coords = new List<TaldaVel.ZCoordinate> { new TaldaVel.ZCoordinate(0, 0), new TaldaVel.ZCoordinate(0, 1) };
             Send(GameEvents.IsCoordsValidInFTE.Create(coords, ok => valid = ok));
@@ -177,7 +176,6 @@ namespace Game.Tests
         public void AReachedFeatureShowsItsDialogOnceAndClosingItMarksTheMenuBadge()
         {
             GameHost.EnterMain();
-            Send(GameEvents.StoryForceFinishAll.Create());
             ZMenuButtonManager.Instance.SetNewFeature(ZMenuButtonManager.MenuButtonId.DAILYTASK, false);
             Send(GameEvents.PopCondition.Create(ZPopDialogLogic.PopCondition.m3_pass));
             Assert.Equal("Main_Dialog", Top);
@@ -203,11 +201,10 @@ namespace Game.Tests
         {
             var path = GameHost.NewDataPath();
             GameHost.EnterMain(path);
-            User.DebugSetAllStoryPassed();
             Send(GameEvents.FinishM3Level.Create(4));
             Assert.Equal(5, User.GetLevel());
 
-            GameHost.EnterMain(path);
+            GameHost.EnterMain(path, withStory: true);
             Assert.Equal("Main_Beginner_Pack_Detail_Dialog", Top);
             Tap("ZMainBeginnerPackDetailDialog.OnClose");
             Player.Scenes.Frames(30);
@@ -217,7 +214,7 @@ namespace Game.Tests
             ZUIManager.Instance.PopDialog("Main_7days_Dialog");
             Assert.Equal("Main_Dialog", Stack);
 
-            GameHost.EnterMain(path);
+            GameHost.EnterMain(path, withStory: true);
             Assert.Equal("Main_New_Feature_Dialog", Top);
             Tap("ZMainNewFeatureDialog.OnClose");
             Player.Scenes.Frames(30);
