@@ -173,6 +173,19 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ANewRoomStartsItsStoryWhichEndsOnTheNewRoomDialogOfThatRoom()
+        {
+            GameHost.EnterMain(withStory: true);
+            Tap("ZStoryDialogBase.OnSkip");
+            User.ownedHouses.currentHouse.tryUnlockRoom();
+            Assert.Equal(Shown("TID_STORY_CONTENT_4"), StepText());
+            Tap("ZStoryDialogBase.OnNext");
+            var dialog = ZUIManager.Instance.GetTop() as ZMainNewRoomDialog;
+            Assert.Equal(Shown("TID_ROOM_2_TITLE"), dialog.title.text);
+            Assert.True(User.IsStoryPassed("room_2"));
+        }
+
+        [Fact]
         public void AReachedFeatureShowsItsDialogOnceAndClosingItMarksTheMenuBadge()
         {
             GameHost.EnterMain();
