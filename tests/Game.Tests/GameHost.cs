@@ -24,9 +24,10 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// Boots and taps through the splash into the Main scene. The first-time story and tutorial
-        /// are then marked passed and ended, as the debug panel's switch for them does, so the main
-        /// screen is on top; withStory leaves them as a player meets them.
+        /// Boots and taps through the splash into the Main scene. The first-time stories (those the
+        /// main screen and the first name start) and the tutorial are then marked passed and ended,
+        /// as the debug panel's switch for them does, so the main screen is on top; withStory leaves
+        /// them as a player meets them.
         /// </summary>
         public static void EnterMain(string dataPath = null, bool withStory = false)
         {
@@ -37,7 +38,9 @@ namespace Game.Tests
             if (withStory || runtime == null || runtime.userData == null)
                 return;
             runtime.userData.DebugSetAllFTEData();
-            runtime.userData.DebugSetAllStoryPassed();
+            foreach (var story in ZTableManager.Instance.GetStory().entries)
+                if (story.Trigger == (int)ZStoryTriggerType.GameToHome || story.Trigger == (int)ZStoryTriggerType.RenameFteDone)
+                    runtime.userData.SetStoryPassed(story.Id, 0);
             Singleton<ZEventManager>.Instance.Send(GameEvents.FteForceFinishAll.Create());
             Singleton<ZEventManager>.Instance.Send(GameEvents.StoryForceFinishAll.Create());
             Player.Scenes.Frames(1);
