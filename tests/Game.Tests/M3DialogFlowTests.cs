@@ -22,6 +22,8 @@ namespace Game.Tests
         static void EnterMain()
         {
             GameHost.EnterMain();
+            // New features are another area's pop-ups; none comes up between these dialogs.
+            ZGameRuntime.Instance.userData.shownFeatureLevel = int.MaxValue;
             typeof(ZEraseRandom).GetField("_randomGen", BindingFlags.NonPublic | BindingFlags.Static)
                 .SetValue(null, new ZConsistentRandom(11));
         }
