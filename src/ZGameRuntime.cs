@@ -64,7 +64,7 @@ public class ZGameRuntime : ZGameRuntimeBase<ZGameRuntime>
         // The main screen is pushed as soon as the user data is stable, just before LoginFinished:
         // the logics hear LoginFinished before this root does (the newest listener runs first),
         // and the dialogs they pop at login go above the main screen.
-        ec.Listen<GameEvents.UserDataStableFromServer>(evt => Singleton<ZUIManager>.Instance.PushDialogIfNotExist("Main_Dialog"));
+        ec.Listen<GameEvents.UserDataStableFromServer>(evt => ShowMainDialog());
         ec.Listen<GameEvents.LoginFinished>(evt => OnLoginFinished());
         ec.Listen<GameEvents.GameAskForQuit>(evt => Singleton<ZUIManager>.Instance.PushDialogIfNotExist("Main_Android_Quit_Dialog"));
         ec.Listen<GameEvents.GameQuit>(evt => Application.Quit());
@@ -94,6 +94,7 @@ public class ZGameRuntime : ZGameRuntimeBase<ZGameRuntime>
         ZLocalizationManager.Instance.Init();
         ZLocalizationManager.Instance.CurrentLang = ZGameSettings.GetSavedLanguage();
         Singleton<ZGameSettings>.Instance.GetEventComp();
+        Singleton<ZIntroManager>.Instance.GetEventComp();
         SetProgress(loading, 0.9f);
         yield return null;
 
@@ -140,6 +141,15 @@ public class ZGameRuntime : ZGameRuntimeBase<ZGameRuntime>
         {
             loading.OnProgress(progress);
         }
+    }
+
+    /// <summary>
+    /// The main screen is the bottom dialog, as the dialogs over it (a story's) expect.
+    /// </summary>
+    private void ShowMainDialog()
+    {
+        Singleton<ZUIManager>.Instance.PopDialog("Main_Loading_Dialog");
+        Singleton<ZUIManager>.Instance.PushDialogIfNotExist("Main_Dialog");
     }
 
     private void OnLoginFinished()

@@ -1,15 +1,24 @@
 using UnityEngine.UI;
 
 /// <summary>
-/// A story step's dialog: it shows who speaks and what, and moves the story on or skips it.
+/// A story step's dialog: it shows who speaks and what, and moves the story on or skips it. The
+/// step's dialog closes as the story moves on or ends, and when the story asks its current dialog
+/// to close.
 /// </summary>
 public class ZStoryDialogBase : ZGameDialogBase
 {
     public Text nameLabel;
     public Text contentLabel;
+    public Text[] optionLabels;
 
     protected ZTableStory.Entry _story;
     protected ZTableStoryContent.Entry _step;
+
+    protected virtual void Awake()
+    {
+        GetEventComp().Listen<GameEvents.StoryCloseCurrentDialog>(evt => CloseDialog());
+        GetEventComp().Listen<GameEvents.StoryEnd>(evt => CloseDialog());
+    }
 
     public virtual void Init(ZTableStory.Entry story, ZTableStoryContent.Entry step)
     {
@@ -23,15 +32,36 @@ public class ZStoryDialogBase : ZGameDialogBase
         {
             ZLocalizeLabel.SetText(contentLabel, step.Content);
         }
+        // Each option's button shows while the step has that option.
+        for (int i = 0; i < optionLabels.Length; i++)
+        {
+            string option = step.GetOptionByIndex(i);
+            optionLabels[i].gameObject.SetActive(!GameUtils.IsConfigStringNull(option));
+            if (!GameUtils.IsConfigStringNull(option))
+            {
+                ZLocalizeLabel.SetText(optionLabels[i], option);
+            }
+        }
     }
 
     public virtual void OnNext()
     {
+        CloseDialog();
         GetEventComp().Send(ZGameEventBase<GameEvents.StoryNextStep>.Create());
+    }
+
+    /// <summary>
+    /// Chooses the step's option (1 to 3), which ends the story and leads where the option says.
+    /// </summary>
+    public virtual void OnOption(int optionId)
+    {
+        CloseDialog();
+        GetEventComp().Send(GameEvents.StoryNextStory.Create(optionId));
     }
 
     public virtual void OnSkip()
     {
+        CloseDialog();
         GetEventComp().Send(ZGameEventBase<GameEvents.StorySkip>.Create());
     }
 }

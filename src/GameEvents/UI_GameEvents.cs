@@ -51,10 +51,11 @@ namespace GameEvents
         public bool isEditor;
 
         /// <summary>
-        /// Normal start. isEditor keeps its default of false here.
+        /// Normal start: isEditor is false (a pooled event may have been an editor start).
         /// </summary>
         public static EraseStartGame Create(int levelId, ZEraseMapData[] mapDatas, ZEraseMapExtraData extraData, string[] usedItems) {
             var e = ZGameEventBase<EraseStartGame>.Create();
+            e.isEditor = false;
             e.levelId = levelId;
             e.mapDatas = mapDatas;
             e.extraData = extraData;

@@ -64,7 +64,7 @@ namespace Player
             }
         }
 
-        /// <summary>The UI camera and the canvas the dialogs open in, as the Main and Editor scenes have them.</summary>
+        /// <summary>The UI camera and the canvas the dialogs and prompts open in, as the Main and Editor scenes have them.</summary>
         static void UICameraAndCanvas()
         {
             Root<ZUICamera>("UICamera", cam =>
@@ -83,6 +83,8 @@ namespace Player
                 ui.contentTrans = content.transform;
                 ui.maskLayer = Child(content.transform, "MaskLayer");
                 ui.transMaskLayer = Child(content.transform, "TransMaskLayer");
+                var prompt = Child(ui.transform, "PromptLayer").AddComponent<ZCommonPromptLayer>();
+                prompt.promptLabel = Child(prompt.transform, "PromptLabel").AddComponent<UnityEngine.UI.Text>();
             });
         }
 

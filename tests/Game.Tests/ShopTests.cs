@@ -137,6 +137,7 @@ namespace Game.Tests
         public void AtTheFirstRateLevelAWinAsksForARatingAndLovingItOpensTheStorePage()
         {
             GameHost.EnterMain();
+            User.shownFeatureLevel = int.MaxValue;
             User.SetLevel(ZTableManager.Instance.GetGameConfigByID(1).FirstRateLevel);
             Send(GameEvents.PopCondition.Create(ZPopDialogLogic.PopCondition.m3_pass));
             Assert.IsType<ZMainRateADialog>(UI.GetTop());
@@ -151,6 +152,7 @@ namespace Game.Tests
         public void NoThanksStoresTheCoolDownSoTheNextWinDoesNotAsk()
         {
             GameHost.EnterMain();
+            User.shownFeatureLevel = int.MaxValue;
             User.SetLevel(ZTableManager.Instance.GetGameConfigByID(1).FirstRateLevel);
             Send(GameEvents.PopCondition.Create(ZPopDialogLogic.PopCondition.m3_pass));
             Run("press NotReallyButton");
