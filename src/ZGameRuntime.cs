@@ -37,6 +37,7 @@ public class ZGameRuntime : ZGameRuntimeBase<ZGameRuntime>
         typeof(ZDailyTaskLogic),
         typeof(ZMailLogic),
         typeof(ZGameHomeLogic),
+        typeof(ZFlyResLogic),
         typeof(TaldaVel.ZEraseLogic),
         typeof(TaldaVel.ZEraseGameLogic),
     };

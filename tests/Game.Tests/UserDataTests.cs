@@ -46,6 +46,18 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AnAnimatedGrantShowsTheNewCountWhenItsIconHasFlownToTheLabel()
+        {
+            GameHost.EnterMain();
+            var label = Object.FindObjectOfType<ZUserCoinLabel>().GetComponent<UnityEngine.UI.Text>();
+            Send(GameEvents.UserAddItemWithAnim.Create(ZUserData.ItemType.COIN, 250, "test"));
+            Assert.Equal(1250, User.GetCoins());
+            Assert.Equal("1000", label.text);
+            Player.Scenes.Frames(60);
+            Assert.Equal("1250", label.text);
+        }
+
+        [Fact]
         public void SpentEnergyComesBackOnePointPerRecoveryPeriodOfTheGameClock()
         {
             GameHost.EnterMain();
