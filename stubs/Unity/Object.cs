@@ -163,7 +163,6 @@ namespace UnityEngine
             foreach (var c in components) if (!c.destroyed && c.GetType().Name == type) return c;
             return null;
         }
-        public bool TryGetComponent<T>(out T component) { component = GetComponent<T>(); return component != null; }
         public T[] GetComponents<T>() { return components.Where(c => !c.destroyed && c is T).Cast<T>().ToArray(); }
         public Component[] GetComponents(Type type) { return components.Where(c => !c.destroyed && type.IsInstanceOfType(c)).ToArray(); }
         public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
@@ -203,12 +202,6 @@ namespace UnityEngine
             }
             return null;
         }
-        public T[] GetComponentsInParent<T>(bool includeInactive = false)
-        {
-            var list = new List<T>();
-            for (var t = transform; t != null; t = t.parent) list.AddRange(t.gameObject.GetComponents<T>());
-            return list.ToArray();
-        }
 
         public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
         {
@@ -238,10 +231,6 @@ namespace UnityEngine
             }
             return null;
         }
-        public static GameObject FindWithTag(string tag)
-        {
-            return PlayerLoop.AllObjects().FirstOrDefault(g => g.activeInHierarchy && g.tag == tag);
-        }
     }
 
     public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
@@ -258,7 +247,6 @@ namespace UnityEngine
         public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
         public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
         public Component GetComponent(string type) { return gameObject.GetComponent(type); }
-        public bool TryGetComponent<T>(out T component) { return gameObject.TryGetComponent(out component); }
         public T[] GetComponents<T>() { return gameObject.GetComponents<T>(); }
         public Component[] GetComponents(Type type) { return gameObject.GetComponents(type); }
         public T GetComponentInChildren<T>() { return gameObject.GetComponentInChildren<T>(); }
@@ -268,7 +256,6 @@ namespace UnityEngine
         public T[] GetComponentsInChildren<T>(bool includeInactive) { return gameObject.GetComponentsInChildren<T>(includeInactive); }
         public T GetComponentInParent<T>() { return gameObject.GetComponentInParent<T>(); }
         public Component GetComponentInParent(Type type) { return gameObject.GetComponentInParent(type); }
-        public T[] GetComponentsInParent<T>(bool includeInactive = false) { return gameObject.GetComponentsInParent<T>(includeInactive); }
         public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { gameObject.SendMessage(methodName, value, options); }
     }
 
@@ -331,14 +318,8 @@ namespace UnityEngine
             var m = GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
             PlayerLoop.AddInvoke(this, methodName, time, -1f, () => m.Invoke(this, null));
         }
-        public void InvokeRepeating(string methodName, float time, float repeatRate)
-        {
-            var m = GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            PlayerLoop.AddInvoke(this, methodName, time, repeatRate, () => m.Invoke(this, null));
-        }
         public void CancelInvoke() { PlayerLoop.CancelInvoke(this, null); }
         public void CancelInvoke(string methodName) { PlayerLoop.CancelInvoke(this, methodName); }
-        public bool IsInvoking(string methodName) { return PlayerLoop.IsInvoking(this, methodName); }
 
         public static void print(object message) { Debug.Log(message); }
     }
@@ -392,7 +373,6 @@ namespace UnityEngine
             bool now = gameObject.activeInHierarchy;
             if (was != now) PlayerLoop.ActiveChanged(gameObject, now);
         }
-        public bool IsChildOf(Transform p) { for (var t = this; t != null; t = t._parent) if (t == p) return true; return false; }
         public Transform Find(string n)
         {
             var t = this;
@@ -404,7 +384,6 @@ namespace UnityEngine
             return t;
         }
         public Transform FindChild(string n) { return Find(n); }
-        public void DetachChildren() { foreach (var c in children.ToArray()) c.SetParent(null); }
         public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 
         public Vector3 position
@@ -440,8 +419,8 @@ namespace UnityEngine
             return new Vector3(Div(v.x, localScale.x), Div(v.y, localScale.y), Div(v.z, localScale.z));
         }
         public Vector3 TransformVector(Vector3 v) { return TransformPoint(v) - TransformPoint(Vector3.zero); }
-        public Vector3 InverseTransformVector(Vector3 v) { return InverseTransformPoint(v) - InverseTransformPoint(Vector3.zero); }
         public Vector3 TransformDirection(Vector3 v) { return rotation * v; }
+        public Vector3 InverseTransformVector(Vector3 v) { return InverseTransformPoint(v) - InverseTransformPoint(Vector3.zero); }
         static float Div(float a, float b) { return b == 0 ? 0 : a / b; }
 
         public void Translate(Vector3 d) { localPosition += d; }

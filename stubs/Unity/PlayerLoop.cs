@@ -161,10 +161,6 @@ namespace UnityEngine
         {
             timed.RemoveAll(c => c.owner == (object)owner && (name == null || c.name == name));
         }
-        internal static bool IsInvoking(MonoBehaviour owner, string name)
-        {
-            return timed.Any(c => c.owner == (object)owner && c.name == name);
-        }
 
         /// <summary>Runs one frame: Start, FixedUpdate, Update, Invoke, coroutines, LateUpdate, OnGUI.</summary>
         public static void Frame()
@@ -235,32 +231,11 @@ namespace UnityEngine
         internal float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
-    public sealed class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        float until;
-        public WaitForSecondsRealtime(float time) { until = Time.realtimeSinceStartup + time; }
-        public override bool keepWaiting { get { return Time.realtimeSinceStartup < until; } }
-    }
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        Func<bool> predicate;
-        public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
-        public override bool keepWaiting { get { return !predicate(); } }
-    }
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        Func<bool> predicate;
-        public WaitWhile(Func<bool> predicate) { this.predicate = predicate; }
-        public override bool keepWaiting { get { return predicate(); } }
-    }
 
     public class AsyncOperation : YieldInstruction
     {
         public bool isDone { get; internal set; }
         public float progress { get { return isDone ? 1f : 0f; } }
-        public bool allowSceneActivation { get; set; } = true;
         public int priority { get; set; }
         public event Action<AsyncOperation> completed;
         internal void Finish() { isDone = true; completed?.Invoke(this); }

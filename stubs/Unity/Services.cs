@@ -45,10 +45,6 @@ namespace UnityEngine
         public static void LogError(object message, Object context) { LogError(message); }
         public static void LogErrorFormat(string format, params object[] args) { LogError(string.Format(format, args)); }
         public static void LogException(Exception e) { Emit(LogType.Exception, e?.ToString()); }
-        public static void Assert(bool condition) { if (!condition) Emit(LogType.Assert, "Assertion failed"); }
-        public static void Assert(bool condition, object message) { if (!condition) Emit(LogType.Assert, message?.ToString()); }
-        public static void DrawLine(Vector3 a, Vector3 b, Color c) { }
-        public static void Break() { }
     }
 
     public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16 }
@@ -86,17 +82,14 @@ namespace UnityEngine
         }
         static string _dataPath;
         public static string dataPath { get { return AppContext.BaseDirectory; } }
-        public static string streamingAssetsPath { get { return Path.Combine(AppContext.BaseDirectory, "StreamingAssets"); } }
         public static string temporaryCachePath { get { return Path.Combine(persistentDataPath, "Cache"); } }
         public static RuntimePlatform platform { get { return RuntimePlatform.LinuxEditor; } }
         public static bool isEditor { get { return true; } }
-        public static bool isMobilePlatform { get { return false; } }
         public static bool isPlaying { get { return true; } }
         public static string version { get { return "1.0.0"; } }
         public static string identifier { get { return "com.game.home"; } }
         public static string productName { get { return "Game"; } }
         public static int targetFrameRate { get; set; } = 30;
-        public static bool runInBackground { get; set; }
         public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
         /// <summary>
         /// The device's network as GAME_NETWORK names it: "wifi" (reachable over a local area
@@ -144,14 +137,11 @@ namespace UnityEngine
             return Values.TryGetValue(key, out var v) && v.Length > 0 && v[0] == kind ? v.Substring(1) : null;
         }
         public static void SetInt(string key, int value) { Set(key, "i" + value); }
-        public static void SetFloat(string key, float value) { Set(key, "f" + value.ToString("R", System.Globalization.CultureInfo.InvariantCulture)); }
         public static void SetString(string key, string value) { Set(key, "s" + value); }
         public static int GetInt(string key, int defaultValue = 0) { var v = Get(key, 'i'); return v == null ? defaultValue : int.Parse(v); }
-        public static float GetFloat(string key, float defaultValue = 0f) { var v = Get(key, 'f'); return v == null ? defaultValue : float.Parse(v, System.Globalization.CultureInfo.InvariantCulture); }
         public static string GetString(string key, string defaultValue = "") { return Get(key, 's') ?? defaultValue; }
         public static bool HasKey(string key) { return Values.ContainsKey(key); }
         public static void DeleteKey(string key) { if (Values.Remove(key)) Save(); }
-        public static void DeleteAll() { Values.Clear(); Save(); }
         public static void Save() { File.WriteAllText(file ?? Path.Combine(Application.persistentDataPath, "PlayerPrefs.json"), JsonSerializer.Serialize(Values)); }
         /// <summary>Drops the cached values, so the next read comes from the file.</summary>
         public static void Reload() { values = null; }
@@ -169,11 +159,9 @@ namespace UnityEngine
         public static bool autorotateToLandscapeRight { get; set; }
         public static bool autorotateToPortrait { get; set; }
         public static bool autorotateToPortraitUpsideDown { get; set; }
-        public static int sleepTimeout { get; set; }
         public static Rect safeArea { get { return new Rect(0, 0, width, height); } }
     }
 
-    public static class SleepTimeout { public const int NeverSleep = -1; }
 
     public class TextAsset : Object
     {
@@ -250,9 +238,7 @@ namespace UnityEngine
             r.Finish();
             return r;
         }
-        public static T[] LoadAll<T>(string path) where T : Object { var o = Load<T>(path); return o == null ? new T[0] : new[] { o }; }
         public static AsyncOperation UnloadUnusedAssets() { var op = new AsyncOperation(); op.Finish(); return op; }
-        public static void UnloadAsset(Object o) { }
         public static T GetBuiltinResource<T>(string path) where T : Object { return Wiring.Blank(typeof(T)) as T; }
         public static Object GetBuiltinResource(Type type, string path) { return Wiring.Blank(type); }
     }
