@@ -51,16 +51,13 @@ namespace UnityEngine
 
         public static Vector3 mousePosition { get; set; }
         public static Vector3 acceleration { get; set; }
-        public static bool multiTouchEnabled { get; set; }
         public static int touchCount { get { return touches.Count; } }
         public static Touch GetTouch(int index) { return touches[index]; }
-        public static Touch[] touchesArray { get { return touches.ToArray(); } }
         public static bool GetMouseButtonDown(int b) { return b == 0 && mouseDown; }
         public static bool GetMouseButton(int b) { return b == 0 && (mouseHeld || mouseDown); }
         public static bool GetMouseButtonUp(int b) { return b == 0 && mouseUp; }
         public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
         public static bool GetKey(KeyCode key) { return keysDown.Contains(key); }
-        public static bool GetKeyUp(KeyCode key) { return false; }
 
         public static void AddTouch(Touch t) { touches.Add(t); }
         public static void PressKey(KeyCode key) { keysDown.Add(key); }
@@ -89,15 +86,8 @@ namespace UnityEngine
         public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
         public Vector2 offsetMin { get; set; }
         public Vector2 offsetMax { get; set; }
-        public Vector3 anchoredPosition3D { get { return localPosition; } set { localPosition = value; } }
         public Rect rect { get { return new Rect(-pivot.x * sizeDelta.x, -pivot.y * sizeDelta.y, sizeDelta.x, sizeDelta.y); } }
 
-        public enum Axis { Horizontal, Vertical }
-        public enum Edge { Left, Right, Top, Bottom }
-        public void SetSizeWithCurrentAnchors(Axis axis, float size)
-        {
-            sizeDelta = axis == Axis.Horizontal ? new Vector2(size, sizeDelta.y) : new Vector2(sizeDelta.x, size);
-        }
         public void GetWorldCorners(Vector3[] corners)
         {
             var r = rect;
@@ -105,12 +95,6 @@ namespace UnityEngine
             corners[1] = TransformPoint(new Vector3(r.xMin, r.yMax));
             corners[2] = TransformPoint(new Vector3(r.xMax, r.yMax));
             corners[3] = TransformPoint(new Vector3(r.xMax, r.yMin));
-        }
-        public void GetLocalCorners(Vector3[] corners)
-        {
-            var r = rect;
-            corners[0] = new Vector3(r.xMin, r.yMin); corners[1] = new Vector3(r.xMin, r.yMax);
-            corners[2] = new Vector3(r.xMax, r.yMax); corners[3] = new Vector3(r.xMax, r.yMin);
         }
         internal void CopyRect(RectTransform o)
         {
@@ -252,7 +236,6 @@ namespace UnityEngine
         public float length { get { return clip.length; } }
         public float speed { get; set; } = 1f;
         public float time { get; set; }
-        public float normalizedTime { get; set; }
     }
 
     /// <summary>Holds named clips; Play records the clip as playing until its length has passed.</summary>
@@ -260,7 +243,6 @@ namespace UnityEngine
     {
         readonly System.Collections.Generic.List<AnimationState> states = new System.Collections.Generic.List<AnimationState>();
         public AnimationClip clip { get; set; }
-        public bool playAutomatically { get; set; } = true;
         string playing;
         float endsAt;
 
@@ -286,7 +268,6 @@ namespace UnityEngine
         public bool IsPlaying(string n) { return playing == n && Time.time < endsAt; }
         public bool isPlaying { get { return playing != null && Time.time < endsAt; } }
         public void Stop() { playing = null; }
-        public void Sample() { }
         public System.Collections.IEnumerator GetEnumerator() { return states.GetEnumerator(); }
     }
 }

@@ -287,7 +287,6 @@ namespace UnityEngine
             return b;
         }
 
-        public bool useGUILayout { get; set; } = true;
 
         public Coroutine StartCoroutine(IEnumerator routine)
         {

@@ -19,7 +19,6 @@ namespace UnityEngine
         public static float fixedDeltaTime { get; set; } = Step;
         public static float timeScale { get; set; } = 1f;
         public static float realtimeSinceStartup { get; private set; }
-        public static float unscaledTime { get { return realtimeSinceStartup; } }
         public static int frameCount { get { return PlayerLoop.frameCount; } }
         internal static void Advance() { time += deltaTime; realtimeSinceStartup += Step; }
         internal static void Reset() { time = 0; realtimeSinceStartup = 0; timeScale = 1f; }
