@@ -12,6 +12,47 @@ public abstract class ZTableRow<TKey>
 }
 
 /// <summary>
+/// A row keyed by its text id whose other cells are looked up by column name.
+/// </summary>
+public abstract class ZTableColumnsRow : ZTableRow<string>
+{
+	private string _Id;
+	private Dictionary<string, string> strDic = new Dictionary<string, string>();
+
+	public string Id{get{return _Id ;}}
+
+	public override string Key{get{return _Id ;}}
+
+	protected abstract string[] Columns { get; }
+
+	public override void Load(JSONObject obj)
+	{
+		obj.GetFieldUnescape(ref _Id, "id", string.Empty);
+		strDic.Clear();
+		foreach (string key in Columns)
+		{
+			string value = string.Empty;
+			obj.GetFieldUnescape(ref value, key, string.Empty);
+			strDic[key] = value;
+		}
+	}
+
+	/// <summary>
+	/// The cell for column key; empty when the row leaves it blank, null for a key that is not a
+	/// column.
+	/// </summary>
+	public string GetValue(string key)
+	{
+		string v = null;
+		if (key != null)
+		{
+			strDic.TryGetValue(key, out v);
+		}
+		return v;
+	}
+}
+
+/// <summary>
 /// Holds a table's rows in file order and in a map keyed by their id, as the generated tables do.
 /// </summary>
 [System.Serializable]

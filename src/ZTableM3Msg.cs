@@ -54,40 +54,9 @@ public class ZTableM3Msg : ZTableBase<ZTableM3Msg.Entry, string>
 		KEY_BONUS_TIME, KEY_ENERGY_BOMB
 	};
 
-	public class Entry : ZTableRow<string>
+	public class Entry : ZTableColumnsRow
 	{
-		public string Id{get{return _Id ;}}
-
-		public override string Key{get{return _Id ;}}
-
-		private string _Id;
-		private Dictionary<string, string> strDic = new Dictionary<string, string>();
-
-		public override void Load(JSONObject obj)
-		{
-			obj.GetFieldUnescape(ref _Id, ZTableM3Msg.KEY_ID, string.Empty);
-			strDic.Clear();
-			foreach (string key in ZTableM3Msg.MSG_COLUMNS)
-			{
-				string value = string.Empty;
-				obj.GetFieldUnescape(ref value, key, string.Empty);
-				strDic[key] = value;
-			}
-		}
-
-		/// <summary>
-		/// The cell for message key; empty when the row leaves it blank, null for a key that is
-		/// not a column.
-		/// </summary>
-		public string GetValue(string key)
-		{
-			string v = null;
-			if (key != null)
-			{
-				strDic.TryGetValue(key, out v);
-			}
-			return v;
-		}
+		protected override string[] Columns{get{return MSG_COLUMNS ;}}
 	}
 
 	protected override string TableFile { get { return "m3_msg"; } }

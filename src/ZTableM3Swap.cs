@@ -24,40 +24,9 @@ public class ZTableM3Swap : ZTableBase<ZTableM3Swap.Entry, string>
 		KEY_NORMAL, KEY_LINE_H, KEY_LINE_V, KEY_BOMB, KEY_COLOR_ERASE, KEY_SQUARE_ERASE
 	};
 
-	public class Entry : ZTableRow<string>
+	public class Entry : ZTableColumnsRow
 	{
-		public string Id{get{return _Id ;}}
-
-		public override string Key{get{return _Id ;}}
-
-		private string _Id;
-		private Dictionary<string, string> strDic = new Dictionary<string, string>();
-
-		public override void Load(JSONObject obj)
-		{
-			obj.GetFieldUnescape(ref _Id, ZTableM3Swap.KEY_ID, string.Empty);
-			strDic.Clear();
-			foreach (string key in ZTableM3Swap.GROUP_COLUMNS)
-			{
-				string value = string.Empty;
-				obj.GetFieldUnescape(ref value, key, string.Empty);
-				strDic[key] = value;
-			}
-		}
-
-		/// <summary>
-		/// The action for target group key; empty when the row leaves it blank, null for a group
-		/// that is not a column.
-		/// </summary>
-		public string GetValue(string key)
-		{
-			string v = null;
-			if (key != null)
-			{
-				strDic.TryGetValue(key, out v);
-			}
-			return v;
-		}
+		protected override string[] Columns{get{return GROUP_COLUMNS ;}}
 	}
 
 	protected override string TableFile { get { return "m3_swap"; } }
