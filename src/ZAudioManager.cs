@@ -130,19 +130,6 @@ public class ZAudioManager : Singleton<ZAudioManager>
         }
     }
 
-    /// <summary>
-    /// What is playing now, by audio id.
-    /// </summary>
-    public List<int> GetPlayingIds()
-    {
-        var ids = new List<int>();
-        foreach (var pair in _sources)
-        {
-            if (pair.Value.isPlaying && !pair.Value.mute) ids.Add(pair.Key);
-        }
-        return ids;
-    }
-
     private bool IsMusic(int id)
     {
         var entry = ZTableManager.Instance.GetAudioByID(id);

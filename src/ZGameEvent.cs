@@ -6,7 +6,7 @@ public class ZGameEvent {
 /// <summary>
 /// The constraint makes each event type refer to itself, so Create returns the concrete type.
 /// </summary>
-public class ZGameEventBase<T> : ZGameEvent where T: ZGameEventBase<T>, new() {
+public partial class ZGameEventBase<T> : ZGameEvent where T: ZGameEventBase<T>, new() {
 
 	/// <summary>
 	/// Instances come from a shared pool and may be reused, so each event starts from whatever the

@@ -27,12 +27,6 @@ public class ZPurchaseLogic : ZLogicBase
         eventComp.Listen<GameEvents.IAP_BuyProduct>(evt => { BuyProduct(evt.id, evt.slot); });
         eventComp.Listen<GameEvents.IAP_Init>(evt => { InitIAP(evt.uid); });
 
-        eventComp.Listen<GameEvents.Gem2Coin>(evt =>
-        {
-            var dialog = Singleton<ZUIManager>.Instance.PushDialog("Main_Shop_Dialog") as ZMainShopDialog;
-            dialog.SetSlot(ZBiLogic.SLOT_NO_GEM);
-        });
-
         eventComp.Listen<GameEvents.IAP_SetUserId>(evt =>
         {
         });

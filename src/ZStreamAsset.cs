@@ -80,11 +80,6 @@ public class ZStreamAsset : IAssetLoader
         return state == ZAssetLoader.DownloadState.DONE;
     }
 
-    public bool IsError()
-    {
-        return state == ZAssetLoader.DownloadState.ERROR;
-    }
-
     public bool IsLoading()
     {
         return state == ZAssetLoader.DownloadState.LOADING;

@@ -11,14 +11,8 @@ public static class BillingService
     private static bool _verifyNext;
     private static int _transactionCount;
 
-    /// <summary>The product ids the game registered at Init.</summary>
-    public static readonly List<string> products = new List<string>();
-
     /// <summary>The products the game asked to buy, in order.</summary>
     public static readonly List<string> purchases = new List<string>();
-
-    /// <summary>The transactions the game reported as executed (consumed) after a verified purchase.</summary>
-    public static readonly List<string> executed = new List<string>();
 
     /// <summary>For a test's own use: the next purchase is paid and verified.</summary>
     public static void VerifyNextPurchase()
@@ -28,9 +22,7 @@ public static class BillingService
 
     public static void Init(string userId, IEnumerable<string> productIds)
     {
-        products.Clear();
-        products.AddRange(productIds);
-        Debug.LogFormat("Billing: init for user {0}, {1} products", userId, products.Count);
+        Debug.LogFormat("Billing: init for user {0}", userId);
         Singleton<ZEventManager>.Instance.Send(ZGameEventBase<GameEvents.IAP_InitSuccess>.Create());
     }
 
@@ -47,12 +39,6 @@ public static class BillingService
         }
         _verifyNext = false;
         Debug.LogFormat("Billing: {0} paid and verified ({1})", productId, transactionId);
-        events.Send(GameEvents.IAP_PurchaseVerified.Create(productId, transactionId, isExecuted =>
-        {
-            if (isExecuted)
-            {
-                executed.Add(transactionId);
-            }
-        }));
+        events.Send(GameEvents.IAP_PurchaseVerified.Create(productId, transactionId, isExecuted => { }));
     }
 }

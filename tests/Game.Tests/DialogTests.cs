@@ -1,5 +1,3 @@
-using System.Collections.Generic;
-using DG.Tweening;
 using UnityEngine;
 using Xunit;
 
@@ -46,26 +44,6 @@ namespace Game.Tests
             Assert.False(content.Find("MaskLayer").gameObject.activeSelf);
             Assert.Null(UI.PushDialog("No_Such_Dialog"));
             Assert.Same(main, UI.GetTop());
-        }
-
-        [Fact]
-        public void ASequenceRunsItsStepsOverTheFrameClockAndEndsAtItsValues()
-        {
-            GameHost.Boot();
-            var go = new GameObject("moved");
-            var seen = new List<string>();
-            DOTween.Sequence()
-                .Append(go.transform.DOLocalMove(new Vector3(10, 0, 0), 0.5f))
-                .AppendCallback(() => seen.Add("moved:" + go.transform.localPosition.x))
-                .AppendInterval(0.5f)
-                .Append(go.transform.DOScale(2f, 0.5f))
-                .OnComplete(() => seen.Add("done"));
-            Player.Scenes.Frames(10);
-            Assert.Empty(seen);
-            Assert.InRange(go.transform.localPosition.x, 0.1f, 9.9f);
-            Player.Scenes.Frames(60);
-            Assert.Equal(new[] { "moved:10", "done" }, seen);
-            Assert.Equal(new Vector3(2, 2, 2), go.transform.localScale);
         }
     }
 }

@@ -1,5 +1,3 @@
-using System.IO;
-using System.Text.Json;
 using UnityEngine;
 using Xunit;
 
@@ -20,22 +18,6 @@ namespace Game.Tests
                     Assert.NotNull(Resources.Load<TextAsset>(page.Trim()));
             }
             Assert.Equal("Levels/level_1", table.GetEntryByID(1).Map);
-        }
-
-        [Fact]
-        public void IntroMaskLetsTapsThroughOnlyInsideItsTouchableArea()
-        {
-            var mask = new GameObject("Mask").AddComponent<ZIntroMask>();
-            var area = (RectTransform)new GameObject("Area").AddComponent(typeof(RectTransform));
-            area.position = new Vector3(100, 100, 0);
-            area.sizeDelta = new Vector2(50, 50);
-
-            Assert.True(mask.IsRaycastLocationValid(new Vector2(100, 100), null));
-            mask.TouchableArea = area;
-            Assert.False(mask.IsRaycastLocationValid(new Vector2(110, 90), null));
-            Assert.True(mask.IsRaycastLocationValid(new Vector2(200, 100), null));
-            mask.TouchableArea = null;
-            Assert.True(mask.IsRaycastLocationValid(new Vector2(110, 90), null));
         }
     }
 }

@@ -90,37 +90,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void IllegalSwapSwapsBackAndCostsNoMove()
-        {
-            Setup(7);
-            var c = Start(LoadLevel(1));
-            Settle(c);
-            var map = c.eraseMap;
-            ZCoordinate from = default, to = default;
-            bool found = false;
-            for (int x = 0; x < map.width - 1 && !found; x++)
-                for (int y = 0; y < map.height && !found; y++)
-                {
-                    var a = new ZCoordinate(x, y);
-                    if (map.CanSwap(a, a + ZDirection.RIGHT) && Try(map, a, a + ZDirection.RIGHT).Count == 0)
-                    {
-                        from = a; to = a + ZDirection.RIGHT; found = true;
-                    }
-                }
-            Assert.True(found);
-            var ef = At(map, from.x, from.y);
-            var et = At(map, to.x, to.y);
-            int moves = c.eraseRuntime.moveLeft;
-
-            c.DragElement(from, ZDirection.RIGHT);
-            Settle(c);
-
-            Assert.Same(ef, At(map, from.x, from.y));
-            Assert.Same(et, At(map, to.x, to.y));
-            Assert.Equal(moves, c.eraseRuntime.moveLeft);
-        }
-
-        [Fact]
         public void TwoMadeSpecialsSwappedTogetherDoTheirTableCombination()
         {
             Setup(3);

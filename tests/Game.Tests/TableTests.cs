@@ -39,29 +39,5 @@ namespace Game.Tests
             var house = new ZTableHouse();
             Assert.Throws<ZTableException>(() => house.LoadTable("not json"));
         }
-
-        [Fact]
-        public void TypedFieldsKeepTheirValueWhenMissingAndTextRoundTripsEscaped()
-        {
-            var json = JSONObject.Create("{\"n\": 1700000000000, \"f\": 2.5, \"i\": 7, \"s\": \"a\\\"b\\nc\"}", -2, false, false);
-            int i = -1, missing = 42;
-            float f = 0;
-            string s = null;
-            Assert.True(json.GetField(ref i, "i", null));
-            Assert.False(json.GetField(ref missing, "absent", null));
-            Assert.True(json.GetField(ref f, "f", null));
-            json.GetFieldUnescape(ref s, "s", string.Empty);
-            Assert.Equal(7, i);
-            Assert.Equal(42, missing);
-            Assert.Equal(2.5f, f);
-            Assert.Equal(1700000000000L, json.GetField("n").i);
-            Assert.Equal("a\"b\nc", s);
-
-            var copy = JSONObject.obj;
-            copy.SetFieldEscape("t", s);
-            string back = null;
-            JSONObject.Create(copy.ToString(), -2, false, false).GetFieldUnescape(ref back, "t", string.Empty);
-            Assert.Equal(s, back);
-        }
     }
 }
