@@ -1,6 +1,5 @@
-// Stand-in for UnityEngine.EventSystems: the event system holds the current selection and which
-// pointers the host says are over the UI; ExecuteEvents delivers pointer events to the handlers a
-// GameObject's components implement. No input module runs: the host sends the events it means.
+// Stand-in for UnityEngine.EventSystems: the event system holds the current selection; no pointer
+// is over the UI. No input module runs: the host sends the events it means.
 using System;
 using System.Collections.Generic;
 
@@ -36,11 +35,10 @@ namespace UnityEngine.EventSystems
         public InputButton button { get; set; }
         public Vector2 position { get; set; }
         public Vector2 delta { get; set; }
-        public Vector2 pressPosition { get; set; }
     }
 
     /// <summary>
-    /// Holds the selected object and which pointers are over the UI. Each scene of the game has one;
+    /// Holds the selected object. Each scene of the game has one;
     /// when none is enabled as the game asks for <see cref="current"/>, one is made on a kept root
     /// object named "EventSystem".
     /// </summary>
@@ -66,7 +64,6 @@ namespace UnityEngine.EventSystems
         }
 
         GameObject selected;
-        readonly Dictionary<int, GameObject> over = new Dictionary<int, GameObject>();
 
         public GameObject currentSelectedGameObject { get { return selected != null ? selected : null; } }
 
@@ -75,48 +72,9 @@ namespace UnityEngine.EventSystems
 
         public void SetSelectedGameObject(GameObject selected) { this.selected = selected; }
 
-        /// <summary>Whether the host has put that pointer (-1 the mouse, else a finger id) over an active UI object.</summary>
+        /// <summary>The host puts no pointer (-1 the mouse, else a finger id) over the UI.</summary>
         public bool IsPointerOverGameObject() { return IsPointerOverGameObject(-1); }
-        public bool IsPointerOverGameObject(int pointerId) { return over.TryGetValue(pointerId, out var go) && go != null && go.activeInHierarchy; }
+        public bool IsPointerOverGameObject(int pointerId) { return false; }
 
-        /// <summary>The host's part: the UI object a pointer is over now, or null when it is over none.</summary>
-        public void SetPointerOver(int pointerId, GameObject go) { if (go == null) over.Remove(pointerId); else over[pointerId] = go; }
-    }
-
-    /// <summary>Calls a handler interface on the components of an object, as the input module does.</summary>
-    public static class ExecuteEvents
-    {
-        public delegate void EventFunction<T1>(T1 handler, BaseEventData eventData);
-
-        public static readonly EventFunction<IPointerDownHandler> pointerDownHandler = (h, d) => h.OnPointerDown(d as PointerEventData);
-        public static readonly EventFunction<IPointerUpHandler> pointerUpHandler = (h, d) => h.OnPointerUp(d as PointerEventData);
-        public static readonly EventFunction<IPointerClickHandler> pointerClickHandler = (h, d) => h.OnPointerClick(d as PointerEventData);
-        public static readonly EventFunction<IBeginDragHandler> beginDragHandler = (h, d) => h.OnBeginDrag(d as PointerEventData);
-        public static readonly EventFunction<IDragHandler> dragHandler = (h, d) => h.OnDrag(d as PointerEventData);
-        public static readonly EventFunction<IEndDragHandler> endDragHandler = (h, d) => h.OnEndDrag(d as PointerEventData);
-
-        /// <summary>Calls the handler on every enabled component of an active target that implements T; true if one did.
-        /// An exception in a handler is logged, as in Unity.</summary>
-        public static bool Execute<T>(GameObject target, BaseEventData eventData, EventFunction<T> functor) where T : IEventSystemHandler
-        {
-            if (target == null || !target.activeInHierarchy) return false;
-            bool any = false;
-            foreach (var c in target.GetComponents<Component>())
-            {
-                if (!(c is T h) || (c is Behaviour b && !b.isActiveAndEnabled)) continue;
-                any = true;
-                try { functor(h, eventData); }
-                catch (Exception e) { Debug.LogException(e); }
-            }
-            return any;
-        }
-
-        /// <summary>Sends the event to the nearest object, from root up through its parents, that handles it.</summary>
-        public static GameObject ExecuteHierarchy<T>(GameObject root, BaseEventData eventData, EventFunction<T> callbackFunction) where T : IEventSystemHandler
-        {
-            for (var t = root != null ? root.transform : null; t != null; t = t.parent)
-                if (Execute(t.gameObject, eventData, callbackFunction)) return t.gameObject;
-            return null;
-        }
     }
 }

@@ -24,14 +24,10 @@ namespace UnityEngine
     public class GUIStyle
     {
         public string name = "";
-        public GUIStyleState normal = new GUIStyleState(), hover = new GUIStyleState(), active = new GUIStyleState(),
-            focused = new GUIStyleState(), onNormal = new GUIStyleState(), onHover = new GUIStyleState(),
-            onActive = new GUIStyleState(), onFocused = new GUIStyleState();
+        public GUIStyleState normal = new GUIStyleState();
         public int fontSize;
         public FontStyle fontStyle;
         public TextAnchor alignment;
-        public bool wordWrap, richText, stretchWidth, stretchHeight;
-        public float fixedWidth, fixedHeight;
         public Font font;
 
         public GUIStyle() { }
@@ -39,7 +35,7 @@ namespace UnityEngine
         {
             if (other == null) return;
             name = other.name; fontSize = other.fontSize; fontStyle = other.fontStyle; alignment = other.alignment;
-            wordWrap = other.wordWrap; richText = other.richText; font = other.font;
+            font = other.font;
             normal.textColor = other.normal.textColor;
         }
         public static GUIStyle none { get { return new GUIStyle { name = "none" }; } }
@@ -256,12 +252,9 @@ namespace UnityEngine
     {
         public static GUILayoutOption Width(float width) { return new GUILayoutOption(); }
         public static GUILayoutOption Height(float height) { return new GUILayoutOption(); }
-        public static GUILayoutOption MinWidth(float width) { return new GUILayoutOption(); }
         public static GUILayoutOption MaxWidth(float width) { return new GUILayoutOption(); }
-        public static GUILayoutOption MinHeight(float height) { return new GUILayoutOption(); }
         public static GUILayoutOption MaxHeight(float height) { return new GUILayoutOption(); }
         public static GUILayoutOption ExpandWidth(bool expand) { return new GUILayoutOption(); }
-        public static GUILayoutOption ExpandHeight(bool expand) { return new GUILayoutOption(); }
 
         public static void Label(string text, params GUILayoutOption[] options) { GUIHost.Label(text); }
         public static void Label(string text, GUIStyle style, params GUILayoutOption[] options) { GUIHost.Label(text); }
@@ -300,6 +293,5 @@ namespace UnityEngine
     {
         /// <summary>The last control's place: a nominal row, since layout holds no pixels.</summary>
         public static Rect GetLastRect() { return GUIHost.lastRect; }
-        public static Rect GetRect(float width, float height, params GUILayoutOption[] options) { return new Rect(0, 0, width, height); }
     }
 }

@@ -72,7 +72,6 @@ namespace UnityEngine
             set { if (i == 0) x = value; else if (i == 1) y = value; else z = value; }
         }
         public void Set(float nx, float ny, float nz) { x = nx; y = ny; z = nz; }
-        public void Normalize() { this = normalized; }
         public static float Distance(Vector3 a, Vector3 b) { return (a - b).magnitude; }
         public static float Dot(Vector3 a, Vector3 b) { return a.x * b.x + a.y * b.y + a.z * b.z; }
         public static Vector3 Cross(Vector3 a, Vector3 b) { return new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x); }
@@ -189,17 +188,6 @@ namespace UnityEngine
 
     public static class ColorUtility
     {
-        public static bool TryParseHtmlString(string s, out Color color)
-        {
-            color = Color.white;
-            if (string.IsNullOrEmpty(s) || s[0] != '#') return false;
-            s = s.Substring(1);
-            if (s.Length != 6 && s.Length != 8) return false;
-            if (!uint.TryParse(s, System.Globalization.NumberStyles.HexNumber, null, out var v)) return false;
-            if (s.Length == 6) v = (v << 8) | 0xff;
-            color = new Color32((byte)(v >> 24), (byte)(v >> 16), (byte)(v >> 8), (byte)v);
-            return true;
-        }
         public static string ToHtmlStringRGB(Color c) { Color32 k = c; return k.r.ToString("X2") + k.g.ToString("X2") + k.b.ToString("X2"); }
     }
 
@@ -243,7 +231,6 @@ namespace UnityEngine
         public static int Clamp(int v, int min, int max) { return v < min ? min : v > max ? max : v; }
         public static float Clamp01(float v) { return Clamp(v, 0f, 1f); }
         public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
-        public static float InverseLerp(float a, float b, float v) { return a == b ? 0 : Clamp01((v - a) / (b - a)); }
         public static float Floor(float f) { return (float)Math.Floor(f); }
         public static float Ceil(float f) { return (float)Math.Ceiling(f); }
         public static float Round(float f) { return (float)Math.Round(f, MidpointRounding.ToEven); }

@@ -37,7 +37,6 @@ namespace UnityEngine
         public Vector2 position { get; set; }
         public Vector2 deltaPosition { get; set; }
         public TouchPhase phase { get; set; }
-        public int tapCount { get; set; }
     }
 
     public enum KeyCode { None = 0, Backspace = 8, Return = 13, Escape = 27, Space = 32, A = 97, D = 100, S = 115, W = 119, Mouse0 = 323 }
@@ -47,30 +46,19 @@ namespace UnityEngine
     {
         static readonly List<Touch> touches = new List<Touch>();
         static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
-        static bool mouseDown, mouseHeld, mouseUp;
 
         public static Vector3 mousePosition { get; set; }
         public static Vector3 acceleration { get; set; }
         public static int touchCount { get { return touches.Count; } }
         public static Touch GetTouch(int index) { return touches[index]; }
-        public static bool GetMouseButtonDown(int b) { return b == 0 && mouseDown; }
-        public static bool GetMouseButton(int b) { return b == 0 && (mouseHeld || mouseDown); }
-        public static bool GetMouseButtonUp(int b) { return b == 0 && mouseUp; }
+        public static bool GetMouseButtonDown(int b) { return false; }
+        public static bool GetMouseButton(int b) { return false; }
+        public static bool GetMouseButtonUp(int b) { return false; }
         public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
-        public static bool GetKey(KeyCode key) { return keysDown.Contains(key); }
 
         public static void AddTouch(Touch t) { touches.Add(t); }
         public static void PressKey(KeyCode key) { keysDown.Add(key); }
-        public static void SetMouse(Vector3 position, bool down, bool held, bool up)
-        {
-            mousePosition = position; mouseDown = down; mouseHeld = held; mouseUp = up;
-        }
-        internal static void EndFrame()
-        {
-            touches.Clear(); keysDown.Clear();
-            mouseDown = false; mouseUp = false;
-        }
-        internal static void Reset() { EndFrame(); mouseHeld = false; }
+        internal static void EndFrame() { touches.Clear(); keysDown.Clear(); }
     }
 
     public class RectTransform : Transform
@@ -134,7 +122,6 @@ namespace UnityEngine
         public Texture2D() { }
         public Texture2D(int width, int height) { this.width = width; this.height = height; }
         public Texture2D(int width, int height, TextureFormat format, bool mipChain) : this(width, height) { }
-        public byte[] EncodeToPNG() { return new byte[0]; }
         public byte[] EncodeToJPG() { return new byte[0]; }
         public bool LoadImage(byte[] data) { return data != null; }
         public void Apply() { }
@@ -160,7 +147,6 @@ namespace UnityEngine
         public Material() { }
         public Material(Material source) { }
         public void SetFloat(string name, float value) { }
-        public void SetColor(string name, Color value) { }
     }
     public class Shader : Object { public static Shader Find(string name) { return new Shader { name = name }; } }
     public class Font : Object
@@ -180,7 +166,6 @@ namespace UnityEngine.Events
     {
         readonly List<KeyValuePair<Object, string>> persistent = new List<KeyValuePair<Object, string>>();
         internal void AddPersistentCall(Object target, string method) { persistent.Add(new KeyValuePair<Object, string>(target, method)); }
-        public int GetPersistentEventCount() { return persistent.Count; }
         protected void InvokePersistent()
         {
             foreach (var call in persistent.ToArray())
@@ -226,7 +211,6 @@ namespace UnityEngine
     public class AnimationClip : Object
     {
         public float length { get; set; }
-        public bool legacy { get; set; } = true;
     }
 
     public class AnimationState

@@ -32,7 +32,7 @@ namespace UnityEngine
             foreach (var go in Roots().ToList()) DestroyNow(go);
             toDestroy.Clear();
             objects.Clear(); behaviours.Clear(); timed.Clear();
-            frameCount = 0; Time.Reset(); Input.Reset();
+            frameCount = 0; Time.Reset(); Input.EndFrame();
             Application.Reset();
         }
 

@@ -16,7 +16,6 @@ namespace UnityEngine
     {
         public RenderMode renderMode { get; set; }
         public Camera worldCamera { get; set; }
-        public bool overrideSorting { get; set; }
         public int sortingOrder { get; set; }
         public string sortingLayerName { get; set; } = "Default";
         /// <summary>Layout rebuilds run when asked for, so there is nothing left to update.</summary>
@@ -27,7 +26,6 @@ namespace UnityEngine
     public partial class CanvasGroup
     {
         public bool interactable { get; set; } = true;
-        public bool blocksRaycasts { get; set; } = true;
     }
 
     public enum CameraClearFlags { Skybox = 1, Color = 2, SolidColor = 2, Depth = 3, Nothing = 4 }

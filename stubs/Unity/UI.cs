@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine.UI: the widgets hold their values and draw nothing. What a player does
 // to a widget (a click, a drag, typed text) reaches it through its event handler methods, which
-// the host calls directly or through ExecuteEvents, or through the Press/EnterText helpers; the
+// the host calls directly or through the Press/EnterText helpers; the
 // widgets then behave as Unity's do (a button runs onClick, a toggle flips and tells its group,
 // a slider clamps its value, a scroll rect moves its content).
 using System;
@@ -22,8 +22,6 @@ namespace UnityEngine.UI
         public static Material defaultGraphicMaterial { get; } = new Material { name = "Default UI Material" };
         public RectTransform rectTransform { get { return transform as RectTransform; } }
         public virtual void SetNativeSize() { }
-        public void SetAllDirty() { }
-        public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale) { color = new Color(color.r, color.g, color.b, alpha); }
     }
 
     public abstract class MaskableGraphic : Graphic { }
@@ -31,15 +29,12 @@ namespace UnityEngine.UI
     public class Image : MaskableGraphic
     {
         public enum Type { Simple, Sliced, Tiled, Filled }
-        public enum FillMethod { Horizontal, Vertical, Radial90, Radial180, Radial360 }
         public Sprite sprite { get; set; }
         public Sprite overrideSprite { get { return _override ?? sprite; } set { _override = value; } }
         Sprite _override;
         public Type type { get; set; }
-        public FillMethod fillMethod { get; set; }
         public float fillAmount { get { return _fill; } set { _fill = Mathf.Clamp01(value); } }
         float _fill = 1f;
-        public bool preserveAspect { get; set; }
         public float alphaHitTestMinimumThreshold { get; set; }
     }
 
@@ -54,7 +49,6 @@ namespace UnityEngine.UI
         public int fontSize { get; set; } = 14;
         public Font font { get; set; }
         public FontStyle fontStyle { get; set; }
-        public bool supportRichText { get; set; } = true;
         public TextAnchor alignment { get; set; }
         /// <summary>A plain estimate: 0.6 of the font size a character, on one line.</summary>
         public float preferredWidth { get { return (text ?? "").Length * fontSize * 0.6f; } }
@@ -123,12 +117,6 @@ namespace UnityEngine.UI
         public bool wholeNumbers { get { return _whole; } set { _whole = value; Set(_value, true); } }
         /// <summary>Clamped to [minValue, maxValue] (rounded with wholeNumbers); a change runs onValueChanged.</summary>
         public float value { get { return _value; } set { Set(value, true); } }
-        public float normalizedValue
-        {
-            get { return Mathf.Approximately(_min, _max) ? 0f : Mathf.InverseLerp(_min, _max, _value); }
-            set { this.value = Mathf.Lerp(_min, _max, value); }
-        }
-        public void SetValueWithoutNotify(float input) { Set(input, false); }
 
         void Set(float input, bool sendCallback)
         {
@@ -219,7 +207,6 @@ namespace UnityEngine.UI
             }
         }
         public bool AnyTogglesOn() { return toggles.Any(t => t != null && t.isOn); }
-        public IEnumerable<Toggle> ActiveToggles() { return toggles.Where(t => t != null && t.isOn).ToList(); }
     }
 
     public class InputField : Selectable
@@ -228,15 +215,8 @@ namespace UnityEngine.UI
         public class OnChangeEvent : UnityEvent<string> { }
 
         string _text = "";
-        int _limit;
         public SubmitEvent onEndEdit { get; set; } = new SubmitEvent();
         public OnChangeEvent onValueChanged { get; set; } = new OnChangeEvent();
-        /// <summary>Longest text kept (0: no limit); a longer text is cut.</summary>
-        public int characterLimit
-        {
-            get { return _limit; }
-            set { _limit = Math.Max(0, value); if (_limit > 0 && _text.Length > _limit) text = _text.Substring(0, _limit); }
-        }
         /// <summary>A change runs onValueChanged.</summary>
         public string text
         {
@@ -244,7 +224,6 @@ namespace UnityEngine.UI
             set
             {
                 value = value ?? "";
-                if (_limit > 0 && value.Length > _limit) value = value.Substring(0, _limit);
                 if (value == _text) return;
                 _text = value;
                 onValueChanged.Invoke(_text);
@@ -469,11 +448,7 @@ namespace UnityEngine.UI
     [RequireComponent(typeof(RectTransform))]
     public class RectMask2D : UIBehaviour { }
 
-    [RequireComponent(typeof(RectTransform))]
-    public class Mask : UIBehaviour { }
-
     public class Shadow : UIBehaviour { }
-    public class Outline : Shadow { }
 }
 
 namespace UnityEngine

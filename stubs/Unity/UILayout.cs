@@ -173,7 +173,6 @@ namespace UnityEngine.UI
         public Vector2 spacing { get; set; }
         public Constraint constraint { get; set; }
         int _count = 2;
-        public int constraintCount { get { return _count; } set { _count = Math.Max(1, value); } }
 
         int Columns(int n)
         {
