@@ -88,6 +88,7 @@ public class ZMainRoomPhotoDialog : ZGameDialogBase
         }
         generateNewFile();
         m_isSavingPhoto = true;
+        ZPlatformUtils.Instance.SaveImageToGallery(Application.productName, getNewFilePath());
     }
 
     public void onShare()

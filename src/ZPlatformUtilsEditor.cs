@@ -145,6 +145,18 @@ public class ZPlatformUtilsEditor : ZPlatformUtils
 
     public override void SaveImageToGallery(string folder, string imagePath)
     {
+        string answer = "ElsaDex_SucceedInSavingImageToGallery";
+        try
+        {
+            string galleryFolder = System.IO.Path.Combine(Application.persistentDataPath, "Gallery", folder);
+            System.IO.Directory.CreateDirectory(galleryFolder);
+            System.IO.File.Copy(imagePath, System.IO.Path.Combine(galleryFolder, System.IO.Path.GetFileName(imagePath)), true);
+        }
+        catch (Exception)
+        {
+            answer = "ElsaDex_FailedToSaveImageToGallery";
+        }
+        Singleton<ZSDKManager>.Instance.Invoke(answer, 0f);
     }
 
     public override void SaveVideoToGallery(string folder, string videoPath)

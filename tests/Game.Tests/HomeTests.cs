@@ -77,6 +77,18 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void EachGroupsPanelOffersItsOwnVariants()
+        {
+            GameHost.EnterMain();
+            Run("press group_101/icon_button", "tap ZDecorationBuyPanel.onBuy", "press SelectPanel/furnitureGroup/4",
+                "press SelectPanel/furnitureGroup/2", "tap ZDecorationSelectPanel.onConfirm",
+                "press group_102/icon_button", "tap ZDecorationBuyPanel.onBuy", "press SelectPanel/furnitureGroup/4", "tap ZDecorationSelectPanel.onConfirm");
+            Assert.Equal(4, Houses.currentHouse.currentRoom.getFurnitureGroup(102).selectShowId);
+            Assert.Equal(20, Singleton<ZGameRuntime>.Instance.userData.GetGems());
+            Assert.Equal(new[] { "furniture_1024(Clone)" }, Shown("roomParentNode/RoomDialog(Clone)/group_102/furniture"));
+        }
+
+        [Fact]
         public void WithTooFewCoinsNothingIsBoughtAndTheCoinShopOpens()
         {
             GameHost.EnterMain();
@@ -103,7 +115,7 @@ namespace Game.Tests
             Run("tap ZMainNewRoomDialog.onGoRoomList");
             var list = UI.GetTop();
             Assert.Equal("Main_Room_Chapter_Dialog", list.dialogName);
-            Assert.DoesNotContain(list.GetComponentsInChildren<Transform>(), t => t.name == "locked");
+            Assert.Single(list.GetComponentsInChildren<Transform>(), t => t.name == "locked");
             Assert.False(Hint().shouldShowHintInMainDialog());
             Assert.Equal(2, Hint().getNewRoomIdInRoomListDialog());
 
@@ -138,17 +150,40 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void APhotoIsSavedAsAJpgAndClosingGoesBackToTheRoom()
+        public void EachPhotoSavedGoesToTheGalleryWithATipAndClosingGoesBackToTheRoom()
         {
             var data = GameHost.NewDataPath();
             GameHost.EnterMain(data);
             Run("tap ZMainDialog.OnPhotoClose", "tap ZCommonMessageDialog.OnButton 0");
             Assert.Contains("uiBackgroundPanelElements", Shown(""));
-            Run("tap ZMainDialog.OnPhotoOpen", "frames 30", "tap ZMainRoomPhotoDialog.onSave", "tap ZMainRoomPhotoDialog.OnClose", "frames 30");
-            Assert.Single(Directory.GetFiles(data, "p_*_1.jpg"));
-            Assert.Empty(Directory.GetFiles(data, "p_*_0.jpg"));
+            Run("tap ZMainDialog.OnPhotoOpen", "frames 30", "tap ZMainRoomPhotoDialog.onSave", "frames 5", "tap ZMainRoomPhotoDialog.onSave", "frames 5");
+            var saved = ZLocalizationManager.Instance.Translate("TID_CODE_SUCCESSFUL_SAVED");
+            Assert.Equal(new[] { saved, saved }, UnityEngine.Object.FindObjectOfType<ZCommonPromptLayer>().units.Select(u => u.text));
+            Assert.Equal(2, Directory.GetFiles(Path.Combine(data, "Gallery"), "p_*.jpg", SearchOption.AllDirectories).Length);
+            Run("tap ZMainRoomPhotoDialog.OnClose", "frames 30");
+            Assert.Empty(Directory.GetFiles(data, "p_*.jpg"));
             Assert.Equal("Main_Dialog", UI.GetTop().dialogName);
             Assert.DoesNotContain("uiBackgroundPanelElements", Shown(""));
+        }
+
+        [Fact]
+        public void DecoratingTheLastRoomFullyGrantsTheRewardOnce()
+        {
+            GameHost.EnterMain();
+            DecorateTillRoom2Unlocks();
+            Run("tap ZStoryDialogBase.OnNext", "tap ZMainNewRoomDialog.onGoRoomList");
+            WithNetwork(NetworkReachability.ReachableViaLocalAreaNetwork, () => Run("press roomListRoot/buttons"));
+            Run("press Debug", "press 加金币");
+            foreach (var group in new[] { "group_201", "group_202" })
+            {
+                Run("press " + group + "/icon_button", "tap ZDecorationBuyPanel.onBuy", "tap ZDecorationSelectPanel.onConfirm");
+            }
+            Assert.Equal("Main_GetMoney Main_Dialog", UI.DumpUIStack().Replace("\n", " ").Trim());
+            Assert.Contains("Text: You have got 1000", Player.Commands.Dump());
+            var coins = Singleton<ZGameRuntime>.Instance.userData.GetCoins();
+            Run("tap GetMoney.OnClose", "frames 60");
+            Assert.Equal(coins + 1000, Singleton<ZGameRuntime>.Instance.userData.GetCoins());
+            Assert.Equal("Main_Dialog", UI.GetTop().dialogName);
         }
 
         [Fact]
