@@ -102,7 +102,11 @@ namespace TaldaVel
             _runtime.Start();
             _finished = false;
             _eraseFlow.Start(_eraseMap, true);
-            _eraseFlow.ReplaceBoosterItems(_runtime.usedItems, true);
+            if (_eraseFlow.ReplaceBoosterItems(_runtime.usedItems, true) && !_isEditor)
+            {
+                foreach (var item in _runtime.usedItems)
+                    Singleton<ZEventManager>.Instance.Send(GameEvents.UseBoosterItemDone.Create(true, item));
+            }
             _started = true;
         }
 

@@ -200,6 +200,31 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheSecondContinuePutsItsBoosterOnTheBoard()
+        {
+            RunOutOfMoves();
+            Tap("ZM3GameContinueDialog.OnPurchase");
+            Settle();
+            Board.eraseRuntime.CostMoveOrTime(Board.eraseRuntime.moveLeft - 1);
+            Drag(FindSwap(true));
+            for (int f = 0; f < 300 && !(Top() is ZM3GameContinueDialog); f++)
+                Frames(1);
+            Assert.Equal("18", ((ZM3GameContinueDialog)Top()).costGem.text);
+            Tap("ZM3GameContinueDialog.OnPurchase");
+            Settle();
+            Assert.Equal(3, User.GetGems());
+            Assert.Equal(5, Board.eraseRuntime.moveLeft);
+            Assert.Contains(Names(), n => n == ZElementName.LINE_H || n == ZElementName.LINE_V);
+        }
+
+        static System.Collections.Generic.IEnumerable<ZElementName> Names()
+        {
+            var map = Board.eraseMap;
+            return Enumerable.Range(0, map.width).SelectMany(x => Enumerable.Range(0, map.height)
+                .Select(y => map.GetElement(new ZCoordinate(x, y), ZElementLayer.OBJECT))).Where(e => e != null).Select(e => e.name).ToList();
+        }
+
+        [Fact]
         public void OutOfMovesWithTooFewGemsNothingIsSpent()
         {
             var dialog = RunOutOfMoves();
@@ -263,10 +288,7 @@ namespace Game.Tests
             Tap("ZM3PregameDialog.OnBooster pre_line_erase");
             PlayFromStartDialog();
 
-            var map = Board.eraseMap;
-            var names = Enumerable.Range(0, map.width).SelectMany(x => Enumerable.Range(0, map.height)
-                .Select(y => map.GetElement(new ZCoordinate(x, y), ZElementLayer.OBJECT))).Where(e => e != null).Select(e => e.name);
-            Assert.Contains(names, n => n == ZElementName.LINE_H || n == ZElementName.LINE_V);
+            Assert.Contains(Names(), n => n == ZElementName.LINE_H || n == ZElementName.LINE_V);
         }
 
         [Fact]
@@ -282,9 +304,12 @@ namespace Game.Tests
             Tap("ZMainDialog.OnMatch3");
             Assert.True(Top().GetComponentsInChildren<ZM3BoosterItem>(false)[0].selected);
 
-            Tap("ZM3PregameDialog.OnClose");
-            Frames(30);
-            User.m3UserData.CostBooster("pre_line_erase", 1);
+            // Played, it is spent; with none left the next start has it unchosen.
+            PlayFromStartDialog();
+            Assert.Equal(0, User.m3UserData.GetBoosterCount("pre_line_erase"));
+            Tap("TaldaVel.ZEraseGameDialog.OnSetting");
+            Tap("ZM3GameSettingsDialog.OnHome");
+            Tap("ZM3EndGameDialog.OnEnd");
             Tap("ZMainDialog.OnMatch3");
             Assert.False(Top().GetComponentsInChildren<ZM3BoosterItem>(false)[0].selected);
         }
