@@ -102,7 +102,8 @@ namespace UnityEngine.UI
         {
             if (!isActiveAndEnabled || !IsInteractable()) return;
             OnPointerDown(new PointerEventData(EventSystem.current));
-            onClick.Invoke();
+            try { onClick.Invoke(); }
+            catch (Exception e) { Debug.LogException(e is System.Reflection.TargetInvocationException t ? t.InnerException : e); }
         }
         public virtual void OnPointerClick(PointerEventData eventData)
         {

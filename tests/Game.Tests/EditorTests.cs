@@ -54,6 +54,86 @@ namespace Game.Tests
             Assert.Equal(File.ReadAllText(dir + "/level.json"), File.ReadAllText(dir + "/again.json"));
         }
 
+        static List<string> Exceptions()
+        {
+            var logged = new List<string>();
+            Application.logMessageReceived += (text, stack, type) => { if (type == LogType.Exception) logged.Add(text); };
+            return logged;
+        }
+
+        static string Board() { var dump = Run("dump"); int at = dump.IndexOf("Editor board:"); return dump.Substring(at, dump.IndexOf("GUI:") - at); }
+
+        [Fact]
+        public void EveryShippedLevelLoadsInTheEditor()
+        {
+            GameHost.EnterEditor();
+            var logged = Exceptions();
+            foreach (var path in Directory.GetFiles(Path.Combine(Resources.root, "Levels"), "level_*.json"))
+            {
+                RunWithPanel("gui 加载", path);
+                Assert.Contains(Path.GetFileName(path) + "  [试玩]", GUIHost.Screen);
+            }
+            Assert.Empty(logged);
+        }
+
+        [Fact]
+        public void EveryMenuElementPaintsAndTheLevelComesBackFromSaveAndLoad()
+        {
+            GameHost.EnterEditor();
+            var dir = Folder();
+            var logged = Exceptions();
+            var objects = new Dictionary<string, string[]> {
+                { "格子", new[] { "挖空", "穿透", "没元素", "随机" } },
+                { "普通元素", new[] { "蓝色A", "黄色B", "白色C", "绿色D", "红色E", "紫色F" } },
+                { "合成元素", new[] { "横消", "纵消", "炸弹", "同色消", "田字消" } },
+                { "能量炸弹", new[] { "蓝色炸弹", "黄色炸弹", "白色炸弹", "绿色炸弹", "红色炸弹", "紫色炸弹" } },
+                { "收集品", new[] { "收集品1", "收集品2", "收集品3", "生成1-1", "生成1-2", "生成2-1", "生成2-2", "生成3-1", "生成3-2" } },
+                { "石头", new[] { "石头1", "石头2" } }, { "灯泡", new[] { "灯泡1", "灯泡2" } }, { "汉诺塔", new[] { "汉诺塔1", "汉诺塔2", "汉诺塔3" } },
+                { "其他", new[] { "勺子", "轮胎", "气球", "金币", "面包机", "蛋糕盘" } } };
+            var layers = new Dictionary<string, string[]> {
+                { "沙地", new[] { "沙地1", "沙地2", "沙地3", "果酱" } }, { "藤蔓", new[] { "藤蔓1", "藤蔓2", "藤蔓3" } },
+                { "冰块", new[] { "冰块1", "冰块2" } }, { "蜂蜜", new[] { "蜂蜜1层", "蜂蜜2层" } }, { "木板", new[] { "木板1层", "木板2层", "木板3层" } } };
+            int cell = 0;
+            foreach (var menu in objects)
+                foreach (var item in menu.Value)
+                {
+                    // The 2x2 dish goes to the top right corner.
+                    var at = item == "蛋糕盘" ? "7 7" : cell % 9 + " " + cell++ / 9;
+                    foreach (var line in new[] { "gui 元素", "gui " + menu.Key, "gui " + item, "touch " + at })
+                        Assert.Equal("", Run(line));
+                }
+            cell = 0;
+            foreach (var menu in layers)
+                foreach (var item in menu.Value)
+                    foreach (var line in new[] { "gui " + menu.Key, "gui " + item, "touch " + cell % 9 + " " + (3 + cell++ / 9) })
+                        Assert.Equal("", Run(line));
+            foreach (var line in new[] { "gui 传送门", "touch 1 6", "gui 终点", "touch 1 7" })
+                Run(line);
+            // The removed cell (没元素) is saved as a hole and comes back as the dug-out one (挖空).
+            var board = Board().Replace("#   ", "NULL");
+            RunWithPanel("gui 保存", dir + "/all.json");
+
+            GameHost.EnterEditor();
+            RunWithPanel("gui 加载", dir + "/all.json");
+            Assert.Equal(board, Board());
+            RunWithPanel("gui 另存为", dir + "/again.json");
+            var again = Read(dir + "/again.json");
+            Assert.Equal(Read(dir + "/all.json").layers.First(l => l.layer == "OBJECT").elements, again.layers.First(l => l.layer == "OBJECT").elements);
+            Assert.Equal(new ZCoordinate(1, 7), Assert.Single(again.wormHole).to);
+            Assert.Empty(logged);
+        }
+
+        [Fact]
+        public void ASquarePieceSwappedWithALineInThePlayTestFiresBoth()
+        {
+            GameHost.EnterEditor();
+            var logged = Exceptions();
+            foreach (var line in new[] { "gui 合成元素", "gui 田字消", "touch 2 2", "gui 横消", "touch 3 2", "gui 试玩", "frames 60", "drag 2 2 right", "frames 90" })
+                Run(line);
+            Assert.DoesNotContain("SQUARE_ERASE", Run("dump"));
+            Assert.Empty(logged);
+        }
+
         [Fact]
         public void ACancelledPanelLoadsAndSavesNothing()
         {
@@ -124,6 +204,21 @@ namespace Game.Tests
     /// <summary>The debug build's cheat panel in the game, its buttons pressed by their labels.</summary>
     public class EditorDebugPanelTests
     {
+        [Fact]
+        public void ACheatWithAnEmptyFieldLogsItsErrorAndThePanelGoesOn()
+        {
+            GameHost.EnterMain();
+            var user = ZGameRuntime.Instance.userData;
+            long coins = user.GetCoins();
+            var logged = new List<string>();
+            Application.logMessageReceived += (text, stack, type) => { if (type == LogType.Exception) logged.Add(text); };
+            Run("press Debug");
+            Assert.Equal("", Run("press 设置当前等级"));
+            Assert.StartsWith("System.FormatException", Assert.Single(logged));
+            Assert.Equal("", Run("press 加金币"));
+            Assert.Equal(coins + 100000, user.GetCoins());
+        }
+
         [Fact]
         public void TheCheatsAddCoinsAddADayAndWinTheRunningLevel()
         {
