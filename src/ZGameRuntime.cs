@@ -60,6 +60,7 @@ public class ZGameRuntime : ZGameRuntimeBase<ZGameRuntime>
         DontDestroyOnLoad(gameObject);
         Singleton<ZMainThreadRunner>.Instance.Init();
         currentABTestGroup = PlayerPrefs.GetInt(ZUserData.AB_TEST_PREF_KEY, 0);
+        ZMenuButtonManager.Instance.SetNewFeatureObj(Resources.Load<GameObject>("Prefabs/NewFeature"));
 
         var ec = GetEventComp();
         // The main screen is pushed as soon as the user data is stable, just before LoginFinished:
@@ -69,7 +70,7 @@ public class ZGameRuntime : ZGameRuntimeBase<ZGameRuntime>
         ec.Listen<GameEvents.LoginFinished>(evt => OnLoginFinished());
         ec.Listen<GameEvents.GameAskForQuit>(evt => Singleton<ZUIManager>.Instance.PushDialogIfNotExist("Main_Android_Quit_Dialog"));
         ec.Listen<GameEvents.GameQuit>(evt => Application.Quit());
-        ec.Listen<GameEvents.ShowSettingDialog>(evt => Singleton<ZUIManager>.Instance.PushDialogIfNotExist("Main_Setting_Dialog"));
+        ec.Listen<GameEvents.ShowSettingDialog>(evt => (Singleton<ZUIManager>.Instance.PushDialogIfNotExist("Main_Setting_Dialog") as ZMainSettingDialog)?.Init());
         ec.Listen<GameEvents.ShowEnergyDialog>(evt => Singleton<ZUIManager>.Instance.PushDialogIfNotExist("Main_Energy_Details_Dailog"));
     }
 

@@ -180,6 +180,7 @@ public class ZSocialLogic : ZSocialLogicBase
                     }
                     else
                     {
+                        GameUtils.Prompt(GameUtils.Localization("TID_CODE_FB_NET_ERROR"));
                         ZSocialManagerFB.Instance.Binding = false;
                     }
                     isLoginning = false;

@@ -123,6 +123,18 @@ public abstract class ZSocialLogicBase : ZLogicBase
     protected virtual void StartLogin(Action<bool, string> callback, bool manually = false)
     {
         OnBeginFBOperation();
+        ZSocialManagerFB.Instance.LogIn(_loginPermissions, delegate(ZSocial.ActionResult ret)
+        {
+            OnEndFBOperation();
+            if(ret == ZSocial.ActionResult.Success)
+            {
+                _FetchUserInfo(callback, manually);
+            }
+            else
+            {
+                callback(false, string.Empty);
+            }
+        });
     }
 
     protected virtual void OnBeginFBOperation()

@@ -33,6 +33,14 @@ public class ZSocialManagerFB : Singleton<ZSocialManagerFB>
         return false;
     }
     
+    /// <summary>
+    /// Facebook is not reached here: every sign-in is refused.
+    /// </summary>
+    public void LogIn(List<string> permissions, Action<ZSocial.ActionResult> callback)
+    {
+        callback(ZSocial.ActionResult.Fail);
+    }
+
     public void LogOut()
     {
         _lastTimeLogout = DateTime.Now;

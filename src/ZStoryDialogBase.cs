@@ -32,7 +32,7 @@ public class ZStoryDialogBase : ZGameDialogBase
         {
             ZLocalizeLabel.SetText(contentLabel, step.Content);
         }
-        // Each option's button shows while the step has that option.
+        // Each option's button shows while the step has that option, and chooses it.
         for (int i = 0; i < optionLabels.Length; i++)
         {
             string option = step.GetOptionByIndex(i);
@@ -40,6 +40,8 @@ public class ZStoryDialogBase : ZGameDialogBase
             if (!GameUtils.IsConfigStringNull(option))
             {
                 ZLocalizeLabel.SetText(optionLabels[i], option);
+                int optionId = i + 1;
+                optionLabels[i].GetComponent<Button>().onClick.AddListener(() => OnOption(optionId));
             }
         }
     }

@@ -19,7 +19,7 @@ namespace Player
         {
             Scenes.Boot(args.Contains("--editor") ? "Editor" : "Splash");
             Scenes.Frames(FramesPerCommand);
-            Console.WriteLine("Ready. Commands: tap <Component>.<Method> [args], press <button name>, drag x y dir, touch x y, gui <label>, text <label> <value>, dump, frames N, quit");
+            Console.WriteLine("Ready. Commands: tap <Component>.<Method> [args], press <button name>, drag x y dir, touch x y, gui <label>, text <label> <value>, back, dump, frames N, quit");
             string line;
             while (!Application.quitRequested && (line = Commands.In.ReadLine()) != null)
             {
@@ -86,8 +86,19 @@ namespace Player
                     return GuiFrames();
                 case "text":
                     var words = line.Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
-                    GUIHost.Type(words[1], words.Length > 2 ? words[2] : "");
-                    return GuiFrames();
+                    var input = UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.InputField>().LastOrDefault(f => PathEndsWith(f.transform, words[1]));
+                    if (input == null)
+                    {
+                        GUIHost.Type(words[1], words.Length > 2 ? words[2] : "");
+                        return GuiFrames();
+                    }
+                    input.EnterText(words.Length > 2 ? words[2] : "");
+                    Scenes.Frames(1);
+                    return "";
+                case "back":
+                    UnityEngine.Input.PressKey(KeyCode.Escape);
+                    Scenes.Frames(FramesAfterInput);
+                    return "";
                 case "dump":
                     return Dump();
                 default:

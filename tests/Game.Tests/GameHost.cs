@@ -53,5 +53,26 @@ namespace Game.Tests
             Singleton<ZEventManager>.Instance.Send(GameEvents.StoryForceFinishAll.Create());
             Player.Scenes.Frames(1);
         }
+
+        /// <summary>
+        /// From the main screen, plays the player's level and wins it with the debug panel's instant
+        /// win, then continues home, where what the win pops up is left open.
+        /// </summary>
+        public static void WinLevel()
+        {
+            Player.Commands.Run("tap ZMainDialog.OnMatch3");
+            Player.Commands.Run("tap ZM3PregameDialog.Play");
+            Player.Scenes.Frames(70);
+            Player.Commands.Run("press CloseButton");
+            Player.Scenes.Frames(60);
+            if (Player.Commands.Run("press 一键过关") != "")
+            {
+                Player.Commands.Run("press Debug");
+                Player.Commands.Run("press 一键过关");
+            }
+            Player.Scenes.Frames(30);
+            Player.Commands.Run("tap TaldaVel.ZM3GameLevelCompleteDialog.OnContinue");
+            Player.Scenes.Frames(60);
+        }
     }
 }

@@ -78,14 +78,17 @@ namespace Game.Tests
         [Fact]
         public void DailyQuestClaimsOnceAndOpensTheActivityChest()
         {
-            Enter();
+            Enter(ZGameTableTools.DailyTaskOpenLevel());
+            var redMark = ZMainDialog.instance.transform.Find("DailyTaskButton/RedMark").gameObject;
+            Assert.False(redMark.activeSelf);
             // Two quests done: today's monthly sign-in and 300 coins spent.
             Tap("ZMainDialog.OnMonthlySignIn");
             Object.FindObjectsOfType<MonthlySignInDayItem>().Single(d => d.name.StartsWith("todayItem")).OnClick();
             Send(GameEvents.UserCheckAndCostItem.Create(ZUserData.ItemType.COIN, 300, ok => Assert.True(ok), "test"));
             Player.Scenes.Frames(60);
+            Assert.True(redMark.activeSelf);
 
-            Tap("ZMainDialog.OnDailyTask");
+            Assert.Equal("", Player.Commands.Run("press DailyTaskButton"));
             var items = Object.FindObjectsOfType<ZDailyTaskItem>();
             Assert.Equal(ZTableManager.Instance.GetDailyQuest().entries.Count, items.Length);
             Assert.Equal(2, items.Count(i => i.goTaskDone.activeSelf));
@@ -133,15 +136,25 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void MonthlySignInGivesTodaysItemOnce()
+        public void WinningUpToItsLevelOpensTheMonthlySignInWhichGivesTodaysItemOnce()
         {
             Enter();
             var now = ZTimeUtils.GetNormalRefreshTime();
             var cfg = ZGameTableTools.GetMonthlySignInCfg(now.Year, now.Month);
             int itemId = cfg.GetDayItemIdByIndex(now.Day - 1);
             long before = Count(itemId);
+            // The earlier features the wins bring, and their dialogs, are closed with the back key.
+            while (User.GetLevel() < ZGameTableTools.MonthlySignInOpenLevel())
+            {
+                for (int i = 0; i < 9 && !(ZUIManager.Instance.GetTop() is ZMainDialog); i++)
+                    Player.Commands.Run("back");
+                GameHost.WinLevel();
+            }
+            var feature = Top<ZMainNewFeatureDialog>();
+            Assert.Equal(ZLocalizationManager.Instance.Translate("TID_NEW_FEATURE_MONTHLY_SIGN_IN"), feature.titleLabel.text);
+            Player.Commands.Run("back");
+            Assert.NotNull(ZMainDialog.instance.transform.Find("MonthlyButton/NewFeature(Clone)"));
 
-            Tap("ZMainDialog.OnMonthlySignIn");
             var days = Object.FindObjectsOfType<MonthlySignInDayItem>();
             Assert.Equal(DateTime.DaysInMonth(now.Year, now.Month), days.Count(d => d.name.StartsWith("normalItem") || d.name.StartsWith("passedItem") || d.name.StartsWith("todayItem")));
             days.Single(d => d.name.StartsWith("todayItem")).OnClick();
@@ -150,7 +163,8 @@ namespace Game.Tests
             Assert.True(User.monthlySignInData.IsDayClaimed(now.Day));
             Assert.Null(Top<ZMainMonthlySignInDialog>());
 
-            Tap("ZMainDialog.OnMonthlySignIn");
+            Assert.Equal("", Player.Commands.Run("press MonthlyButton"));
+            Assert.Null(ZMainDialog.instance.transform.Find("MonthlyButton/NewFeature(Clone)"));
             foreach (var day in Object.FindObjectsOfType<MonthlySignInDayItem>())
                 day.OnClick();
             Player.Scenes.Frames(60);

@@ -136,10 +136,7 @@ namespace Game.Tests
         [Fact]
         public void AtTheFirstRateLevelAWinAsksForARatingAndLovingItOpensTheStorePage()
         {
-            GameHost.EnterMain();
-            User.shownFeatureLevel = int.MaxValue;
-            User.SetLevel(ZTableManager.Instance.GetGameConfigByID(1).FirstRateLevel);
-            Send(GameEvents.PopCondition.Create(ZPopDialogLogic.PopCondition.m3_pass));
+            WinUpToTheFirstRateLevel();
             Assert.IsType<ZMainRateADialog>(UI.GetTop());
             Run("press LoveItButton");
             Assert.IsType<ZMainRateBDialog>(UI.GetTop());
@@ -151,16 +148,30 @@ namespace Game.Tests
         [Fact]
         public void NoThanksStoresTheCoolDownSoTheNextWinDoesNotAsk()
         {
-            GameHost.EnterMain();
-            User.shownFeatureLevel = int.MaxValue;
-            User.SetLevel(ZTableManager.Instance.GetGameConfigByID(1).FirstRateLevel);
-            Send(GameEvents.PopCondition.Create(ZPopDialogLogic.PopCondition.m3_pass));
+            WinUpToTheFirstRateLevel();
             Run("press NotReallyButton");
             Assert.True(PlayerPrefs.HasKey("zrl.dont.rate.it.timestamp"));
 
-            Send(GameEvents.PopCondition.Create(ZPopDialogLogic.PopCondition.m3_pass));
-            Player.Scenes.Frames(30);
+            // The last level's first win says every level is done; the next win would ask but for the cool-down.
+            GameHost.WinLevel();
+            Run("tap ZCommonMessageDialog.OnButton 0");
+            GameHost.WinLevel();
             Assert.Equal("Main_Dialog", UI.GetTop().dialogName);
+        }
+
+        /// <summary>
+        /// Wins level after level up to the first rate level; the new features the wins bring, and
+        /// their dialogs, are closed with the back key.
+        /// </summary>
+        static void WinUpToTheFirstRateLevel()
+        {
+            GameHost.EnterMain();
+            while (User.GetLevel() < ZTableManager.Instance.GetGameConfigByID(1).FirstRateLevel)
+            {
+                GameHost.WinLevel();
+                for (int i = 0; i < 9 && !(UI.GetTop() is ZMainDialog || UI.GetTop() is ZMainRateADialog); i++)
+                    Run("back");
+            }
         }
 
         static ZPlatformUtilsEditor Platform { get { return (ZPlatformUtilsEditor)ZPlatformUtils.Instance; } }

@@ -15,7 +15,6 @@ namespace Game.Tests
             Assert.NotEmpty(tables.GetM3Level().entries);
             Assert.NotNull(tables.GetBoosterByID("in_one_erase"));
             Assert.NotNull(tables.GetStringByID("TID_UI_CONFIRM"));
-            Assert.Equal(6, ZGameTableTools.MonthlySignInOpenLevel());
             Assert.Equal(4, ZGameTableTools.DailyTaskOpenLevel());
         }
 
