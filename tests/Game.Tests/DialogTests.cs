@@ -34,14 +34,12 @@ namespace Game.Tests
             Assert.Equal(settings.transform.GetSiblingIndex() - 1, content.Find("MaskLayer").GetSiblingIndex());
             Assert.True(content.Find("MaskLayer").gameObject.activeSelf);
 
-            var language = UI.PushDialog("Main_Language_Dialog");
-            Assert.Same(language, UI.GetTop());
-            Assert.True(UI.PopDialog("Main_Language_Dialog"));
-            Player.Scenes.Frames(30);
+            Player.Commands.Run("tap ZMainSettingDialog.OnLanguage");
+            Assert.IsType<ZMainLanguageDialog>(UI.GetTop());
+            Player.Commands.Run("back");
             Assert.Same(settings, UI.GetTop());
 
-            Input.PressKey(KeyCode.Escape);
-            Player.Scenes.Frames(30);
+            Player.Commands.Run("back");
             Assert.Same(main, UI.GetTop());
             Assert.False(content.Find("MaskLayer").gameObject.activeSelf);
             Assert.Null(UI.PushDialog("No_Such_Dialog"));

@@ -111,6 +111,8 @@ namespace Game.Tests
             Assert.Equal(0, User.energyData.curValue);
             Assert.Null(Board);
             Assert.Null(Object.FindObjectOfType<ZEraseGameDialog>());
+            Player.Commands.Run("back");
+            Assert.True(Top() is ZMainDialog);
         }
 
         [Fact]

@@ -53,8 +53,7 @@ namespace Game.Tests
         public void TheBackKeyOnTheMainScreenAsksToQuitAndYesEndsTheProgram()
         {
             GameHost.EnterMain();
-            Input.PressKey(KeyCode.Escape);
-            Player.Scenes.Frames(30);
+            Run("back");
             Assert.IsType<ZMainAndroidQuitDialog>(UI.GetTop());
             Run("tap ZMainAndroidQuitDialog.OnNo");
             Assert.IsType<ZMainDialog>(UI.GetTop());
@@ -64,6 +63,43 @@ namespace Game.Tests
             Run("tap ZMainSettingDialog.OnQuit");
             Run("tap ZMainAndroidQuitDialog.OnYes");
             Assert.True(Application.quitRequested);
+        }
+
+        [Fact]
+        public void TheSettingsShowTheFacebookRewardWhileNotBoundAndNoQuitButtonOffAndroid()
+        {
+            GameHost.EnterMain();
+            Run("tap ZMainDialog.OnSetting");
+            var settings = Assert.IsType<ZMainSettingDialog>(UI.GetTop());
+            Assert.Equal(string.Format(ZLocalizationManager.Instance.Translate("TID_CODE_LOGIN_TO_GET_GEM"), 20), settings.txtFirstLoginReward.text);
+            Assert.True(settings.goFbCoinReward.activeSelf);
+            Assert.False(settings.goFacebookNotFirst.activeSelf);
+            Assert.False(settings.quitButton.activeSelf);
+        }
+
+        [Fact]
+        public void OnlineTheFacebookSignInIsRefusedClosingTheWaitingDialogAndASecondTryDoesTheSame()
+        {
+            var server = System.Environment.GetEnvironmentVariable("GAME_SERVER_PATH");
+            System.Environment.SetEnvironmentVariable("GAME_SERVER_PATH", GameHost.NewDataPath());
+            try
+            {
+                GameHost.EnterMain();
+                Run("tap ZMainDialog.OnSetting");
+                var prompt = GameObject.Find("PromptLabel").GetComponent<UnityEngine.UI.Text>();
+                for (int i = 0; i < 2; i++)
+                {
+                    Run("press LogIn");
+                    Assert.Null(Object.FindObjectOfType<ZMainWaitingDialog>());
+                    Assert.Equal(ZLocalizationManager.Instance.Translate("TID_CODE_FB_NET_ERROR"), prompt.text);
+                    Player.Scenes.Frames(90);
+                    Assert.Equal("", prompt.text);
+                }
+            }
+            finally
+            {
+                System.Environment.SetEnvironmentVariable("GAME_SERVER_PATH", server);
+            }
         }
 
         [Fact]

@@ -33,7 +33,7 @@ namespace Game.Tests
 
         static void GiveName(string name)
         {
-            Tap("InputField.EnterText " + name);
+            Assert.Equal("", Player.Commands.Run("text nameInput " + name));
             Tap("ZMainNameChangeDialog.OnConfirm");
         }
 
@@ -51,7 +51,8 @@ namespace Game.Tests
             Assert.Equal("Main_Name_Change_Dialog", Top);
             Assert.True(User.IsStoryPassed("new_player_1"));
 
-            GiveName("Anna");
+            GiveName("Anna Lee");
+            Assert.Equal("Anna Lee", User.GetUserName());
             Assert.Equal(Shown("TID_STORY_CONTENT_3"), StepText());
             int boosters = User.m3UserData.GetBoosterCount("pre_double_bomb");
             Tap("ZStoryDialogBase.OnNext");
@@ -95,10 +96,14 @@ namespace Game.Tests
             Tap("ZStoryDialogBase.OnNext");
             Tap("ZStoryDialogBase.OnNext");
 
+            GiveName("");
+            Assert.Equal(Shown("TID_CODE_NAME_ILLEGAL"), GameObject.Find("PromptLabel").GetComponent<Text>().text);
             GiveName("Bullshit");
             Assert.Equal("Main_Name_Change_Dialog", Top);
             Assert.Equal("", User.GetUserName());
-            Assert.Equal(Shown("TID_CODE_NAME_ILLEGAL"), GameObject.Find("PromptLabel").GetComponent<Text>().text);
+            // The first name can't be left: its dialog has no close button for the back key.
+            Player.Commands.Run("back");
+            Assert.Equal("Main_Name_Change_Dialog", Top);
 
             GiveName("Lucky");
             Assert.Equal("Main_Story_Type_0_Dialog", Top);
@@ -137,7 +142,7 @@ namespace Game.Tests
             Tap("ZStoryDialogBase.OnNext");
             Tap("ZStoryDialogBase.OnNext");
             GiveName("Anna");
-            Tap("ZStoryDialogBase.OnOption 1");
+            Assert.Equal("", Player.Commands.Run("press " + Shown("TID_STORY_OPTION_PLAY")));
             Assert.Equal("Main_Story_Item_Dialog", Top);
             Assert.True(ZGameRuntime.Instance.IsIntroRunning());
             Assert.Equal("FirstLevel", ZGameRuntime.Instance.GetIntroRunningGroup());
@@ -191,6 +196,10 @@ namespace Game.Tests
             Assert.Equal(Shown("TID_NEW_FEATURE_DAILY_QUEST"), dialog.titleLabel.text);
             Tap("ZMainNewFeatureDialog.OnClose");
             Assert.True(ZMenuButtonManager.Instance.GetState(ZMenuButtonManager.MenuButtonId.DAILYTASK).newFeature);
+            Assert.NotNull(ZMainDialog.instance.transform.Find("DailyTaskButton/NewFeature(Clone)"));
+            Assert.Equal("", Player.Commands.Run("press DailyTaskButton"));
+            Assert.Null(ZMainDialog.instance.transform.Find("DailyTaskButton/NewFeature(Clone)"));
+            Player.Commands.Run("back");
 
             Send(GameEvents.PopCondition.Create(ZPopDialogLogic.PopCondition.m3_pass));
             Assert.Equal("Main_Dialog", Top);
