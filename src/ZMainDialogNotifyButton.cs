@@ -45,6 +45,7 @@ public class ZMainDialogNotifyButton : ZComponentBase
 
     public void SetVisible(bool val)
     {
+        gameObject.SetActive(val);
     }
 
     public void SetNewFeature(bool val, GameObject temp)

@@ -143,6 +143,7 @@ namespace Game.Tests
             var cfg = ZGameTableTools.GetMonthlySignInCfg(now.Year, now.Month);
             int itemId = cfg.GetDayItemIdByIndex(now.Day - 1);
             long before = Count(itemId);
+            Assert.False(ZMainDialog.instance.transform.Find("MonthlyButton").gameObject.activeSelf);
             // The earlier features the wins bring, and their dialogs, are closed with the back key.
             while (User.GetLevel() < ZGameTableTools.MonthlySignInOpenLevel())
             {

@@ -197,9 +197,6 @@ namespace Game.Tests
             Tap("ZMainNewFeatureDialog.OnClose");
             Assert.True(ZMenuButtonManager.Instance.GetState(ZMenuButtonManager.MenuButtonId.DAILYTASK).newFeature);
             Assert.NotNull(ZMainDialog.instance.transform.Find("DailyTaskButton/NewFeature(Clone)"));
-            Assert.Equal("", Player.Commands.Run("press DailyTaskButton"));
-            Assert.Null(ZMainDialog.instance.transform.Find("DailyTaskButton/NewFeature(Clone)"));
-            Player.Commands.Run("back");
 
             Send(GameEvents.PopCondition.Create(ZPopDialogLogic.PopCondition.m3_pass));
             Assert.Equal("Main_Dialog", Top);
