@@ -63,6 +63,19 @@ public abstract class ZTableBase<TEntry, TKey> : ZTableInterface where TEntry : 
 
 	protected abstract string TableFile { get; }
 
+	/// <summary>
+	/// The numbered columns prefix1 to prefixN, in index order.
+	/// </summary>
+	protected static string[] MakeKeys(string prefix, int count)
+	{
+		string[] keys = new string[count];
+		for (int i = 0; i < count; ++i)
+		{
+			keys[i] = prefix + (i + 1);
+		}
+		return keys;
+	}
+
 	public string GetInstanceFile()
 	{
 		return TableFile;

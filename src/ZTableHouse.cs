@@ -17,16 +17,6 @@ public class ZTableHouse : ZTableBase<ZTableHouse.Entry, int>
 	/// </summary>
 	public static readonly string[] KEY_ROOM = MakeKeys("room_", 20);
 
-	static string[] MakeKeys(string prefix, int count)
-	{
-		string[] keys = new string[count];
-		for (int i = 0; i < count; ++i)
-		{
-			keys[i] = prefix + (i + 1);
-		}
-		return keys;
-	}
-
 	public class Entry : ZTableRow<int>
 	{
 		public int Id { get { return _Id; } }

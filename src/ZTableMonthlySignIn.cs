@@ -18,16 +18,6 @@ public class ZTableMonthlySignIn : ZTableBase<ZTableMonthlySignIn.Entry, int>
 	public static readonly string[] KEY_DAY_ITEM_ID = MakeKeys("day_item_id_", 31);
 	public static readonly string[] KEY_DAY_ITEM_NUM = MakeKeys("day_item_num_", 31);
 
-	static string[] MakeKeys(string prefix, int count)
-	{
-		string[] keys = new string[count];
-		for (int i = 0; i < count; ++i)
-		{
-			keys[i] = prefix + (i + 1);
-		}
-		return keys;
-	}
-
 	public class Entry : ZTableRow<int>
 	{
 		public int Id { get { return _Id; } }
