@@ -638,11 +638,6 @@ public class JSONObject
         SetField(name, StringNode(val));
     }
 
-    public void SetField(string name, int val)
-    {
-        SetField(name, NumberNode(val));
-    }
-
     public void SetField(string name, long val)
     {
         SetField(name, NumberNode(val));
