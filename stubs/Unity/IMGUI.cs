@@ -239,13 +239,6 @@ namespace UnityEngine
         }
 
         public static bool Button(Rect position, string text) { return GUIHost.Button(text); }
-        public static bool Button(Rect position, GUIContent content) { return GUIHost.Button(content?.text); }
-        public static bool Button(Rect position, string text, GUIStyle style) { return GUIHost.Button(text); }
-        public static void Label(Rect position, string text) { GUIHost.Label(text); }
-        public static void Label(Rect position, string text, GUIStyle style) { GUIHost.Label(text); }
-        public static void Box(Rect position, string text) { GUIHost.Label(text); }
-        public static string TextField(Rect position, string text) { return GUIHost.TextField(text); }
-        public static bool Toggle(Rect position, bool value, string text) { return GUIHost.Toggle(value, text); }
     }
 
     public static class GUILayout
@@ -258,19 +251,11 @@ namespace UnityEngine
 
         public static void Label(string text, params GUILayoutOption[] options) { GUIHost.Label(text); }
         public static void Label(string text, GUIStyle style, params GUILayoutOption[] options) { GUIHost.Label(text); }
-        public static void Label(GUIContent content, params GUILayoutOption[] options) { GUIHost.Label(content?.text); }
         public static void Box(string text, params GUILayoutOption[] options) { GUIHost.Label(text); }
-        public static void Box(string text, GUIStyle style, params GUILayoutOption[] options) { GUIHost.Label(text); }
         public static bool Button(string text, params GUILayoutOption[] options) { return GUIHost.Button(text); }
-        public static bool Button(string text, GUIStyle style, params GUILayoutOption[] options) { return GUIHost.Button(text); }
-        public static bool Button(GUIContent content, params GUILayoutOption[] options) { return GUIHost.Button(content?.text); }
         public static bool Toggle(bool value, string text, params GUILayoutOption[] options) { return GUIHost.Toggle(value, text); }
-        public static bool Toggle(bool value, string text, GUIStyle style, params GUILayoutOption[] options) { return GUIHost.Toggle(value, text); }
         public static int Toolbar(int selected, string[] texts, params GUILayoutOption[] options) { return GUIHost.Toolbar(selected, texts); }
-        public static int Toolbar(int selected, string[] texts, GUIStyle style, params GUILayoutOption[] options) { return GUIHost.Toolbar(selected, texts); }
         public static string TextField(string text, params GUILayoutOption[] options) { return GUIHost.TextField(text); }
-        public static string TextField(string text, int maxLength, params GUILayoutOption[] options) { return GUIHost.TextField(text); }
-        public static string TextField(string text, GUIStyle style, params GUILayoutOption[] options) { return GUIHost.TextField(text); }
         public static float HorizontalSlider(float value, float leftValue, float rightValue, params GUILayoutOption[] options) { return GUIHost.Slider(value); }
 
         public static void Space(float pixels) { }
@@ -283,7 +268,6 @@ namespace UnityEngine
         public static void BeginVertical(GUIStyle style, params GUILayoutOption[] options) { GUIHost.Begin(false); }
         public static void EndVertical() { GUIHost.End(); }
         public static void BeginArea(Rect screenRect) { GUIHost.Begin(false); }
-        public static void BeginArea(Rect screenRect, GUIStyle style) { GUIHost.Begin(false); }
         public static void EndArea() { GUIHost.End(); }
         public static Vector2 BeginScrollView(Vector2 scrollPosition, params GUILayoutOption[] options) { GUIHost.Begin(false); return scrollPosition; }
         public static void EndScrollView() { GUIHost.End(); }

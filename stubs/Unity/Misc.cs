@@ -159,7 +159,6 @@ namespace UnityEngine.Events
 {
     public delegate void UnityAction();
     public delegate void UnityAction<T0>(T0 arg0);
-    public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
 
     /// <summary>Persistent calls are the ones a prefab wires (a target object and a method with no arguments).</summary>
     public abstract class UnityEventBase
@@ -198,8 +197,6 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction<T0>> calls = new List<UnityAction<T0>>();
         public void AddListener(UnityAction<T0> call) { calls.Add(call); }
-        public void RemoveListener(UnityAction<T0> call) { calls.Remove(call); }
-        public void RemoveAllListeners() { calls.Clear(); }
         public void Invoke(T0 arg) { InvokePersistent(); foreach (var c in calls.ToArray()) c(arg); }
     }
 }
@@ -251,7 +248,6 @@ namespace UnityEngine
         public bool Play(PlayMode mode) { return Play(); }
         public bool IsPlaying(string n) { return playing == n && Time.time < endsAt; }
         public bool isPlaying { get { return playing != null && Time.time < endsAt; } }
-        public void Stop() { playing = null; }
         public System.Collections.IEnumerator GetEnumerator() { return states.GetEnumerator(); }
     }
 }

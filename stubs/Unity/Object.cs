@@ -47,14 +47,6 @@ namespace UnityEngine
         public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original, null); }
         public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Instantiate((Object)original, parent); }
         public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object { return (T)Instantiate((Object)original, parent); }
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-        {
-            var o = (T)Instantiate((Object)original, null);
-            var tr = (o as GameObject)?.transform ?? (o as Component)?.transform;
-            if (tr != null) { tr.position = position; tr.rotation = rotation; }
-            return o;
-        }
-        public static Object Instantiate(Object original) { return Instantiate(original, (Transform)null); }
         public static Object Instantiate(Object original, Transform parent)
         {
             if (original is GameObject go) return Cloner.Clone(go, parent);
@@ -245,18 +237,12 @@ namespace UnityEngine
         public new string name { get { return gameObject.name; } set { gameObject.name = value; } }
 
         public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
-        public Component GetComponent(string type) { return gameObject.GetComponent(type); }
         public T[] GetComponents<T>() { return gameObject.GetComponents<T>(); }
-        public Component[] GetComponents(Type type) { return gameObject.GetComponents(type); }
         public T GetComponentInChildren<T>() { return gameObject.GetComponentInChildren<T>(); }
         public T GetComponentInChildren<T>(bool includeInactive) { return gameObject.GetComponentInChildren<T>(includeInactive); }
-        public Component GetComponentInChildren(Type type, bool includeInactive = false) { return gameObject.GetComponentInChildren(type, includeInactive); }
         public T[] GetComponentsInChildren<T>() { return gameObject.GetComponentsInChildren<T>(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive) { return gameObject.GetComponentsInChildren<T>(includeInactive); }
         public T GetComponentInParent<T>() { return gameObject.GetComponentInParent<T>(); }
-        public Component GetComponentInParent(Type type) { return gameObject.GetComponentInParent(type); }
-        public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { gameObject.SendMessage(methodName, value, options); }
     }
 
     public class Behaviour : Component
@@ -296,16 +282,7 @@ namespace UnityEngine
             co.Step();
             return co;
         }
-        public Coroutine StartCoroutine(string methodName)
-        {
-            var m = GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            return StartCoroutine((IEnumerator)m.Invoke(this, null));
-        }
         public void StopCoroutine(Coroutine co) { if (co != null) { co.done = true; coroutines.Remove(co); } }
-        public void StopCoroutine(IEnumerator routine)
-        {
-            foreach (var co in coroutines.ToArray()) if (co.root == routine) StopCoroutine(co);
-        }
         public void StopAllCoroutines()
         {
             foreach (var co in coroutines) co.done = true;
@@ -317,8 +294,6 @@ namespace UnityEngine
             var m = GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
             PlayerLoop.AddInvoke(this, methodName, time, -1f, () => m.Invoke(this, null));
         }
-        public void CancelInvoke() { PlayerLoop.CancelInvoke(this, null); }
-        public void CancelInvoke(string methodName) { PlayerLoop.CancelInvoke(this, methodName); }
 
         public static void print(object message) { Debug.Log(message); }
     }
@@ -430,6 +405,5 @@ namespace UnityEngine
             rotation = q * rotation;
         }
         public void LookAt(Vector3 target) { rotation = Quaternion.LookRotation(target - position); }
-        public void LookAt(Transform target) { LookAt(target.position); }
     }
 }

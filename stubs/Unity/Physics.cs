@@ -69,7 +69,6 @@ namespace UnityEngine
         public const int DefaultRaycastLayers = ~(1 << 2);
 
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction) { return Raycast(origin, direction, float.PositiveInfinity, DefaultRaycastLayers); }
-        public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance) { return Raycast(origin, direction, distance, DefaultRaycastLayers); }
         /// <summary>
         /// The nearest collider the ray meets on the layers of layerMask. A zero direction finds a
         /// collider over the origin point; a ray starting inside a collider hits it at distance 0.

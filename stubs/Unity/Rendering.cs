@@ -172,8 +172,6 @@ namespace UnityEngine
         public void Play(bool withChildren) { foreach (var p in Each(withChildren)) if (!p.isPlaying) { p.playing = true; p.startedAt = Time.time; } }
         public void Stop() { Stop(true); }
         public void Stop(bool withChildren) { foreach (var p in Each(withChildren)) p.playing = false; }
-        public void Clear() { }
-        public void Clear(bool withChildren) { }
     }
 
     public static class QualitySettings

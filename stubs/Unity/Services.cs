@@ -35,13 +35,10 @@ namespace UnityEngine
             Application.Raise(text, type);
         }
         public static void Log(object message) { Emit(LogType.Log, message?.ToString() ?? "Null"); }
-        public static void Log(object message, Object context) { Log(message); }
         public static void LogFormat(string format, params object[] args) { Log(string.Format(format, args)); }
         public static void LogWarning(object message) { Emit(LogType.Warning, message?.ToString()); }
-        public static void LogWarning(object message, Object context) { LogWarning(message); }
         public static void LogWarningFormat(string format, params object[] args) { LogWarning(string.Format(format, args)); }
         public static void LogError(object message) { Emit(LogType.Error, message?.ToString()); }
-        public static void LogError(object message, Object context) { LogError(message); }
         public static void LogErrorFormat(string format, params object[] args) { LogError(string.Format(format, args)); }
         public static void LogException(Exception e) { Emit(LogType.Exception, e?.ToString()); }
     }
@@ -194,7 +191,6 @@ namespace UnityEngine
         public static Func<string, GameObject> prefabReader;
 
         public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
-        public static Object Load(string path) { return Load(path, typeof(Object)); }
         public static Object Load(string path, Type type)
         {
             string key = type.Name + ":" + path;
@@ -238,7 +234,6 @@ namespace UnityEngine
             return r;
         }
         public static AsyncOperation UnloadUnusedAssets() { var op = new AsyncOperation(); op.Finish(); return op; }
-        public static T GetBuiltinResource<T>(string path) where T : Object { return Wiring.Blank(typeof(T)) as T; }
         public static Object GetBuiltinResource(Type type, string path) { return Wiring.Blank(type); }
     }
 }
@@ -260,7 +255,6 @@ namespace UnityEngine.SceneManagement
         internal static string activeName = "";
         static readonly List<(string, LoadSceneMode, AsyncOperation)> pending = new List<(string, LoadSceneMode, AsyncOperation)>();
 
-        public static void LoadScene(string name) { LoadScene(name, LoadSceneMode.Single); }
         public static void LoadScene(string name, LoadSceneMode mode) { pending.Add((name, mode, new AsyncOperation())); }
         public static AsyncOperation LoadSceneAsync(string name) { return LoadSceneAsync(name, LoadSceneMode.Single); }
         public static AsyncOperation LoadSceneAsync(string name, LoadSceneMode mode)

@@ -277,9 +277,7 @@ namespace UnityEngine.UI
                 onValueChanged.Invoke(_value);
             }
         }
-        public void AddOptions(List<OptionData> options) { _options.AddRange(options); }
         public void AddOptions(List<string> options) { _options.AddRange(options.Select(s => new OptionData(s))); }
-        public void AddOptions(List<Sprite> options) { _options.AddRange(options.Select(s => new OptionData(s))); }
         public void ClearOptions() { _options.Clear(); _value = 0; }
     }
 
