@@ -195,15 +195,6 @@ namespace UnityEngine
             return null;
         }
 
-        public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            foreach (var c in components.ToArray())
-            {
-                var m = c.GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-                if (m != null) m.Invoke(c, m.GetParameters().Length == 0 ? null : new[] { value });
-            }
-        }
-
         public static GameObject Find(string name)
         {
             foreach (var go in PlayerLoop.AllObjects())
@@ -225,7 +216,6 @@ namespace UnityEngine
         }
     }
 
-    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 
     public class Component : Object
     {

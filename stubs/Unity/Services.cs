@@ -255,7 +255,6 @@ namespace UnityEngine.SceneManagement
         internal static string activeName = "";
         static readonly List<(string, LoadSceneMode, AsyncOperation)> pending = new List<(string, LoadSceneMode, AsyncOperation)>();
 
-        public static void LoadScene(string name, LoadSceneMode mode) { pending.Add((name, mode, new AsyncOperation())); }
         public static AsyncOperation LoadSceneAsync(string name) { return LoadSceneAsync(name, LoadSceneMode.Single); }
         public static AsyncOperation LoadSceneAsync(string name, LoadSceneMode mode)
         {

@@ -247,7 +247,6 @@ namespace UnityEngine.UI
         {
             public OptionData() { }
             public OptionData(string text) { this.text = text; }
-            public OptionData(Sprite image) { this.image = image; }
             public OptionData(string text, Sprite image) { this.text = text; this.image = image; }
             public string text { get; set; }
             public Sprite image { get; set; }
