@@ -88,6 +88,10 @@ public class EnergyData : IJsonUserData
     {
         if (count <= 0)
         {
+            if (count == 0)
+            {
+                Changed();
+            }
             return;
         }
         if (isRecover)

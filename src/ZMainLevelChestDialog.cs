@@ -170,6 +170,11 @@ public class ZMainLevelChestDialog : ZGameDialogBase
 
         var ec = GetEventComp();
         ec.Send(GameEvents.ClaimLevelChest.Create(_chestId, pickedRewards));
+        // Each picked item flies in, which ends the pause ZChestLogic put on its label.
+        foreach (int itemId in pickedRewards.Keys)
+        {
+            ec.Send(GameEvents.UserAddItemWithAnim.Create(itemId, 0, "animation", transform.position));
+        }
         ec.Send(GameEvents.ZGB_SendChestOpenBi.Create("level", _chestId, openType, gemCost, Singleton<ZGameRuntime>.Instance.userData.GetGems(), pickedRewards));
     }
 

@@ -96,6 +96,7 @@ public class ZMonthlySignInData : IJsonUserData
     public void ClaimMonthlyBonus()
     {
         _monthlyBonusClaimed = true;
+        Singleton<ZGameRuntime>.Instance.userData.NotifyDataChange();
     }
 
     public bool MonthlyBonusClaimed()

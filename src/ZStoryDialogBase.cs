@@ -1,3 +1,4 @@
+using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
@@ -10,6 +11,7 @@ public class ZStoryDialogBase : ZGameDialogBase
     public Text nameLabel;
     public Text contentLabel;
     public Text[] optionLabels;
+    public GameObject skipButton;
 
     protected ZTableStory.Entry _story;
     protected ZTableStoryContent.Entry _step;
@@ -24,6 +26,11 @@ public class ZStoryDialogBase : ZGameDialogBase
     {
         _story = story;
         _step = step;
+        // The skip shows only while the story can be skipped (SkipType 0 can't).
+        if (skipButton != null)
+        {
+            skipButton.SetActive(story.SkipType != 0);
+        }
         if (nameLabel != null)
         {
             ZLocalizeLabel.SetText(nameLabel, step.RoleName);
@@ -61,8 +68,15 @@ public class ZStoryDialogBase : ZGameDialogBase
         GetEventComp().Send(GameEvents.StoryNextStory.Create(optionId));
     }
 
+    /// <summary>
+    /// A story that can't be skipped stays as it is, with its step's dialog.
+    /// </summary>
     public virtual void OnSkip()
     {
+        if (_story.SkipType == 0)
+        {
+            return;
+        }
         CloseDialog();
         GetEventComp().Send(ZGameEventBase<GameEvents.StorySkip>.Create());
     }

@@ -160,25 +160,26 @@ namespace UnityEngine.Events
     public delegate void UnityAction();
     public delegate void UnityAction<T0>(T0 arg0);
 
-    /// <summary>Persistent calls are the ones a prefab wires (a target object and a method with no arguments).</summary>
+    /// <summary>Persistent calls are the ones a prefab wires (a target object and a method with no arguments, or one int argument).</summary>
     public abstract class UnityEventBase
     {
-        readonly List<KeyValuePair<Object, string>> persistent = new List<KeyValuePair<Object, string>>();
-        internal void AddPersistentCall(Object target, string method) { persistent.Add(new KeyValuePair<Object, string>(target, method)); }
+        readonly List<(Object target, string method, int? arg)> persistent = new List<(Object, string, int?)>();
+        internal void AddPersistentCall(Object target, string method, int? arg) { persistent.Add((target, method, arg)); }
         protected void InvokePersistent()
         {
             foreach (var call in persistent.ToArray())
             {
-                if (call.Key == null) continue;
-                var m = call.Key.GetType().GetMethod(call.Value, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public, null, Type.EmptyTypes, null);
-                if (m != null) m.Invoke(call.Key, null);
+                if (call.target == null) continue;
+                var m = call.target.GetType().GetMethod(call.method, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public, null,
+                    call.arg == null ? Type.EmptyTypes : new[] { typeof(int) }, null);
+                if (m != null) m.Invoke(call.target, call.arg == null ? null : new object[] { call.arg.Value });
             }
         }
         /// <summary>A copy for an instantiated object: its persistent targets mapped into the copy.</summary>
         internal UnityEventBase CloneEvent(Func<Object, Object> map)
         {
             var copy = (UnityEventBase)Activator.CreateInstance(GetType());
-            foreach (var call in persistent) copy.persistent.Add(new KeyValuePair<Object, string>(map(call.Key), call.Value));
+            foreach (var call in persistent) copy.persistent.Add((map(call.target), call.method, call.arg));
             return copy;
         }
     }

@@ -235,15 +235,23 @@ namespace UnityEngine
             if (typeof(Events.UnityEventBase).IsAssignableFrom(type))
             {
                 // The calls the inspector wires: each "[path:]Type.Method", a method with no arguments
-                // of the component of that type on the object at path (the root when no path).
+                // of the component of that type on the object at path (the root when no path), or
+                // "[path:]Type.Method(n)", one with an int argument.
                 var ev = (Events.UnityEventBase)Activator.CreateInstance(type);
                 foreach (var e in v.ValueKind == JsonValueKind.Array ? v.EnumerateArray().ToArray() : new[] { v })
                 {
                     var text = e.GetString();
+                    int? arg = null;
+                    int paren = text.IndexOf('(');
+                    if (paren >= 0)
+                    {
+                        arg = int.Parse(text.Substring(paren + 1, text.Length - paren - 2), CultureInfo.InvariantCulture);
+                        text = text.Substring(0, paren);
+                    }
                     int colon = text.IndexOf(':'), dot = text.LastIndexOf('.');
                     var targetType = FindType(text.Substring(colon + 1, dot - colon - 1));
                     var target = targetType == null ? null : Reference(colon < 0 ? "" : text.Substring(0, colon), targetType, root, file).FirstOrDefault();
-                    if (target != null) ev.AddPersistentCall(target, text.Substring(dot + 1));
+                    if (target != null) ev.AddPersistentCall(target, text.Substring(dot + 1), arg);
                 }
                 return ev;
             }

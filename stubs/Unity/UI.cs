@@ -237,7 +237,8 @@ namespace UnityEngine.UI
         {
             if (!isActiveAndEnabled || !IsInteractable()) return;
             text = value;
-            onEndEdit.Invoke(_text);
+            try { onEndEdit.Invoke(_text); }
+            catch (Exception e) { Debug.LogException(e is System.Reflection.TargetInvocationException t ? t.InnerException : e); }
         }
     }
 

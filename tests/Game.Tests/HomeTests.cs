@@ -106,6 +106,9 @@ namespace Game.Tests
         {
             GameHost.EnterMain();
             DecorateTillRoom2Unlocks();
+            // The story can't be skipped: a skip leaves it and its line as they are.
+            Run("tap ZStoryDialogBase.OnSkip");
+            Assert.Equal("Main_Story_Type_0_Dialog", UI.GetTop().dialogName);
             Run("tap ZStoryDialogBase.OnNext");
             var dump = Player.Commands.Dump();
             Assert.Contains("> Main_New_Room_Dialog", dump);

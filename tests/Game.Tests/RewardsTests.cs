@@ -196,6 +196,9 @@ namespace Game.Tests
             Assert.True(User.monthlySignInData.MonthlyBonusClaimed());
             Assert.True(User.ownedHouses.ownedFurniture(furniture));
             Assert.NotNull(Top<ZMainMonthlyRewardDialog>());
+
+            Enter();
+            Assert.True(User.monthlySignInData.MonthlyBonusClaimed());
         }
 
         [Fact]
@@ -244,6 +247,8 @@ namespace Game.Tests
             var before = Enumerable.Range(0, 3).Select(i => Count(chest.GetItemIdByIndex(i))).ToArray();
 
             dialog.cards[1].OnClaimClicked();
+            Player.Scenes.Frames(90);
+            AssertLabelsShowTheSave();
             var gained = Enumerable.Range(0, 3).Where(i => Count(chest.GetItemIdByIndex(i)) == before[i] + chest.GetItemNumByIndex(i)).ToList();
             Assert.Single(gained);
             Assert.Equal(chest.NextChestId, User.currentLevelChestId);
@@ -254,6 +259,16 @@ namespace Game.Tests
                 long spent = ZTableManager.Instance.GetItemByID(chest.GetItemIdByIndex(i)).Type == "gem" ? chest.GetAllNeedGem : 0;
                 Assert.Equal(before[i] + chest.GetItemNumByIndex(i) - spent, Count(chest.GetItemIdByIndex(i)));
             }
+            Player.Scenes.Frames(90);
+            AssertLabelsShowTheSave();
+        }
+
+        static void AssertLabelsShowTheSave()
+        {
+            var dump = Player.Commands.Dump();
+            Assert.Contains("CoinLabel [Text \"" + User.GetCoins() + "\"", dump);
+            Assert.Contains("GemLabel [Text \"" + User.GetGems() + "\"", dump);
+            Assert.Contains("EnergyLabel [Text \"" + User.energyData.curValue + "\"", dump);
         }
 
         [Fact]
