@@ -45,6 +45,8 @@ public class ZMainDialog : ZGameDialogBase
     public GameObject redMarkDailyTask;
 
     bool isChestOpen = false;
+    public GameObject goChestOpenable;
+    public GameObject goChestNotOpenable;
 
     public GameObject room_button;
 
@@ -342,6 +344,9 @@ public class ZMainDialog : ZGameDialogBase
                 count = timeOrStatus;
             }
         }
+
+        goChestOpenable.SetActive(chestOpenable);
+        goChestNotOpenable.SetActive(!chestOpenable);
     }
 
     // 爆炸入口

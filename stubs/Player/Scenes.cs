@@ -22,7 +22,13 @@ namespace Player
             switch (scene)
             {
                 case "Splash":
-                    Root<ZMainSplashDialog>("SplashCanvas", splash => splash.rootObj = splash.gameObject);
+                    Root<ZMainSplashDialog>("SplashCanvas", splash =>
+                    {
+                        // The play button, wired in the scene to OnClickPlay.
+                        splash.rootObj = splash.gameObject;
+                        splash.but = Child(splash.transform, "but");
+                        splash.but.AddComponent<UnityEngine.UI.Button>().onClick.AddListener(splash.OnClickPlay);
+                    });
                     Root<GameController>("GameController");
                     Root<ProtocolController>("ProtocolController", protocol =>
                     {

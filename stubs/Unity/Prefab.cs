@@ -242,7 +242,7 @@ namespace UnityEngine
                 {
                     var text = e.GetString();
                     int? arg = null;
-                    int paren = text.IndexOf('(');
+                    int paren = text.EndsWith(")") ? text.LastIndexOf('(') : -1;
                     if (paren >= 0)
                     {
                         arg = int.Parse(text.Substring(paren + 1, text.Length - paren - 2), CultureInfo.InvariantCulture);
