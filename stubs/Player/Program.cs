@@ -86,7 +86,17 @@ namespace Player
                     return GuiFrames();
                 case "text":
                     var words = line.Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
-                    var input = UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.InputField>().LastOrDefault(f => PathEndsWith(f.transform, words[1]));
+                    // "name[i]" picks the i-th active field of that name in the order dump lists them.
+                    int nth = -1, at = words[1].IndexOf('[');
+                    if (at > 0 && words[1].EndsWith("]"))
+                    {
+                        nth = int.Parse(words[1].Substring(at + 1, words[1].Length - at - 2), CultureInfo.InvariantCulture);
+                        words[1] = words[1].Substring(0, at);
+                    }
+                    var input = nth >= 0
+                        ? PlayerLoop.Roots().Where(r => r.activeInHierarchy).SelectMany(r => r.GetComponentsInChildren<UnityEngine.UI.InputField>())
+                            .Where(f => PathEndsWith(f.transform, words[1])).ElementAtOrDefault(nth)
+                        : UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.InputField>().LastOrDefault(f => PathEndsWith(f.transform, words[1]));
                     if (input == null)
                     {
                         GUIHost.Type(words[1], words.Length > 2 ? words[2] : "");
