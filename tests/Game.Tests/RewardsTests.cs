@@ -311,7 +311,9 @@ namespace Game.Tests
             var button = Object.FindObjectOfType<ZBeginnerPackButton>();
             Assert.NotNull(button);
             var pack = ZGameTableTools.GetBeginnerPackEntries()[0];
-            Assert.Equal(GameUtils.DurationToHMS(ZGameTableTools.GetPackLeftTime(pack)), button.leftTimeLabel.text);
+            // The label was drawn on the last frame: a second of the clock may have passed since.
+            int left = ZGameTableTools.GetPackLeftTime(pack);
+            Assert.Contains(button.leftTimeLabel.text, new[] { GameUtils.DurationToHMS(left), GameUtils.DurationToHMS(left + 1) });
 
             Tap("ZBeginnerPackButton.OnBuy");
             Assert.NotNull(Top<ZMainBeginnerPackDetailDialog>());
