@@ -302,6 +302,9 @@ public class ZMainDialog : ZGameDialogBase
             return;
         }
 
+        // Read first: the getter sets the chest id that LevelToOpenCurrentLevelChest asks about.
+        int chestId = chestLogic.CurrentLevelChestId;
+
         // -1 可打开
         // -2 到达最高等级
         // >0 倒计时时间
@@ -310,8 +313,6 @@ public class ZMainDialog : ZGameDialogBase
         // the level count still needed.
         bool chestOpenable = (timeOrStatus == -1);
         bool tooHighLevel = (timeOrStatus == -2);
-
-        int chestId = chestLogic.CurrentLevelChestId;
 
         if (chestOpenable && !isChestOpen)
         {

@@ -198,6 +198,7 @@ public class ZMainSettingDialog : ZGameDialogBase
         int screenHeight = Screen.height;
         string subject = Singleton<ZLocalizationManager>.Instance.Translate<string>("TID_CODE_EMAIL_TITLE", version);
         string text = Singleton<ZLocalizationManager>.Instance.Translate("TID_CODE_EMAIL_BODY");
+        ZPlatformUtils.Instance.SendEmail(subject, text, ZGameConfig.SupportEmail);
     }
 
     public void OnPrivacy()

@@ -386,6 +386,12 @@ namespace DebugEvents.community
 
         private void onClickGo(ECommunityType type)
         {
+            switch (type)
+            {
+                case ECommunityType.Facebook: Application.OpenURL(ZGameConfig.FackBook_Url); break;
+                case ECommunityType.Twitter: Application.OpenURL(ZGameConfig.Twitter_Url); break;
+                case ECommunityType.Instagra: Application.OpenURL(ZGameConfig.Instagra_Url); break;
+            }
         }
     }
 

@@ -86,13 +86,7 @@ namespace Player
                     return GuiFrames();
                 case "text":
                     var words = line.Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
-                    // "name[i]" picks the i-th active field of that name in the order dump lists them.
-                    int nth = -1, at = words[1].IndexOf('[');
-                    if (at > 0 && words[1].EndsWith("]"))
-                    {
-                        nth = int.Parse(words[1].Substring(at + 1, words[1].Length - at - 2), CultureInfo.InvariantCulture);
-                        words[1] = words[1].Substring(0, at);
-                    }
+                    int nth = Nth(ref words[1]);
                     var input = nth >= 0
                         ? PlayerLoop.Roots().Where(r => r.activeInHierarchy).SelectMany(r => r.GetComponentsInChildren<UnityEngine.UI.InputField>())
                             .Where(f => PathEndsWith(f.transform, words[1])).ElementAtOrDefault(nth)
@@ -177,15 +171,29 @@ namespace Player
         /// <summary>
         /// A tap on the newest active button of that name, or whose path ends with the given one
         /// ("Parent/Child", names may hold spaces), or showing that label: it is selected and its
-        /// onClick runs.
+        /// onClick runs. "name[i]" taps the i-th of them in the order dump lists them.
         /// </summary>
         public static string Press(string name)
         {
-            var button = UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.Button>()
-                .LastOrDefault(b => PathEndsWith(b.transform, name) || b.GetComponentsInChildren<UnityEngine.UI.Text>().Any(t => t.text == name));
-            if (button == null) return "no active button " + name + "\n";
+            string label = name;
+            int nth = Nth(ref name);
+            Func<UnityEngine.UI.Button, bool> named = b => PathEndsWith(b.transform, name) || b.GetComponentsInChildren<UnityEngine.UI.Text>().Any(t => t.text == name);
+            var button = nth >= 0
+                ? PlayerLoop.Roots().Where(r => r.activeInHierarchy).SelectMany(r => r.GetComponentsInChildren<UnityEngine.UI.Button>()).Where(named).ElementAtOrDefault(nth)
+                : UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.Button>().LastOrDefault(named);
+            if (button == null) return "no active button " + label + "\n";
             button.Press();
             return "";
+        }
+
+        /// <summary>"name[i]" picks the i-th active one of that name in the order dump lists them: i, and the name left.</summary>
+        static int Nth(ref string name)
+        {
+            int at = name.IndexOf('[');
+            if (at <= 0 || !name.EndsWith("]")) return -1;
+            int nth = int.Parse(name.Substring(at + 1, name.Length - at - 2), CultureInfo.InvariantCulture);
+            name = name.Substring(0, at);
+            return nth;
         }
 
         static bool PathEndsWith(Transform t, string path)

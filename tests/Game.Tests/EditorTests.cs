@@ -236,7 +236,7 @@ namespace Game.Tests
             Run("tap ZMainDialog.OnMatch3");
             Run("tap ZM3PregameDialog.Play");
             Run("frames 70");
-            Run("press CloseButton");
+            Run("press ADSManager/CloseButton");
             Run("frames 60");
             Assert.NotNull(ZEraseManager.Instance.eraseController);
             Assert.Equal("", Run("press 一键过关"));

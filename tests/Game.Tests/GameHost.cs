@@ -60,10 +60,10 @@ namespace Game.Tests
         /// </summary>
         public static void WinLevel()
         {
-            Player.Commands.Run("tap ZMainDialog.OnMatch3");
-            Player.Commands.Run("tap ZM3PregameDialog.Play");
+            Player.Commands.Run("press uiMatch3");
+            Player.Commands.Run("press PlayButton");
             Player.Scenes.Frames(70);
-            Player.Commands.Run("press CloseButton");
+            Player.Commands.Run("press ADSManager/CloseButton");
             Player.Scenes.Frames(60);
             if (Player.Commands.Run("press 一键过关") != "")
             {
@@ -71,7 +71,7 @@ namespace Game.Tests
                 Player.Commands.Run("press 一键过关");
             }
             Player.Scenes.Frames(30);
-            Player.Commands.Run("tap TaldaVel.ZM3GameLevelCompleteDialog.OnContinue");
+            Player.Commands.Run("press ContinueButton");
             Player.Scenes.Frames(60);
         }
     }

@@ -161,7 +161,7 @@ namespace Game.Tests
             Assert.Equal(2, User.GetLevel());
             Assert.Equal(5, User.energyData.curValue);
 
-            Tap("TaldaVel.ZM3GameLevelCompleteDialog.OnContinue");
+            Assert.Equal("", Player.Commands.Run("press ContinueButton"));
             Frames(60);
             Assert.True(Top() is ZMainDialog);
             Assert.Null(Board);
@@ -301,8 +301,10 @@ namespace Game.Tests
             User.m3UserData.AddBoosterCount("pre_line_erase", 1);
             Tap("ZMainDialog.OnMatch3");
             Tap("ZM3PregameDialog.OnBooster pre_line_erase");
-            Tap("ZM3PregameDialog.OnClose");
+            Assert.Equal("", Player.Commands.Run("press CloseButton"));
             Frames(30);
+            Assert.True(Top() is ZMainDialog);
+            Assert.Equal(5, User.energyData.curValue);
             Tap("ZMainDialog.OnMatch3");
             Assert.True(Top().GetComponentsInChildren<ZM3BoosterItem>(false)[0].selected);
 

@@ -263,6 +263,25 @@ namespace Game.Tests
             AssertLabelsShowTheSave();
         }
 
+        [Fact]
+        public void RightAfterTheLevelUpThatUnlocksChestsTheButtonSaysTheChestIsNotYetOpenable()
+        {
+            Enter(ZTableManager.Instance.GetGameConfigByID(1).LevelChestUnlockLv - 1);
+            Send(GameEvents.ChangeUserLevel.Create(1, "test"));
+            Player.Scenes.Frames(40);
+            Assert.Equal("", Player.Commands.Run("press NotOpenableChestButton"));
+            Player.Scenes.Frames(30);
+            Assert.NotNull(Top<ZCommonMessageImageDialog>());
+            Assert.Equal("", Player.Commands.Run("press CloseButton"));
+            Player.Scenes.Frames(30);
+            Assert.NotNull(Top<ZMainDialog>());
+
+            Player.Commands.Run("press NotOpenableChestButton");
+            Player.Scenes.Frames(30);
+            Player.Commands.Run("back");
+            Assert.NotNull(Top<ZMainDialog>());
+        }
+
         static void AssertLabelsShowTheSave()
         {
             var dump = Player.Commands.Dump();
@@ -323,6 +342,16 @@ namespace Game.Tests
             Tap("ZBeginnerPackItem.OnBuy");
             Assert.Equal(1, bought);
             Assert.Equal(gems, User.GetGems());
+
+            // Closed, the detail brings the main screen's button back, each time.
+            for (int i = 0; i < 2; i++)
+            {
+                Player.Commands.Run("press CloseButton");
+                Player.Scenes.Frames(60);
+                Assert.True(button.animRoot.gameObject.activeInHierarchy);
+                Assert.Equal("", Player.Commands.Run("press uiBeginnerPack"));
+                Player.Scenes.Frames(30);
+            }
         }
     }
 }

@@ -128,21 +128,26 @@ namespace Game.Tests
         public void MailsAreCountedShownAndCollectedWithinTheFriendEnergyLimit()
         {
             UseServer();
-            var system = new ZJson.MailContent { type = "system", title = "Gift", data = new ZJson.MailData() };
-            system.data.rewards = new List<ZJson.MailDataReward> { new ZJson.MailDataReward { itemId = 1, itemCount = 500 } };
-            Assert.True(ZHttp.Instance.SendMail(ZUserData.UUID, system));
+            foreach (int coin in new[] { 500, 300 })
+            {
+                var system = new ZJson.MailContent { type = "system", title = "Gift", data = new ZJson.MailData() };
+                system.data.rewards = new List<ZJson.MailDataReward> { new ZJson.MailDataReward { itemId = 1, itemCount = coin } };
+                Assert.True(ZHttp.Instance.SendMail(ZUserData.UUID, system));
+            }
             Assert.True(ZHttp.Instance.SendMail(ZUserData.UUID, EnergyMail(1)));
             GameHost.EnterMain();
             var count = Object.FindObjectOfType<ZMailCountLabel>();
-            Assert.Equal("2", count.numLabel.text);
+            Assert.Equal("3", count.numLabel.text);
 
             UserData.energyData.DecreaseEnergy(4);
             var coins = UserData.GetCoins();
             var energy = UserData.energyData.curValue;
             Run("press MailButton");
             Assert.IsType<ZMainInboxDialog>(UI.GetTop());
-            Run("tap ZMainMailItem.OnButton");
-            Assert.Equal(coins + 500, UserData.GetCoins());
+            // Each mail has its row, collected by the row's own button.
+            Run("press item1(Clone)/Button[1]");
+            Run("press item1(Clone)/Button[0]");
+            Assert.Equal(coins + 800, UserData.GetCoins());
             Assert.Equal("1", count.numLabel.text);
 
             Run("press Unselect");

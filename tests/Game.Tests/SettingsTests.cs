@@ -50,6 +50,26 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ContactUsHandsTheFeedbackMailToThePlatformAndTheCommunityOpensEachPage()
+        {
+            GameHost.EnterMain();
+            Run("press SettingsButton");
+            Run("press ContactUsButton");
+            var subject = ZLocalizationManager.Instance.Translate<string>("TID_CODE_EMAIL_TITLE", Application.version);
+            Assert.Contains(Application.openedUrls, url => url.StartsWith("mailto:" + ZGameConfig.SupportEmail + "?subject=")
+                && System.Uri.UnescapeDataString(url).Contains(subject) && subject.Contains(Application.version));
+
+            Run("press CommunityButton");
+            Assert.Equal(3, UI.GetTop().GetComponentsInChildren<DebugEvents.community.ZCommunityItem>().Length);
+            int opened = Application.openedUrls.Count;
+            for (int i = 0; i < 3; i++)
+                Assert.Equal("", Player.Commands.Run("press GoButton[" + i + "]"));
+            Assert.Equal(opened + 3, Application.openedUrls.Count);
+            Run("back");
+            Assert.IsType<ZMainSettingDialog>(UI.GetTop());
+        }
+
+        [Fact]
         public void TheBackKeyOnTheMainScreenAsksToQuitAndYesEndsTheProgram()
         {
             GameHost.EnterMain();
