@@ -142,12 +142,7 @@ namespace Player
             int dot = target.LastIndexOf('.');
             string typeName = target.Substring(0, dot), methodName = target.Substring(dot + 1);
             // "Component[i]" picks the i-th active instance in the order dump lists them (a row of a list).
-            int index = -1, bracket = typeName.IndexOf('[');
-            if (bracket > 0 && typeName.EndsWith("]"))
-            {
-                index = int.Parse(typeName.Substring(bracket + 1, typeName.Length - bracket - 2), CultureInfo.InvariantCulture);
-                typeName = typeName.Substring(0, bracket);
-            }
+            int index = Nth(ref typeName);
             var type = game.GetTypes().Concat(typeof(UnityEngine.Object).Assembly.GetTypes())
                 .FirstOrDefault(t => t.Name == typeName || t.FullName == typeName);
             if (type == null) return "no component " + typeName + "\n";
