@@ -19,21 +19,15 @@ public class ZSevenDaysRewardData : IJsonUserData
 
 	[ZUserDataField] private int _lastUnlockDays;
 
-	/// <summary>
-	/// Both the getter and the setter replace the stored value with GameController's count, so an
-	/// assigned value is discarded.
-	/// </summary>
 	public int lastUnlockDays
 	{
 		set
 		{
 			_lastUnlockDays = value;
-			_lastUnlockDays = GameController.instance.LastUnlockDays();
 			_userData.NotifyDataChange();
 		}
 		get
 		{
-			_lastUnlockDays = GameController.instance.LastUnlockDays();
 			return _lastUnlockDays;
 		}
 	}
@@ -68,8 +62,7 @@ public class ZSevenDaysRewardData : IJsonUserData
 	}
 
 	/// <summary>
-	/// Reads the stored field, not the property, so it reflects the count from the last property
-	/// read or UpdateReward.
+	/// Reads the stored field, which UpdateReward advances.
 	/// </summary>
 	public bool HasNewReward()
 	{

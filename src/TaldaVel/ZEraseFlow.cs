@@ -354,7 +354,7 @@ namespace TaldaVel
             _isWaitingForInput = false;
             ZCoordinate start, end;
             var rsp = new ZEraseMsgResponse();
-            rsp.Pattern(ZPatternHelper.EraseH(_eraseMap, co, out start, out end, false)).Animate(prefinedAnim.LineHErase(element, start, end, -1, false));
+            rsp.Pattern(ZPatternHelper.EraseH(_eraseMap, co, out start, out end, false, false)).Animate(prefinedAnim.LineHErase(element, start, end, -1, false));
             // Applied at once for score and animation, then each pattern is also queued so the
             // timeline processes its erase messages.
             PlayRsp(rsp);
@@ -380,7 +380,7 @@ namespace TaldaVel
             _isWaitingForInput = false;
             ZCoordinate start, end;
             var rsp = new ZEraseMsgResponse();
-            rsp.Pattern(ZPatternHelper.EraseV(_eraseMap, co, out start, out end, false)).Animate(prefinedAnim.LineVErase(element, start, end, -1, false));
+            rsp.Pattern(ZPatternHelper.EraseV(_eraseMap, co, out start, out end, false, false)).Animate(prefinedAnim.LineVErase(element, start, end, -1, false));
             PlayRsp(rsp);
             InsertMsgsToTimeline(rsp.patterns.ToArray());
 

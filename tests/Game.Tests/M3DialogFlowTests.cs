@@ -322,8 +322,11 @@ namespace Game.Tests
         public void AnInGameBoosterTappedOnACellErasesThereAndIsSpent()
         {
             EnterMain();
-            User.m3UserData.UnlockBooster("in_one_erase");
-            User.m3UserData.AddBoosterCount("in_one_erase", 1);
+            foreach (var booster in new[] { "in_one_erase", "in_line_erase" })
+            {
+                User.m3UserData.UnlockBooster(booster);
+                User.m3UserData.AddBoosterCount(booster, 1);
+            }
             Tap("ZMainDialog.OnMatch3");
             PlayFromStartDialog();
             int before = IdAt(3, 3);
@@ -335,6 +338,14 @@ namespace Game.Tests
             Assert.NotEqual(before, IdAt(3, 3));
             Assert.Equal(0, User.m3UserData.GetBoosterCount("in_one_erase"));
             Assert.Equal(20, Board.eraseRuntime.moveLeft);
+
+            // The line booster clears the tapped cell's whole row, the tapped cell with it.
+            var row = Enumerable.Range(0, Board.eraseMap.width).Select(x => IdAt(x, 3)).ToArray();
+            Tap("ZM3BoosterBtn[boosterId=in_line_erase].OnClick");
+            Player.Commands.Run("touch 3 3");
+            Settle();
+            Assert.All(Enumerable.Range(0, row.Length), x => Assert.NotEqual(row[x], IdAt(x, 3)));
+            Assert.Equal(0, User.m3UserData.GetBoosterCount("in_line_erase"));
 
             // None left: the button opens the booster shop instead.
             Tap("ZM3BoosterBtn[boosterId=in_one_erase].OnClick");

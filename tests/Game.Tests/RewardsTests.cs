@@ -69,10 +69,11 @@ namespace Game.Tests
             }
         }
 
+        /// <summary>Moves on a normal day with the debug panel's button, and closes the panel.</summary>
         static void NextNormalDay()
         {
-            PlayerPrefs.SetInt(ZTimeUtils.KEY_NORMAL_TIME_OFFSET_DAY, PlayerPrefs.GetInt(ZTimeUtils.KEY_NORMAL_TIME_OFFSET_DAY, 0) + 1);
-            PlayerPrefs.Save();
+            foreach (var button in new[] { "Debug", "加一天normal", "Debug" })
+                Assert.Equal("", Player.Commands.Run("press " + button));
         }
 
         [Fact]
@@ -220,8 +221,6 @@ namespace Game.Tests
             Enter();
             Assert.Null(Top<ZSevenDaysRewardDialog>());
 
-            // The next day: GameController counts from the day the counter started (yesterday).
-            PlayerPrefs.SetInt("7DayTime2", DateTime.Now.Day - 1);
             NextNormalDay();
             Enter();
             Assert.NotNull(Top<ZSevenDaysRewardDialog>());

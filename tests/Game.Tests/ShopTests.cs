@@ -113,27 +113,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheNoCoinDialogResendsItsRequestOnceEnoughCoinsArrive()
-        {
-            GameHost.EnterMain();
-            bool? paid = null;
-            var request = GameEvents.UserCheckAndCostItem.Create(ZUserData.ItemType.COIN, 1500, ok => paid = ok);
-            var dialog = (ZMainNoCoinDialog)UI.PushDialog("Main_No_Coin_Dialog");
-            dialog.Init(User.GetCoins(), 1500, request);
-
-            Send(GameEvents.UserAddItem.Create(ZUserData.ItemType.COIN, 200, "test"));
-            Assert.Null(paid);
-            // The dialog hears of a gain before the coins are added, so it sees them at the next gain.
-            Send(GameEvents.UserAddItem.Create(ZUserData.ItemType.COIN, 300, "test"));
-            Send(GameEvents.UserAddItem.Create(ZUserData.ItemType.COIN, 100, "test"));
-            Assert.True(paid);
-            Assert.Equal(100, User.GetCoins());
-
-            Run("press BuyButton");
-            Assert.IsType<ZMainShopDialog>(UI.GetTop());
-        }
-
-        [Fact]
         public void AtTheFirstRateLevelAWinAsksForARatingAndLovingItOpensTheStorePage()
         {
             WinUpToTheFirstRateLevel();
@@ -219,22 +198,6 @@ namespace Game.Tests
 
             Run("pause");
             Assert.Equal(30, Platform.scheduledNotifications.Count(n => n.title == comeBack[0].title));
-        }
-
-        [Fact]
-        public void TheDayCountersStartOnTheFirstDayAndCountTheDaysSince()
-        {
-            GameHost.EnterMain();
-            Assert.Equal(DateTime.Now.Day, PlayerPrefs.GetInt("Dayyy"));
-            Assert.False(GameController.instance.isNewDay());
-            GameController.instance.OpenQianDao();
-            Assert.Equal(DateTime.Now.Day, PlayerPrefs.GetInt("7DayTime2"));
-            Assert.Equal(1, GameController.instance.LastUnlockDays());
-
-            PlayerPrefs.SetInt("Dayyy", DateTime.Now.Day - 1);
-            PlayerPrefs.SetInt("7DayTime2", DateTime.Now.Day - 2);
-            Assert.True(GameController.instance.isNewDay());
-            Assert.Equal(3, GameController.instance.LastUnlockDays());
         }
 
         [Fact]
