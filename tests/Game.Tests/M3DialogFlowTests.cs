@@ -366,10 +366,21 @@ namespace Game.Tests
             Assert.True(settings.musicOff.activeSelf);
             Tap("ZM3GameSettingsDialog.OnMusicON");
             Assert.True(ZGameSettings.Instance.musicEnabled);
+            Player.Commands.Run("back");
+            Frames(10);
+            Assert.True(Top() is ZEraseGameDialog);
 
+            // The back key on the quit confirmation plays on.
+            Tap("TaldaVel.ZEraseGameDialog.OnSetting");
             Tap("ZM3GameSettingsDialog.OnHome");
             Frames(10);
             Assert.True(Top() is ZM3EndGameDialog);
+            Player.Commands.Run("back");
+            Frames(10);
+            Assert.True(Top() is ZEraseGameDialog);
+            Tap("TaldaVel.ZEraseGameDialog.OnSetting");
+            Tap("ZM3GameSettingsDialog.OnHome");
+            Frames(10);
             Assert.NotNull(Board);
             Tap("ZM3EndGameDialog.OnEnd");
             Frames(30);
