@@ -684,10 +684,10 @@ public class ZMainDialog : ZGameDialogBase
             {
                 PlayerPrefs.SetInt(kLsFirstTimeToShowPhoto, 1);
             };
-            // The key is saved at once, but the icon event only fires when setIconShownToPlayer is
-            // invoked; here the wrapped delegate is only a local, so the input block stays up
-            // until something else clears it.
+            // The key is saved at once; the wrapped setIconShownToPlayer then lifts the input block
+            // and fires the icon event.
             DoSomethingWithoutInterruption(setKeyShownToLs, ref setIconShownToPlayer);
+            setIconShownToPlayer();
         }
     }
 

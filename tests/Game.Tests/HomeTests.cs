@@ -74,6 +74,7 @@ namespace Game.Tests
             Assert.Equal(new[] { "furniture_1013(Clone)" }, Shown("roomParentNode/RoomDialog(Clone)/group_101/furniture"));
             Assert.Empty(Shown("uiDecorationParent"));
             Assert.Contains("BeautyLabel: 20 / 30", Player.Commands.Dump());
+            Assert.DoesNotContain("uiBackgroundPanelAll", Shown(""));
         }
 
         [Fact]
