@@ -28,6 +28,7 @@ public class ZBeginnerPackButton : ZComponentBase
 
         _beginnerEntry = arr[0];
         CheckButton();
+        ElsaDex.ZTimerManager.ScheduleTimedCallback(gameObject, 1, CheckButton);
         animRoot.PlayAnimation(AnimIdle, null);
         var gameEventComp = GetEventComp();
         gameEventComp.Listen<GameEvents.BeginnerPackDialogClosed>(evt =>
@@ -61,7 +62,7 @@ public class ZBeginnerPackButton : ZComponentBase
     {
         if (_beginnerEntry == null)
         {
-            // With no entry there is nothing to check; the return value is not used in Start.
+            // With no entry there is nothing to check, and the timer stops.
             return true;
         }
 

@@ -69,6 +69,7 @@ public class ZBeginnerPackItem : ZComponentBase
         if (txtTime != null)
         {
             UpdateTime();
+            ElsaDex.ZTimerManager.ScheduleTimedCallback(gameObject, 1, UpdateTime);
         }
     }
 

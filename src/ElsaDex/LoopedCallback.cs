@@ -4,7 +4,7 @@ using UnityEngine;
 namespace ElsaDex
 {
     /// <summary>
-    /// Calls its action every interval while the action returns true, then removes itself.
+    /// Calls its action every interval while the action returns false; once it returns true, removes itself.
     /// </summary>
     public class LoopedCallback : MonoBehaviour
     {
@@ -31,7 +31,7 @@ namespace ElsaDex
                 return;
             }
             _elapsed -= _interval;
-            if (!_action())
+            if (_action())
             {
                 _action = null;
                 Destroy(this);

@@ -329,12 +329,22 @@ namespace Game.Tests
             var button = Object.FindObjectOfType<ZBeginnerPackButton>();
             Assert.NotNull(button);
             var pack = ZGameTableTools.GetBeginnerPackEntries()[0];
-            // The label was drawn on the last frame: a second of the clock may have passed since.
-            int left = ZGameTableTools.GetPackLeftTime(pack);
-            Assert.Contains(button.leftTimeLabel.text, new[] { GameUtils.DurationToHMS(left), GameUtils.DurationToHMS(left + 1) });
+            // Both countdowns move a second at a time as the clock runs: a label drawn at the last
+            // second's frame may be a second behind the clock.
+            Action<UnityEngine.UI.Text> countsDown = label =>
+            {
+                var first = label.text;
+                System.Threading.Thread.Sleep(2000);
+                Player.Scenes.Frames(35);
+                int left = ZGameTableTools.GetPackLeftTime(pack);
+                Assert.Contains(label.text, new[] { GameUtils.DurationToHMS(left), GameUtils.DurationToHMS(left + 1) });
+                Assert.NotEqual(first, label.text);
+            };
+            countsDown(button.leftTimeLabel);
 
             Tap("ZBeginnerPackButton.OnBuy");
             Assert.NotNull(Top<ZMainBeginnerPackDetailDialog>());
+            countsDown(Object.FindObjectOfType<ZBeginnerPackItem>().txtTime);
             int bought = 0;
             ZGameRuntime.Instance.GetEventComp().Listen<GameEvents.IAP_BuyProduct>(e => { if (e.id == pack.Id) bought++; });
             long gems = User.GetGems();
