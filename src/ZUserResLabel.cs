@@ -69,6 +69,8 @@ public class ZUserResLabel : ZUserResourceTarget
             return;
         }
 
+        // A count-up still running from an earlier change stops here, so the label ends on this count.
+        StopAllCoroutines();
         var lastCount = _currentDisplayCount;
         _currentDisplayCount = count;
         if (_anim != null)

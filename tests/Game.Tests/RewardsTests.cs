@@ -245,11 +245,15 @@ namespace Game.Tests
             Assert.NotNull(dialog);
             var before = Enumerable.Range(0, 3).Select(i => Count(chest.GetItemIdByIndex(i))).ToArray();
 
+            // A draw of 0.9 picks the chest's third item, its gems; get-all comes while they count up.
+            var draws = typeof(UnityEngine.Random).GetField("rng", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
+            var was = draws.GetValue(null);
+            draws.SetValue(null, new HighDraw());
             dialog.cards[1].OnClaimClicked();
-            Player.Scenes.Frames(90);
-            AssertLabelsShowTheSave();
+            draws.SetValue(null, was);
+            Player.Scenes.Frames(30);
             var gained = Enumerable.Range(0, 3).Where(i => Count(chest.GetItemIdByIndex(i)) == before[i] + chest.GetItemNumByIndex(i)).ToList();
-            Assert.Single(gained);
+            Assert.Equal(new[] { 2 }, gained);
             Assert.Equal(chest.NextChestId, User.currentLevelChestId);
 
             Tap("ZMainLevelChestDialog.OnGetAll");
@@ -280,6 +284,9 @@ namespace Game.Tests
             Player.Commands.Run("back");
             Assert.NotNull(Top<ZMainDialog>());
         }
+
+        /// <summary>Draws 0.9 every time.</summary>
+        class HighDraw : System.Random { protected override double Sample() { return 0.9; } }
 
         static void AssertLabelsShowTheSave()
         {
