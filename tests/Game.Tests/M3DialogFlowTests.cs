@@ -371,16 +371,18 @@ namespace Game.Tests
             Assert.True(Top() is ZEraseGameDialog);
 
             // The back key on the quit confirmation plays on.
-            Tap("TaldaVel.ZEraseGameDialog.OnSetting");
-            Tap("ZM3GameSettingsDialog.OnHome");
-            Frames(10);
-            Assert.True(Top() is ZM3EndGameDialog);
+            System.Action quit = () =>
+            {
+                Tap("TaldaVel.ZEraseGameDialog.OnSetting");
+                Tap("ZM3GameSettingsDialog.OnHome");
+                Frames(10);
+                Assert.True(Top() is ZM3EndGameDialog);
+            };
+            quit();
             Player.Commands.Run("back");
             Frames(10);
             Assert.True(Top() is ZEraseGameDialog);
-            Tap("TaldaVel.ZEraseGameDialog.OnSetting");
-            Tap("ZM3GameSettingsDialog.OnHome");
-            Frames(10);
+            quit();
             Assert.NotNull(Board);
             Tap("ZM3EndGameDialog.OnEnd");
             Frames(30);
