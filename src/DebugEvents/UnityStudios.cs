@@ -363,7 +363,7 @@ namespace DebugEvents.community
         //0是fb 1是twitter 2是ins
         public List<ZCommunityItem> items = new List<ZCommunityItem>(); 
 
-        void Start()
+        void OnEnable()
         {
             ZLocalizeLabel.SetText(textTitle, "TID_UI_COMMUNITY");
             btnClose.onClick.AddListener(OnClose);
