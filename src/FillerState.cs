@@ -131,9 +131,9 @@ class FillerState
             PublicFlagA = !PublicFlagA;
         }
         floatE = floatD * PublicFloatB;
-        // The bound CountK is read again on each pass and grows inside the body. With CountK
+        // The bound CountK is read once before the loop, although CountK grows inside the body. With CountK
         // starting at 1, the first pass makes it 2 and adds 2 to CountE.
-        for (int i = 0; i < CountK; i++)
+        for (int i = 0, n = CountK; i < n; i++)
         {
             CountK += 1;
             CountE += CountK;
@@ -264,7 +264,7 @@ class FillerState
     }
     public void Step06()
     {
-        for (int i = 0; i < CountY; i++)
+        for (int i = 0, n = CountY; i < n; i++)
         {
             CountE += 1;
             CountY += CountE;
