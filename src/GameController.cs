@@ -32,9 +32,14 @@ public class GameController : MonoBehaviour {
     {
         int num;
         DateTime dt = DateTime.Now;
-        // Uses day-of-month only, so the count resets across months: first saved on the 28th,
-        // today the 2nd gives 2 - 28 + 1 = -25.
+        // Uses day-of-month only; when today's day is smaller than the saved one, the saved day
+        // is taken to be in the previous month.
         num = dt.Day - PlayerPrefs.GetInt("7DayTime2", DateTime.Now.Day)+offset;
+        if (num - offset < 0)
+        {
+            DateTime prev = dt.AddMonths(-1);
+            num += DateTime.DaysInMonth(prev.Year, prev.Month);
+        }
         Debug.Log(num);
         return num;
     }
@@ -42,9 +47,8 @@ public class GameController : MonoBehaviour {
     public bool isNewDay()
     {
         DateTime dt = DateTime.Now;
-        // Compares day-of-month only, so a later month with a smaller day number is not counted as
-        // new.
-        return dt.Day - PlayerPrefs.GetInt("Dayyy", DateTime.Now.Day) > 0;
+        // Compares day-of-month only; any day number different from the saved one counts as new.
+        return dt.Day - PlayerPrefs.GetInt("Dayyy", DateTime.Now.Day) != 0;
     }
 
     public bool isNewWeek()
