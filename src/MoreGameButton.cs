@@ -18,12 +18,17 @@ public class MoreGameButton : MonoBehaviour
         // The button stays visible only when the current ad SDK is OPPO; otherwise it hides itself
         // at start.
         gameObject.SetActive(CytarenSdk.Instance.CurrentSdkType == AdSdkType.OPPO);
+    }
+
+    void OnEnable()
+    {
+        // Hooks the click listener whenever the object is enabled.
         gameObject.GetComponent<Button>().onClick.AddListener(OnClickMoreGameButton);
     }
 
     void OnDisable()
     {
-        // Unhooks the click listener added in Start when the object is disabled.
+        // Unhooks the click listener added in OnEnable when the object is disabled.
         gameObject.GetComponent<Button>().onClick.RemoveListener(OnClickMoreGameButton);
     }
 }
