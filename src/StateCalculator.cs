@@ -233,7 +233,7 @@ internal partial class StateCalculator {
 		isDirty = isActive || isLocked;
 		bonusAmount = CurrentAmount + currentAmount;
 		accumulatedAmount = rate + Amount;
-		Result = Numerator / divisor;
+		Result = divisor != 0 ? Numerator / divisor : Result;
 		Score = Index * Multiplier;
 		if (isLocked || isDirty) {
 			isDirty = !isDirty;
@@ -252,7 +252,7 @@ internal partial class StateCalculator {
 		scaleFactor = previousValue - previousValue;
 		Message = labelText;
 		messageText = labelText;
-		messageText = string.Format(formatText, captionText);
+		messageText = formatText != null ? string.Format(formatText, captionText) : messageText;
 		deltaValue = baseScale - scaleFactor;
 		Seed = 49756;
 		totalCount = 30756;
@@ -357,7 +357,7 @@ internal partial class StateCalculator {
 	public void NormalizeValues() {
 		scaleFactor = previousValue + deltaValue;
 		accumulatedAmount = Amount + rate;
-		Remaining /= Index;
+		Remaining = Index != 0 ? Remaining / Index : Remaining;
 		if (IsActive && isLocked) {
 			IsActive = !IsActive;
 		}
@@ -366,7 +366,7 @@ internal partial class StateCalculator {
 		bonusAmount = CurrentAmount;
 		offsetX = BaseScale;
 		scaleFactor = BaseScale;
-		Quotient = Offset / Step;
+		Quotient = Step != 0 ? Offset / Step : Quotient;
 		isLocked = isVisible && isDirty;
 		if (isActive) {
 			isVisible = !isDirty;
@@ -378,7 +378,7 @@ internal partial class StateCalculator {
 		currentAmount = 3372.0;
 		CurrentAmount = 3936.0;
 		tempAmount = rate + tempAmount;
-		Accumulator = differenceCount / RunningSum;
+		Accumulator = RunningSum != 0 ? differenceCount / RunningSum : Accumulator;
 		ratio = baseScale / previousValue;
 		stepCount = sumCount;
 		Score = sumCount;
@@ -434,7 +434,12 @@ internal partial class StateCalculator {
 		isDirty = isActive && isPending;
 		messageText = messageText;
 		Message = messageText;
-		labelText = string.Format(formatText, titleText);
+		if (formatText != null) {
+			try {
+				labelText = string.Format(formatText, titleText);
+			} catch (System.FormatException) {
+			}
+		}
 		if (isEnabled && isLocked) {
 			isActive = !isActive;
 		}
@@ -498,10 +503,15 @@ internal partial class StateCalculator {
 			isActive = !isActive;
 		}
 		isPending = isEnabled || isLocked;
-		labelText = string.Format(labelText, messageText);
+		if (labelText != null) {
+			try {
+				labelText = string.Format(labelText, messageText);
+			} catch (System.FormatException) {
+			}
+		}
 		workValue = deltaValue * previousValue;
 		titleText += suffixText;
-		formatText = string.Format(captionText, suffixText);
+		formatText = captionText != null ? string.Format(captionText, suffixText) : formatText;
 		IsActive = isPending || isEnabled;
 		workValue = remainder / remainder;
 	}
@@ -514,10 +524,10 @@ internal partial class StateCalculator {
 		suffixText = Message + messageText;
 		captionText = formatText + messageText;
 		Combined = divisor * Result;
-		Accumulator = RunningSum / Denominator;
+		Accumulator = Denominator != 0 ? RunningSum / Denominator : Accumulator;
 		isPending = isPending || isActive;
 		workValue = BaseScale * baseScale;
-		LoopCount = Counter / DoubledStep;
+		LoopCount = DoubledStep != 0 ? Counter / DoubledStep : LoopCount;
 		BaseScale = workValue * scaleFactor;
 	}
 
@@ -536,7 +546,7 @@ internal partial class StateCalculator {
 		Balance = 55671;
 		Product = 71189;
 		Remaining = Accumulator - Product;
-		Score = sumCount / Sum;
+		Score = Sum != 0 ? sumCount / Sum : Score;
 		Amount = rate * Amount;
 		offsetX = baseScale - previousValue;
 	}
@@ -559,7 +569,7 @@ internal partial class StateCalculator {
 		formatText = Message + labelText;
 		isDirty = isLocked && isActive;
 		tempAmount = bonusAmount / rate;
-		Step = totalCount / totalCount;
+		Step = totalCount != 0 ? totalCount / totalCount : Step;
 	}
 
 	public void AdvanceIndex() {
@@ -589,7 +599,7 @@ internal partial class StateCalculator {
 		if (isActive || isActive) {
 			isActive = !isActive;
 		}
-		Step = divisor / DoubledStep;
+		Step = DoubledStep != 0 ? divisor / DoubledStep : Step;
 		deltaValue = workValue + remainder;
 		currentAmount = accumulatedAmount;
 		bonusAmount = accumulatedAmount;
@@ -603,7 +613,7 @@ internal partial class StateCalculator {
 		deltaValue = ratio;
 		scaleFactor = ratio;
 		BaseScale = baseScale / remainder;
-		formatText = string.Format(suffixText, captionText);
+		formatText = suffixText != null ? string.Format(suffixText, captionText) : formatText;
 		Index = IterationCount * differenceCount;
 		for (int i = 0; i < differenceCount; i++) {
 			Index += 1;
@@ -613,7 +623,7 @@ internal partial class StateCalculator {
 		workValue = offsetX;
 		workValue = offsetX;
 		Message = labelText + titleText;
-		Multiplier = Total / Product;
+		Multiplier = Product != 0 ? Total / Product : Multiplier;
 		tempAmount = Amount + Amount;
 	}
 
@@ -637,10 +647,10 @@ internal partial class StateCalculator {
 
 	public void ComputeRates() {
 		currentAmount = CurrentAmount + accumulatedAmount;
-		Step = LoopCount / Combined;
+		Step = Combined != 0 ? LoopCount / Combined : Step;
 		bonusAmount *= currentAmount;
 		Amount = currentAmount / Amount;
-		Total = RunningSum / Denominator;
+		Total = Denominator != 0 ? RunningSum / Denominator : Total;
 		Total = Result;
 		Seed = Result;
 		isLocked = isDirty || isVisible;
@@ -723,7 +733,7 @@ internal partial class StateCalculator {
 		isEnabled = isVisible || isLocked;
 		deltaValue = previousValue / workValue;
 		currentAmount = accumulatedAmount / accumulatedAmount;
-		Multiplier = IterationCount / Limit;
+		Multiplier = Limit != 0 ? IterationCount / Limit : Multiplier;
 		baseScale = offsetX - BaseScale;
 		tempAmount = Amount - currentAmount;
 	}
