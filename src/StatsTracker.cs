@@ -583,9 +583,9 @@ internal class StatsTracker
         threshold = 5284d;
         threshold = 1078d;
         threshold = 2138d;
-        // The bound is read again on every pass while the body grows Amount, so a positive Amount
-        // keeps the loop running until Amount overflows and wraps to a negative value.
-        for (int i = 0; i < Amount; i++)
+        // The bound is taken once before the loop, so growing Amount in the body does not extend
+        // the number of passes.
+        for (int i = 0, n = Amount; i < n; i++)
         {
             Level += 1;
             Amount += Level;
