@@ -40,19 +40,19 @@ namespace TaldaVel
             }
 
             ele = map.GetElementOrEmpty(co, ZElementLayer.WOOD, ZCellShape.CENTER);
-            if (ele != null)
+            if (IsObstacle(ele.group))
             {
                 score++;
             }
 
             ele = map.GetElementOrEmpty(co, ZElementLayer.CIRRUS, ZCellShape.CENTER);
-            if (ele != null)
+            if (IsObstacle(ele.group))
             {
                 score++;
             }
 
             ele = map.GetElementOrEmpty(co, ZElementLayer.ICE, ZCellShape.CENTER);
-            if (ele != null)
+            if (IsObstacle(ele.group))
             {
                 score++;
             }
