@@ -166,9 +166,9 @@ namespace TaldaVel
                 }
                 if (targetData.target == ZLvTarget.JAM)
                 {
-                    // With any other message, an unfinished jam goal ends the check with false, so
-                    // goals listed after it are never looked at.
-                    return false;
+                    // With any other message, an unfinished jam goal is skipped and later goals are
+                    // still looked at.
+                    continue;
                 }
                 if (ZTargetHelper.GetTarget(ele.name) == targetData.target ||
                     (ele.group == ZElementGroup.COLLECTION_GEN && targetData.target == ZLvTarget.COLLECTION) ||
