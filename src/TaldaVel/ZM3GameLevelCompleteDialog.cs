@@ -50,8 +50,8 @@ namespace TaldaVel
             };
 
             // The big animation and sound play only on coin levels that have a multiplier above 1.
-            _isCoinLevel = runtime.goal.IsCoinGoal;
-            if (_isCoinLevel && runtime.glodMultiply > 1)
+            _isCoinLevel = runtime.goal.IsCoinGoal && runtime.glodMultiply > 1;
+            if (_isCoinLevel)
             {
                 PlayAnimation("game_level_complete_open_big", OnShare);
                 GetEventComp().Send(GameEvents.PlaySound.Create("m_coin_pass_3"));
