@@ -310,7 +310,7 @@ namespace TaldaVel
                 spadeTarget = spadeTargets[0].co;
                 // Target cells are kept on the flow only until the next tick. The segment inserted
                 // below clears them, so other erases can see them within this tick only.
-                bundle.spadeTarget.AddRange(mustEraseSet);
+                bundle.spadeTarget.Add(spadeTarget);
             }
 
             bundle.timeline.InsertNextTickSegment(bundle, () => { bundle.spadeTarget.Clear(); });

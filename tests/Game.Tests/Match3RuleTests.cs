@@ -86,6 +86,20 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AnErasedSquarePieceRecordsItsPlanesTargetSoAnotherPlaneAimsElsewhere()
+        {
+            Setup(1);
+            var data = Map(new[] { "BCDEB", "CDEBC", "DEBCD", "EBCDE", "BCDEB" });
+            data.layers[0].elements[2 * 5 + 2] = "SQUARE_ERASE";
+            var c = Start(data);
+            Settle(c);
+
+            ZMsgUtil.SendMsg(At(c.eraseMap, 2, 2), ZPatternHelper.DoubleTapPattern(new ZCoordinate(2, 2)), c.eraseFlow, new ZEraseMsgResponse());
+            var target = Assert.Single(c.eraseFlow.spadeTarget);
+            Assert.True(System.Math.Abs(target.x - 2) + System.Math.Abs(target.y - 2) > 1);
+        }
+
+        [Fact]
         public void BoardWithoutMovesIsShuffled()
         {
             Setup(4);
