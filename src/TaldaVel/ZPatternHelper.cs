@@ -887,7 +887,8 @@ namespace TaldaVel
             }
 
             //出彩检测
-            AddMatchJamPattern(map, patterns, ret);
+            if (patterns != null)
+                AddMatchJamPattern(map, patterns, ret);
 
             return ret;
         }
