@@ -1014,18 +1014,19 @@ namespace TaldaVelEditor
 					break;
 				case Editor_Layer.WormHole:
 				{
-					// Slot 0 is delete mode. It clears every stored portal end and removes the
-					// portal at the touched cell.
+					// Slot 0 is delete mode. It clears the stored portal ends at the touched cell
+					// and removes the portal there.
 					if (_selectedWormHole == 0)
 					{
 						for (var i = 0; i < Default_WormHole_COUNT; i++)
 						{
 							for (var j = 0; j < 2; j++)
 							{
-								wormHoles[i, j] = new ZCoordinate(-1, -1);
-								_mapController.RemoveWormHole(co);
+								if (wormHoles[i, j] == co)
+									wormHoles[i, j] = new ZCoordinate(-1, -1);
 							}
 						}
+						_mapController.RemoveWormHole(co);
 					}
 					else
 					{

@@ -124,6 +124,18 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void DeletingOnePortalKeepsTheOtherInTheSavedLevel()
+        {
+            GameHost.EnterEditor();
+            var dir = Folder();
+            foreach (var line in new[] { "gui 传送门", "touch 1 6", "gui 终点", "touch 1 7", "gui 1", "gui 2", "gui 起点", "touch 4 6", "gui 终点", "touch 4 7",
+                "gui 2", "gui 删除", "touch 4 7" })
+                Assert.Equal("", Run(line));
+            RunWithPanel("gui 保存", dir + "/portals.json");
+            Assert.Equal(new ZCoordinate(1, 7), Assert.Single(Read(dir + "/portals.json").wormHole).to);
+        }
+
+        [Fact]
         public void ASquarePieceSwappedWithALineInThePlayTestFiresBoth()
         {
             GameHost.EnterEditor();
