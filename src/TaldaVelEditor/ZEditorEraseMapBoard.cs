@@ -253,6 +253,7 @@ namespace TaldaVelEditor
 			text.text = txt;
 
 			Canvas canvas = ok.GetComponent<Canvas>();
+			canvas.renderMode = RenderMode.WorldSpace;
 			canvas.sortingLayerName = "UponGameUI";
 
 			return ok.transform;
