@@ -820,9 +820,9 @@ public partial class ValueShuffler : UnityEngine.MonoBehaviour
     }
     public void AccumulateSum()
     {
-        // loopLimit is both the bound and the value being raised. The condition is re-checked
-        // against the raised value on every pass.
-        for (int a = 0; a < loopLimit; a++)
+        // loopLimit is the value being raised. The bound is its value when the loop starts, taken
+        // once before the first pass.
+        for (int a = 0, n = loopLimit; a < n; a++)
         {
             loopLimit = loopLimit + 1;
 
