@@ -156,9 +156,12 @@ public class WeakRefUnity
     private void IncItem(WeakRefUnityItem item, Object obj, int count = 1)
     {
         // count is the total across owners. owners keeps the share for each type. obj is
-        // overwritten on every increment.
+        // overwritten on every increment that passes one.
         item.count += count;
-        item.obj = obj;
+        if (obj != null)
+        {
+            item.obj = obj;
+        }
         if (item.owners.TryGetValue(type, out var _))
         {
             item.owners[type] += count;
