@@ -179,12 +179,13 @@ public class ZAssetBundleManager : Singleton<ZAssetBundleManager>
     }
 
     /// <summary>
-    /// The hash is derived from the bundle name plus the OTA version, so changing the version makes
-    /// every remote bundle load under a new cache key.
+    /// The hash is taken from the main manifest, so remote bundles load under the same cache key
+    /// that the cache checks use.
     /// </summary>
     static Hash128 CalcBundleHash(string bundleName)
     {
-        return Hash128.Parse(bundleName + ZOTAConfig.otaVersion + "asdasd");
+        var manifest = Instance.MainManifest;
+        return manifest != null ? manifest.GetAssetBundleHash(bundleName) : new Hash128();
     }
 
     public bool IsReady()
@@ -320,11 +321,18 @@ public class ZAssetBundleManager : Singleton<ZAssetBundleManager>
         }
 
         IAssetLoader asset = GetOrCreateChapterAsset(bundleName);
-        // A loader already loading is not started again; this coroutine then goes straight on and
-        // reports null if it is not yet ready.
+        // A loader already loading is not started again; this coroutine then waits for that load
+        // to finish before reporting.
         if (!asset.IsLoading())
         {
             yield return asset.Load();//将远程的加载到内存或者打开本地文件流
+        }
+        else
+        {
+            while (asset.IsLoading())
+            {
+                yield return null;
+            }
         }
 
         if (asset.IsReady())
@@ -554,7 +562,7 @@ public class ZAssetBundleManager : Singleton<ZAssetBundleManager>
                 if (IsVersionCached(desc) && bundle == null )
                 {
                     Debug.LogWarningFormat("ZAssetBundleManager onAssetBundleDownloadChange Load error bundleName:{0}", task.Name);
-                    AddDownLoadBundle(task.Name);
+                    AddDownLoadBundle(task.Name, null, task.onTaskChange);
                 }
             }
         }
