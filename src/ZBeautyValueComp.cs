@@ -160,11 +160,6 @@ public class ZBeautyValueComp : ZUserResLabel {
         int sumAmongRooms = currentRoom.beautyValue;
         int deltaXOfRoomInFurnitureGroup = currentRoom.operatedFurnitureGroupData == null ? 0 : currentRoom.operatedFurnitureGroupData.beautyValueDelta;
 
-        // A negative furniture group delta returns here, so no increase or snap runs for it.
-        if (deltaXOfRoomInFurnitureGroup < 0) {
-            return;
-        }
-
         // The room value already includes the group's delta, so the animation starts from the
         // value before it. Example: 120 with a delta of 20 animates 100 to 120.
         int startBeautyValue = sumAmongRooms - deltaXOfRoomInFurnitureGroup;

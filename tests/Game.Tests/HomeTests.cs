@@ -75,6 +75,12 @@ namespace Game.Tests
             Assert.Empty(Shown("uiDecorationParent"));
             Assert.Contains("BeautyLabel: 20 / 30", Player.Commands.Dump());
             Assert.DoesNotContain("uiBackgroundPanelAll", Shown(""));
+
+            // Choosing the plainer first variant lowers the beauty, and the meter follows it down.
+            Run("press furniture_1013(Clone)/image", "press SelectPanel/furnitureGroup/1", "tap ZDecorationSelectPanel.onConfirm");
+            Player.Scenes.Frames(60);
+            Assert.Equal(10, Houses.currentHouse.currentRoom.beautyValue);
+            Assert.Contains("BeautyLabel: 10 / 30", Player.Commands.Dump());
         }
 
         [Fact]
