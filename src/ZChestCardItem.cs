@@ -85,8 +85,8 @@ public class ZChestCardItem : ZComponentBase
 
     public void OnClaimClicked()
     {
-        // Clicks go on only in other states, such as Claimed.
-        if (_claimedState == EClaimedState.NotClaimed || _claimedState == EClaimedState.WaitClaimed)
+        // Clicks go on only while the card is NotClaimed.
+        if (_claimedState != EClaimedState.NotClaimed)
             return;
 
         // 获取章节宝箱id

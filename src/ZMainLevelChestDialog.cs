@@ -33,13 +33,6 @@ public class ZMainLevelChestDialog : ZGameDialogBase
         for (int i = 0; i < cards.Length; ++i)
         {
             cards[i].Init(i);
-            // A card takes a pick only once it has been claimed or opened (ZChestCardItem ignores
-            // clicks while NotClaimed or WaitClaimed): each card is given a slot's reward and
-            // turned face down again, so every card is ready for the one free pick.
-            if (i < REWARD_COUNT)
-            {
-                cards[i].SetClaimed(EClaimedState.Claimed, GetRewardItem(chestCfg, i), chestCfg.GetItemNumByIndex(i));
-            }
             cards[i].SetNotClaimed();
         }
 
@@ -96,7 +89,7 @@ public class ZMainLevelChestDialog : ZGameDialogBase
 
         foreach (var kv in _cardRewards)
         {
-            EClaimedState state = kv.Key == cardIndex ? EClaimedState.NotClaimed : EClaimedState.WaitClaimed;
+            EClaimedState state = kv.Key == cardIndex ? EClaimedState.Claimed : EClaimedState.WaitClaimed;
             cards[kv.Key].SetClaimed(state, GetRewardItem(chestCfg, kv.Value), chestCfg.GetItemNumByIndex(kv.Value));
         }
 
