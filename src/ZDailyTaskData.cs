@@ -175,9 +175,9 @@ public class ZDailyTaskData : IJsonUserData
         {
             maxProgress = 1;
         }
-        // Does not check IsDailyTaskClaimed, so repeated calls add the task id and the activity
-        // again each time.
-        if (progress >= maxProgress)
+        // Checks IsDailyTaskClaimed, so repeated calls do not add the task id and the activity
+        // again.
+        if (progress >= maxProgress && !IsDailyTaskClaimed(cfg.Id))
         {
             _claimedDailyTasks.Add(cfg.Id);
 
