@@ -172,9 +172,11 @@ public class ZDecorationSelectPanel : ZDecorationPanelBase
         for(int i = 0; i < _furnitureNodes.Length; ++i)
         {
             // Only the node matching the pick shows its choice and preview marks.
-            _furnitureNodes[i].choice.SetActive(i + 1 == selectShowId);
+            if(_furnitureNodes[i] == null)
+                continue;
+            _furnitureNodes[i].choice.SetActive(_furnitureNodes[i].selectShowId == selectShowId);
             if(_furnitureNodes[i].preview != null)
-                _furnitureNodes[i].preview.SetActive(i + 1 == selectShowId);
+                _furnitureNodes[i].preview.SetActive(_furnitureNodes[i].selectShowId == selectShowId);
         }
 
         UpdatePrice();
@@ -219,6 +221,8 @@ public class ZDecorationSelectPanel : ZDecorationPanelBase
 
 		foreach (FurnitureNode node in _furnitureNodes)
 		{
+			if(node == null)
+				continue;
 			ZTableFurniture.Entry ef = _view.GetData().getDecoratedFurnitureEntry(node.selectShowId);
 			if(ef == null) {
 				Debug.LogErrorFormat("Incorrect configuration of the furniture group (id: {0}), select show id: ({1}).", _view.GetData().entry.Id, node.selectShowId);
@@ -312,7 +316,7 @@ public class ZDecorationSelectPanel : ZDecorationPanelBase
 		// selection is invalid. Example: baseline 10 and preview 25 send +15. Otherwise 0 is sent.
 		if(data.selectShowIdInvalid || !data.hasOwnedSelectShowId(_currentSelectShowId))
 		{
-			GetEventComp().Send(GameEvents.BeautyChangedDueToFurnitureGroupSelection.Create(ef.Beauty - _originBeautyValue));
+			GetEventComp().Send(GameEvents.BeautyChangedDueToFurnitureGroupSelection.Create((ef == null ? 0 : ef.Beauty) - _originBeautyValue));
 		}
 		else
 		{
