@@ -41,8 +41,13 @@ internal abstract class ZEventDispatcher
             }
         }
         dispactchingLevel--;
+        if (dispactchingLevel > 0)
+        {
+            return;
+        }
 
-        // Sweeps the listeners marked during the pass.
+        // Only the outermost pass sweeps the listeners marked during the passes, so an outer
+        // pass's index stays valid.
         for (int i = listeners.Count - 1; i >= 0; i--)
         {
             var listener = listeners[i];
@@ -72,6 +77,10 @@ internal abstract class ZEventDispatcher
         {
             listeners[i].MarkDeleted();
         }
-        listeners.Clear();
+        // During a dispatch the outermost pass's sweep empties the list.
+        if (dispactchingLevel <= 0)
+        {
+            listeners.Clear();
+        }
     }
 }
