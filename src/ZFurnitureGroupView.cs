@@ -188,11 +188,12 @@ public class ZFurnitureGroupView : ZComponentBase {
 
 	/// <summary>
 	/// UpdateUI runs before SetIcon, and SetIcon reads _data.entry without a null check. So a null
-	/// entry still reaches SetIcon after UpdateUI has hidden the view.
+	/// entry stops here after UpdateUI has hidden the view.
 	/// </summary>
 	public void SetData(ZFurnitureGroupData data) {
 		_data = data;
 		UpdateUI();
+		if (_data == null || _data.entry == null) { return; }
 		SetIcon();
 	}
 
