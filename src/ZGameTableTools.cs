@@ -330,6 +330,7 @@ public static class ZGameTableTools
         if (item == null)
         {
             Debug.LogError("Item " + itemId + " is not existing");
+            return null;
         }
         return item.Icon;
     }
@@ -478,7 +479,7 @@ public static class ZGameTableTools
     public static ZTableFurnitureGroup.Entry GetFurnitureGroupByItemId(int itemId)
     {
         var itemEntry = ZTableManager.Instance.GetItemByID(itemId);
-        if (itemEntry.Type == "furniture_group")
+        if (itemEntry != null && itemEntry.Type == "furniture_group")
         {
             string param = itemEntry.TypeParam;
             return ZTableManager.Instance.GetFurnitureGroupByID(Convert.ToInt32(param));
