@@ -155,10 +155,9 @@ public class ZMainDailyQuestDialog : ZGameDialogBase
                 int iOldValue = 0;
                 try
                 {
-                    // Reads the previous value back from the label, so the label must hold plain
-                    // digits; a grouped "1,234" or empty text makes this throw and the exception
-                    // is rethrown.
-                    iOldValue = Convert.ToInt32(txtDailyActivity.text);
+                    // Reads the previous value back from the label; grouped "1,234" text is
+                    // accepted and empty text counts as zero.
+                    int.TryParse(txtDailyActivity.text, System.Globalization.NumberStyles.AllowThousands, null, out iOldValue);
                 }
                 catch (Exception ex)
                 {
