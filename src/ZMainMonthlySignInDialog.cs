@@ -49,8 +49,8 @@ public class ZMainMonthlySignInDialog : ZGameDialogBase
     {
         GameUtils.SetVisible(normalItemTemplate, normalItemTemplate.gameObject, false);
         GameUtils.SetVisible(emptyItemTemplate, emptyItemTemplate.gameObject, false);
-        GameUtils.SetVisible(todayItemTemplate, emptyItemTemplate.gameObject, false);
-        GameUtils.SetVisible(passedItemTemplate, emptyItemTemplate.gameObject, false);
+        GameUtils.SetVisible(todayItemTemplate, todayItemTemplate.gameObject, false);
+        GameUtils.SetVisible(passedItemTemplate, passedItemTemplate.gameObject, false);
 
         ZMonthlySignInData monthlyData = Singleton<ZGameRuntime>.Instance.userData.monthlySignInData;
 
