@@ -1084,6 +1084,8 @@ public class ZMainRoomChapterDialog : ZGameDialogBase
             {
                 _roomEntry = roomEntry;
                 _resourceStateChanged = resourceStateChanged;
+                _taskId = -1;
+                _resourceState = ResourceState.undownloaded;
                 if (isComingSoon)
                 {
                     _icon.enabled = false;
