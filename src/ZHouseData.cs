@@ -219,8 +219,8 @@ public class ZHouseData : IJsonUserData
             return;
         }
 
-        // ZOwnedHousesData.tryUnlockHouse adds the house after the current one without checking
-        // whether it is already owned, so it is only asked from the last owned house.
+        // ZOwnedHousesData.tryUnlockHouse adds the house after the newest one; it is asked only
+        // from the last owned house while that house is current.
         if (m_ownedHousesData == null
             || m_ownedHousesData.currentHouse != this
             || m_ownedHousesData.newestHouse != this)

@@ -222,8 +222,8 @@ public class ZOwnedHousesData : IJsonUserData
     /// </summary>
     public void tryUnlockHouse()
     {
-        // Unlocks the house that follows the current one in Order. With three entries and the
-        // current house at position 1, entry 2 is added. Nothing is added if the current house is
+        // Unlocks the house that follows the newest owned one in Order. With three entries and the
+        // newest house at position 1, entry 2 is added. Nothing is added if the newest house is
         // last or is not in the table (ii ends at Count).
         if (currentHouse == null
             || sortedEntries == null
@@ -232,7 +232,7 @@ public class ZOwnedHousesData : IJsonUserData
             return;
         }
 
-        int currentHouseId = currentHouse.id;
+        int currentHouseId = newestHouse.id;
         int ii = 0;
         for (; ii < sortedEntries.Count; ii++)
         {
