@@ -50,8 +50,8 @@ public class ZParallax : MonoBehaviour
 	void Awake()
 	{
 		// Squared dpi ratio relative to the 129 baseline: on a 258 dpi screen the factor is 0.5² =
-		// 0.25, so the same finger travel moves the scene a quarter as far.
-		factor = dpi / Screen.dpi;
+		// 0.25, so the same finger travel moves the scene a quarter as far. An unknown dpi (0) gives 1.
+		factor = Screen.dpi > 0 ? dpi / Screen.dpi : 1;
 		factor *= factor;
 		for (int i = 0; i < layers.Length; ++i)
 		{
