@@ -224,9 +224,11 @@ public static class ZTimeUtils
 
         int lastTime = GetLocalStableTime();
         int delta = time - lastTime;
-        // A stored time more than 3600 s ahead of the stable time is logged here.
+        // A stored time more than 3600 s ahead of the stable time moves the stable time up to it.
         if (delta > One_Hour_Second)
         {
+            _localTimeOffset += delta;
+            PlayerPrefs.SetInt(Key_LocalTimeOffset, _localTimeOffset);
             UnityEngine.Debug.LogWarningFormat("[TIME] correct local time by storage {0} --> {1}", lastTime, GetLocalStableTime());
         }
     }
@@ -253,6 +255,7 @@ public static class ZTimeUtils
             // sync. For example, last offset 100 and now 40 gives 60.
             if (lastOffset - nowOffset > 0)
             {
+                _localTimeOffset += lastOffset - nowOffset;
                 PlayerPrefs.SetInt(Key_LocalTimeOffset, _localTimeOffset);
 
                 UnityEngine.Debug.LogWarningFormat("[TIME] correct local time by server {0} --> {1}", nowStableTime, GetLocalStableTime());

@@ -80,6 +80,20 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AClockTurnedBackBetweenRunsIsMovedUpToTheLastSavedTime()
+        {
+            var path = GameHost.NewDataPath();
+            GameHost.EnterMain(path);
+            ShiftClock(7200);
+            Send(GameEvents.UserAddItem.Create(ZUserData.ItemType.COIN, 50, "test"));
+            var saved = User.GetRecentLocalStableTime();
+            ShiftClock(-7200);
+
+            GameHost.EnterMain(path);
+            Assert.True(ZTimeUtils.GetLocalStableTime() >= saved);
+        }
+
+        [Fact]
         public void FinishingALevelRaisesTheLevelUpToTheLastLevelRow()
         {
             GameHost.EnterMain();
