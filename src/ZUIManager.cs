@@ -391,8 +391,11 @@ public class ZUIManager : Singleton<ZUIManager> {
 	{
 		// `below` must be in the stack. It is taken out and re-added last, so it stays on top with
 		// the new dialog directly beneath it.
-		_dialogs.RemoveAt (FindDialogIndex (below));
 		ZGameDialogBase newDlg = LoadDialog (prefabName);
+		if (newDlg == null) {
+			return null;
+		}
+		_dialogs.RemoveAt (FindDialogIndex (below));
 		ZGameDialogBase prevTop = GetTop ();
 		if (prevTop != null) {
 			prevTop.OnLoseTop();
