@@ -47,7 +47,8 @@ public class ZUserEnergyComp : ZUserResLabel
         }
 		limitedHeartGo.SetActive(!energyData.hasUnlimitedEnergy);
 		unlimitedHeartGo.SetActive(energyData.hasUnlimitedEnergy);
-		energyCurValue.gameObject.SetActive(!energyData.hasUnlimitedEnergy);
+		if (energyCurValue != null)
+		    energyCurValue.gameObject.SetActive(!energyData.hasUnlimitedEnergy);
 		if (plus != null)
 		    plus.SetActive(!energyData.hasFullEnergy && !energyData.hasUnlimitedEnergy);
 
