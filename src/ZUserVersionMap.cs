@@ -98,7 +98,7 @@ public class ZUserVersionMap : IJsonUserData
 
     private int GetVersion(string key)
     {
-        if (_records.ContainsKey(key))
+        if (key != null && _records.ContainsKey(key))
         {
             return _records[key];
         }
