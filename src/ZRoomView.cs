@@ -33,8 +33,8 @@ public class ZRoomView : ZComponentBase
         {
             return;
         }
-        // Stretches the Y scale by the screen aspect compared with 9:16. For example, 1080x2340
-        // gives about 2.167/1.778, roughly 1.22.
+        // Scales Y by the screen's height/width compared with 16:9 landscape (9/16). For example,
+        // 1920x1080 gives 1 and 2340x1080 gives about 0.462/0.5625, roughly 0.82.
         tt.localScale = new Vector3(1f, (Screen.height * 1.0f / Screen.width) / (9.0f / 16.0f), 1f);
     }
 
