@@ -143,7 +143,6 @@ namespace Game.Tests
             var now = ZTimeUtils.GetNormalRefreshTime();
             var cfg = ZGameTableTools.GetMonthlySignInCfg(now.Year, now.Month);
             int itemId = cfg.GetDayItemIdByIndex(now.Day - 1);
-            long before = Count(itemId);
             Assert.False(ZMainDialog.instance.transform.Find("MonthlyButton").gameObject.activeSelf);
             // The earlier features the wins bring, and their dialogs, are closed with the back key.
             while (User.GetLevel() < ZGameTableTools.MonthlySignInOpenLevel())
@@ -159,6 +158,8 @@ namespace Game.Tests
 
             var days = Object.FindObjectsOfType<MonthlySignInDayItem>();
             Assert.Equal(DateTime.DaysInMonth(now.Year, now.Month), days.Count(d => d.name.StartsWith("normalItem") || d.name.StartsWith("passedItem") || d.name.StartsWith("todayItem")));
+            // Counted after the wins: a level's rewards may hold today's item too.
+            long before = Count(itemId);
             days.Single(d => d.name.StartsWith("todayItem")).OnClick();
             Player.Scenes.Frames(60);
             Assert.Equal(before + cfg.GetDayItemNumByIndex(now.Day - 1), Count(itemId));
