@@ -935,15 +935,15 @@ namespace TaldaVel
       float secPerCell = spd * ZEraseConfig.segConfig.SecPerSeg;
       float removeDelay = ZEraseConfig.segConfig.LINE_ERASE_EFFECT_REMOVE_DELAY;
       ZCoordinate begin = center;
-      // Unlike RocketLineH, the rockets' lifetimes here do not include delay. With a large delay,
-      // a rocket could be pooled before it arrives.
+      // As in RocketLineH, each rocket is held for delay plus travel plus removeDelay so it does
+      // not return to the pool before it arrives.
       float timeUp = (upEnd.y - begin.y) * secPerCell;
       float timeDown = (begin.y - downEnd.y) * secPerCell;
       Sequence seq = DOTween.Sequence();
       string fxRocketName = ZEraseDefine.GetRocketFxByColor(color);
       seq.AppendCallback(() =>
       {
-        FxWithDuration(fxRocketName, begin + ZDirection.TOP, timeUp + removeDelay, 0, (fxObj) =>
+        FxWithDuration(fxRocketName, begin + ZDirection.TOP, delay + timeUp + removeDelay, 0, (fxObj) =>
                 {
                   fxObj.transform.localRotation = Quaternion.Euler(0f, 0, 90);
                   fxObj.transform.DOLocalMove(upEnd.ToMapPosition(), timeUp).SetDelay(delay);
@@ -952,7 +952,7 @@ namespace TaldaVel
         {
           FxWithDuration("fx_dj_daodan_b", upEnd, 1f, timeUp);
         }
-        FxWithDuration(fxRocketName, begin + ZDirection.BOTTOM, timeDown + removeDelay, 0, (fxObj) =>
+        FxWithDuration(fxRocketName, begin + ZDirection.BOTTOM, delay + timeDown + removeDelay, 0, (fxObj) =>
                 {
                   fxObj.transform.localRotation = Quaternion.Euler(0f, 0, -90);
                   fxObj.transform.DOLocalMove(downEnd.ToMapPosition(), timeDown).SetDelay(delay);

@@ -319,6 +319,21 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AVerticalRocketLaunchedAfterAWaitStaysOutUntilItArrives()
+        {
+            EnterLevel();
+            var anim = (ZPredefinedAnim)typeof(ZEraseMapController).GetField("_predefinedAnim", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Board);
+            int height = Board.eraseMap.height;
+            float delay = 2f;
+            float timeUp = height * ZEraseConfig.segConfig.LINE_ERASE_GAP_SEG * ZEraseConfig.segConfig.SecPerSeg;
+            anim.RocketLineV(new ZCoordinate(0, 0), new ZCoordinate(0, height), new ZCoordinate(0, -1), delay).Play();
+            // Halfway up after the wait, both rockets are still flying.
+            Frames((int)((delay + timeUp / 2) * 30));
+            var effects = GameObject.Find("effectRoot").transform;
+            Assert.Equal(2, Enumerable.Range(0, effects.childCount).Count(i => effects.GetChild(i).name.StartsWith("fx_rocket") && effects.GetChild(i).gameObject.activeSelf));
+        }
+
+        [Fact]
         public void AnInGameBoosterTappedOnACellErasesThereAndIsSpent()
         {
             EnterMain();
