@@ -331,7 +331,7 @@ public class ZCommonDebugDialog : ZComponentBase
             {
                 var userItem = Singleton<ZGameRuntime>.Instance.userData.GetCoins();
                 Singleton<ZGameRuntime>.Instance.userData.ModifyCoins(-userItem);
-                Singleton<ZGameRuntime>.Instance.userData.ModifyGems(-userItem);
+                Singleton<ZGameRuntime>.Instance.userData.ModifyGems(-Singleton<ZGameRuntime>.Instance.userData.GetGems());
             });
 
 
