@@ -238,9 +238,6 @@ public class ZStoryLogic : ZLogicBase {
 					}
 				}
 			}
-			// Every furniture-record story is added again, whether matched or not, so after
-			// sorting by Order the highest-order one wins even when its condition failed.
-			storyList.AddRange(storyDetailList);
 			StoryDebug("Story trigger 8: " + evt.furnitureEntry.Id);
 			ZTableFurnitureGroup.Entry group = ZGameTableTools.FindGroupForFurniture(evt.furnitureEntry.Id);
 			// group is used without a null check, so the furniture must belong to a group.
