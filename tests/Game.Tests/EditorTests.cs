@@ -47,7 +47,8 @@ namespace Game.Tests
 
             Run("gui 新建");
             Assert.Contains("#新文件", GUIHost.Screen);
-            RunWithPanel("gui 加载", dir + "/level.json");
+            // A bare name is taken in the folder the load panel opens on, the one saved to.
+            RunWithPanel("gui 加载", "level.json");
             Assert.Contains("level.json  [试玩]", GUIHost.Screen);
             Assert.Contains("[x] 红色  红色=[15]", GUIHost.Screen);
             RunWithPanel("gui 另存为", dir + "/again.json");
@@ -232,15 +233,19 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheCheatsAddCoinsAddADayAndWinTheRunningLevel()
+        public void TheCheatsClearAndAddCoinsAddADayAndWinTheRunningLevel()
         {
             GameHost.EnterMain();
             var user = ZGameRuntime.Instance.userData;
-            long coins = user.GetCoins();
             var day = ZTimeUtils.GetNormalRefreshTime();
             Assert.Equal("", Run("press Debug"));
+            // With more gems than coins, the clear zeroes both.
+            Assert.Equal("", Run("press 加钻石"));
+            Assert.Equal("", Run("press 金币钻石清0"));
+            Assert.Equal(0, user.GetCoins());
+            Assert.Equal(0, user.GetGems());
             Assert.Equal("", Run("press 加金币"));
-            Assert.Equal(coins + 100000, user.GetCoins());
+            Assert.Equal(100000, user.GetCoins());
             Assert.Equal("", Run("press 加一天normal"));
             Assert.InRange((ZTimeUtils.GetNormalRefreshTime() - day).TotalHours, 23.9, 24.1);
 
