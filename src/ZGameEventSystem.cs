@@ -78,8 +78,8 @@ public class ZGameEventSystem
         }
         else
         {
-            // The cast to T fails if an argument of another type reaches this wrapper.
-            tmp = arg => callback((T)arg);
+            // The wrapper holds no event type, so one callback added for several types shares it.
+            tmp = arg => callback(arg);
 
             mEventCallbacks[cb] = tmp;
         }
