@@ -43,11 +43,15 @@ namespace Player
 
         static Commands() { UnityEditor.EditorUtility.filePanel = AnswerFilePanel; }
 
-        /// <summary>A file panel: says what it asks, and takes the next typed line as the path (empty cancels).</summary>
+        /// <summary>
+        /// A file panel: says what it asks, and takes the next typed line as the path (empty cancels).
+        /// As a panel does, it hands back a full path: a bare name is taken in the folder it opened on.
+        /// </summary>
         static string AnswerFilePanel(string title, string folder, string name, string extension)
         {
             Console.WriteLine("File panel \"" + title + "\" (folder " + folder + ", ." + extension + "): type a path, or an empty line to cancel");
-            return In.ReadLine()?.Trim() ?? "";
+            var line = In.ReadLine()?.Trim() ?? "";
+            return line == "" ? "" : System.IO.Path.GetFullPath(System.IO.Path.Combine(folder ?? "", line));
         }
 
         /// <summary>Runs one typed command and returns what it prints.</summary>
