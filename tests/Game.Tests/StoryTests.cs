@@ -226,5 +226,24 @@ namespace Game.Tests
             Player.Scenes.Frames(30);
             Assert.Equal("Main_Dialog", Stack);
         }
+
+        [Fact]
+        public void AFurnitureStoryWaitingForAGroupStartsWithThatGroupsFirstFurnitureOnly()
+        {
+            GameHost.EnterMain();
+            // A story after the first one waits for group 102, named by its item; its count of groups is that id, never met.
+            ZTableManager.Instance.LoadOneTable("item", Resources.Load<TextAsset>("Tables/0/item").text.TrimEnd().TrimEnd(']')
+                + ", {\"id\": 10102, \"type\": \"furniture_group\", \"type_param\": \"102\", \"title\": \"TID_FURNITURE_GROUP_102\", \"icon\": \"blank\"}]");
+            ZTableManager.Instance.LoadOneTable("story", Resources.Load<TextAsset>("Tables/0/story").text.TrimEnd().TrimEnd(']')
+                + ", {\"id\": \"group_102\", \"name\": \"group_102\", \"order\": 3, \"trigger\": 6, \"trigger_para\": \"10102\", \"trigger_2para\": \"\","
+                + " \"pre_story_id\": \"new_player_1\", \"pre_story_option\": 0, \"skip_type\": 1, \"dialog_1\": 1}]");
+            foreach (var group in new[] { "group_101", "group_102" })
+            {
+                foreach (var command in new[] { "press " + group + "/icon_button", "tap ZDecorationBuyPanel.onBuy", "press SelectPanel/furnitureGroup/1", "tap ZDecorationSelectPanel.onConfirm", "frames 60" })
+                    Assert.Equal("", Player.Commands.Run(command));
+                Assert.Equal(group == "group_102" ? "Main_Story_Type_0_Dialog" : "Main_Dialog", Top);
+            }
+            Assert.Equal("group_102", User.currentRunningStory);
+        }
     }
 }
