@@ -120,7 +120,7 @@ public abstract class ZPlatformUtils
             if (_instance == null)
             {
                 // Created on first use. _instance is assigned nowhere else in this class.
-                _instance = UnityEngine.Application.platform == UnityEngine.RuntimePlatform.Android ? new ZPlatformUtilsAndroid() : new ZPlatformUtilsEditor();
+                _instance = new ZPlatformUtilsEditor();
             }
 
             return _instance;  
